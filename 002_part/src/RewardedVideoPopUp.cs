@@ -1,0 +1,37 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class RewardedVideoPopUp : MonoBehaviour
+{
+	public AudioClip starsUsed;
+
+	private Transform rvPopup;
+
+	private GameObject watchNow;
+
+	private GameObject rvUnavailable;
+
+	private string lang;
+
+	public virtual void Start()
+	{
+		SPlayerPrefs.Init();
+		// The language depends only on whether an "InArabic" object exists in the scene.
+		lang = ((!(bool)GameObject.Find("InArabic")) ? "Eng" : "Ar");
+		rvPopup = GameObject.Find("RewardedVideoPopup").transform;
+		// The popup children must be named with the suffix, for example WatchNow_Eng or
+		// WatchNow_Ar.
+		watchNow = ((Component)rvPopup.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("WatchNow_", lang))).gameObject;
+		rvUnavailable = ((Component)rvPopup.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("RewardedVideoUnavailable_", lang))).gameObject;
+	}
+
+	public virtual void OnMouseDown()
+	{
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,265 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+[Serializable]
+public class TextWriter : MonoBehaviour
+{
+	public string[] messages;
+
+	public int maxLength;
+
+	[HideInInspector]
+	public string[] words;
+
+	[HideInInspector]
+	public string[] txt;
+
+	[NonSerialized]
+	private static int k;
+
+	private TextMesh textMesh;
+
+	public virtual void Awake()
+	{
+		if (((UnityEngine.Object)this).name == "SpeachBubble1")
+		{
+			k = 0;
+		}
+		textMesh = (TextMesh)((UnityEngine.Component)((UnityEngine.Component)this).transform.Find("Text")).GetComponent(typeof(TextMesh));
+	}
+
+	public virtual System.Collections.IEnumerator Start()
+	{
+		if (((UnityEngine.Object)this).name == "SpeachBubble2" && ((UnityEngine.Object)((UnityEngine.Component)this).transform.root).name == "Instructions" && Application.loadedLevelName == "SharpBrain_Main")
+		{
+			StartCoroutine(OnMouseDown());
+			yield break;
+		}
+		if (((UnityEngine.Object)this).name == "SpeachBubble1" && ((UnityEngine.Object)((UnityEngine.Component)this).transform.root).name == "DoYouKnow")
+		{
+			messages = new string[1];
+			SharpBrain_DB.OpenDB("SharpBrain.db");
+			messages[0] = SharpBrain_DB.DoYouKnowMsg();
+		}
+		// This waits until the first message is filled, for example by the database query above,
+		// before typing starts.
+		while (string.IsNullOrEmpty(messages[0]))
+		{
+			yield return null;
+		}
+		StartCoroutine(WriteText(messages[k]));
+	}
+
+	public virtual System.Collections.IEnumerator OnMouseDown()
+	{
+		if (Application.loadedLevelName == "SharpBrain_Main")
+		{
+			// While the tour is at step 2 and the first bubble is visible, clicks are ignored so
+			// the fade-and-hand-off sequence can't start twice.
+			if (k == 2 && ((UnityEngine.Object)this).name == "SpeachBubble1" && ((UnityEngine.Component)this).gameObject.activeSelf)
+			{
+				yield break;
+			}
+			// Alpha drops by 0.1 every 0.02 s, so a full fade takes about 10 steps, or 0.2 s.
+			// Typing starts only after this.
+			while (textMesh.color.a > 0f)
+			{
+				float num = textMesh.color.a - 0.1f;
+				Color color = textMesh.color;
+				color.a = num;
+				textMesh.color = color;
+				yield return new WaitForSeconds(0.02f);
+			}
+			k++;
+			// Step 2 hides this bubble and its background, moves the buttons, then hands over to
+			// SpeachBubble2 after 0.75 s.
+			if (k == 2)
+			{
+				((Animator)((UnityEngine.Component)((UnityEngine.Component)this).transform.root).GetComponent(typeof(Animator))).enabled = false;
+				((SpriteRenderer)GameObject.Find("Sound").GetComponent(typeof(SpriteRenderer))).enabled = false;
+				SpriteRenderer[] array = new SpriteRenderer[3]
+				{
+					(SpriteRenderer)((UnityEngine.Component)((UnityEngine.Component)this).transform.Find("SpeachBubble")).GetComponent(typeof(SpriteRenderer)),
+					(SpriteRenderer)((UnityEngine.Component)((UnityEngine.Component)this).transform.Find("SpeachBubbleTail")).GetComponent(typeof(SpriteRenderer)),
+					(SpriteRenderer)((UnityEngine.Component)((UnityEngine.Component)this).transform.parent.Find("BG")).GetComponent(typeof(SpriteRenderer))
+				};
+				while (array[0].color.a > 0f)
+				{
+					for (int i = 0; i < 3; i++)
+					{
+						float num2 = array[i].color.a - 0.05f;
+						Color color2 = array[i].color;
+						color2.a = num2;
+						array[i].color = color2;
+					}
+					yield return new WaitForSeconds(0.02f);
+				}
+				((Animator)GameObject.Find("Buttons").GetComponent(typeof(Animator))).SetInteger("Beside", 1);
+				yield return new WaitForSeconds(0.75f);
+				((UnityEngine.Component)((UnityEngine.Component)this).transform.parent.Find("SpeachBubble2")).gameObject.SetActive(true);
+				((UnityEngine.Component)this).gameObject.SetActive(false);
+			}
+			else if (k < messages.Length)
+			{
+				StartCoroutine(WriteText(messages[k]));
+				// Tour steps 3, 5, 7 and 8 each highlight one menu button, and MainButtonSelect
+				// clears the one before. Any step after 8 clears Charts.
+				if (k == 3)
+				{
+					MainButtonSelect("CompleteTest");
+				}
+				else if (k == 5)
+				{
+					MainButtonSelect("Training");
+				}
+				else if (k == 7)
+				{
+					MainButtonSelect("SpecialTests");
+				}
+				else
+				{
+					if (k == 8)
+					{
+						MainButtonSelect("Charts");
+					}
+					else if (k > 8)
+					{
+						MainButtonUnSelect("Charts");
+					}
+				}
+			}
+			else
+			{
+				((Animator)((UnityEngine.Component)((UnityEngine.Component)this).transform.root).GetComponent(typeof(Animator))).SetInteger("Show", 0);
+				((Animator)((UnityEngine.Component)((UnityEngine.Component)this).transform.root).GetComponent(typeof(Animator))).enabled = true;
+				yield return new WaitForSeconds(0.33f);
+				if (((UnityEngine.Object)((UnityEngine.Component)this).transform.root).name == "Instructions")
+				{
+					((Animator)GameObject.Find("Buttons").GetComponent(typeof(Animator))).SetInteger("Beside", 0);
+					((SpriteRenderer)GameObject.Find("Sound").GetComponent(typeof(SpriteRenderer))).enabled = true;
+					((Animator)GameObject.Find("ShowInstNextTime").GetComponent(typeof(Animator))).SetInteger("Show", 1);
+				}
+				((UnityEngine.Component)((UnityEngine.Component)this).transform.root).gameObject.SetActive(false);
+			}
+			yield break;
+		}
+		// Outside the main scene, a single message is never cycled. With several messages, the
+		// index wraps around to 0 at the end.
+		if (k + 1 >= messages.Length && messages.Length <= 1)
+		{
+			yield break;
+		}
+		while (textMesh.color.a > 0f)
+		{
+			float num3 = textMesh.color.a - 0.1f;
+			Color color3 = textMesh.color;
+			color3.a = num3;
+			textMesh.color = color3;
+			yield return new WaitForSeconds(0.02f);
+		}
+		k = ((k + 1 >= messages.Length) ? 0 : (k + 1));
+		StartCoroutine(WriteText(messages[k]));
+	}
+
+	public virtual void SetK(int val)
+	{
+		k = val;
+	}
+
+	public virtual System.Collections.IEnumerator WriteText(string text)
+	{
+		textMesh.text = string.Empty;
+		Color color = textMesh.color;
+		color.a = 1f;
+		textMesh.color = color;
+		int _k = k;
+		// The loop stops as soon as the shared index k changes. A click that starts another
+		// message then ends this typing run instead of having two runs write over each other.
+		for (int i = 0; i < text.Length && _k == k; i++)
+		{
+			// Each step re-shapes the whole prefix, not just the new letter, because Arabic letter
+			// forms depend on their neighbours. The trailing space gives FixText a final word to
+			// split on.
+			textMesh.text = ArabicSupport.ArabicFixer.Fix(RuntimeServices.op_Addition(text.Substring(0, i + 1), " "), false, false);
+			FixText();
+			yield return new WaitForSeconds(0.04f);
+		}
+	}
+
+	public virtual void FixText()
+	{
+		words = textMesh.text.Split(' ');
+		textMesh.text = string.Empty;
+		int num = 0;
+		// Words are walked from last to first to lay out right-to-left text. Each line is reversed
+		// back before it is written, and the last word placed gets a newline and starts the next
+		// line.
+		for (int num2 = words.Length - 1; num2 > -1; num2--)
+		{
+			string text = textMesh.text.Substring(num);
+			textMesh.text = RuntimeServices.op_Addition(textMesh.text, RuntimeServices.op_Addition(words[num2], " "));
+			// The line is closed when adding this word would pass maxLength. It is also closed
+			// when the first word is reached, so the remaining text is flushed.
+			if (RuntimeServices.op_Addition(RuntimeServices.op_Addition(text, words[num2]), " ").Length > maxLength || num2 == 0)
+			{
+				if (num2 == 0 && RuntimeServices.op_Addition(RuntimeServices.op_Addition(text, words[num2]), " ").Length < maxLength)
+				{
+					text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(words[num2], " "));
+				}
+				txt = text.Split(' ');
+				int i = 0;
+				// This swaps the halves of txt. With an odd count the middle element stays in
+				// place, and line 200 still gives it its trailing space.
+				for (; i < txt.Length / 2; i++)
+				{
+					string text2 = RuntimeServices.op_Addition(txt[i], " ");
+					txt[i] = RuntimeServices.op_Addition(txt[txt.Length - 1 - i], " ");
+					txt[txt.Length - 1 - i] = text2;
+				}
+				txt[i] = RuntimeServices.op_Addition(txt[i], " ");
+				text = string.Concat(txt);
+				// With num2 = 0, the line is written whole when it fits. Otherwise it breaks
+				// before the current word, which is then re-added on its own line.
+				if (num2 != 0 || (num2 == 0 && text.Length - 1 > maxLength))
+				{
+					textMesh.text = textMesh.text.Remove(num);
+					textMesh.text = RuntimeServices.op_Addition(textMesh.text, RuntimeServices.op_Addition(text, "\n"));
+					num = textMesh.text.Length;
+					textMesh.text = RuntimeServices.op_Addition(textMesh.text, RuntimeServices.op_Addition(words[num2], " "));
+				}
+				else
+				{
+					textMesh.text = textMesh.text.Remove(num);
+					textMesh.text = RuntimeServices.op_Addition(textMesh.text, text);
+				}
+			}
+		}
+	}
+
+	public virtual void MainButtonSelect(string btn)
+	{
+		((SpriteRenderer)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buttons/", btn), "/MenuButtonHeader_Front")).GetComponent(typeof(SpriteRenderer))).color = ((SpriteRenderer)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buttons/", btn), "/MenuButtonHeader_Back")).GetComponent(typeof(SpriteRenderer))).color = ((SpriteRenderer)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buttons/", btn), "/MenuButtonBody")).GetComponent(typeof(SpriteRenderer))).color = Color.gray;
+		((TextMesh)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buttons/", btn), "/Text")).GetComponent(typeof(TextMesh))).color = Color.black;
+		// Each button unhighlights its predecessor in tour order: CompleteTest has none, Training
+		// clears CompleteTest, SpecialTests clears Training, and Charts clears SpecialTests.
+		string text = ((!(btn == "CompleteTest")) ? "CompleteTest" : string.Empty);
+		if (btn == "SpecialTests")
+		{
+			text = "Training";
+		}
+		else if (btn == "Charts")
+		{
+			text = "SpecialTests";
+		}
+		if (text != string.Empty)
+		{
+			MainButtonUnSelect(text);
+		}
+	}
+
+	public virtual void MainButtonUnSelect(string btn)
+	{
+		((SpriteRenderer)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buttons/", btn), "/MenuButtonHeader_Front")).GetComponent(typeof(SpriteRenderer))).color = ((SpriteRenderer)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buttons/", btn), "/MenuButtonHeader_Back")).GetComponent(typeof(SpriteRenderer))).color = ((SpriteRenderer)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buttons/", btn), "/MenuButtonBody")).GetComponent(typeof(SpriteRenderer))).color = ((TextMesh)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buttons/", btn), "/Text")).GetComponent(typeof(TextMesh))).color = Color.white;
+	}
+}
