@@ -48,7 +48,7 @@ public class MathArithProgress : MonoBehaviour
 		(GameObject.Find("pLevels").GetComponent(typeof(PLevels)) as PLevels).SetTimer();
 	}
 	//生成新的测试界面
-	IEnumerator  NewTest () {
+	public IEnumerator  NewTest () {
 		pDocks.Clear();
 		nums.Clear();
 		// Reset from the saved defaults first, because the scaling below multiplies in place and

@@ -1,0 +1,157 @@
+// Stand-in for the engine's application services (UnityEngine): level loading, paths, platform,
+// screen, PlayerPrefs kept in a file, WWW downloads and the on-screen keyboard. Quit and OpenURL are
+// recorded in Engine; nothing is opened.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public enum RuntimePlatform { WindowsEditor, WindowsPlayer, OSXEditor, OSXPlayer, LinuxPlayer, Android, IPhonePlayer, WebGLPlayer }
+	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = LandscapeLeft }
+
+	public static class Application
+	{
+		/// <summary>The scene now loaded; the host sets it for the scene it builds.</summary>
+		public static string loadedLevelName = string.Empty;
+		public static RuntimePlatform platform = RuntimePlatform.WindowsEditor;
+		public static bool runInBackground;
+		public static int targetFrameRate = -1;
+		private static string persistent, data, streaming;
+
+		public static string persistentDataPath
+		{
+			get { return persistent ?? Path.Combine(Path.GetTempPath(), "SharpBrain", "persistent"); }
+			set { persistent = value; }
+		}
+		public static string dataPath { get { return data ?? AppContext.BaseDirectory; } set { data = value; } }
+		/// <summary>The streaming assets shipped with the game, copied beside the program.</summary>
+		public static string streamingAssetsPath { get { return streaming ?? Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } set { streaming = value; } }
+
+		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
+		public static AsyncOperation LoadLevelAsync(string name) { return Engine.LoadLevel(name); }
+		public static void Quit() { Engine.QuitCalled = true; Engine.Quit(); }
+		public static void OpenURL(string url) { Engine.OpenedURLs.Add(url); }
+	}
+
+	public static class Screen
+	{
+		public static int width = 1024, height = 768;
+		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
+		public static int sleepTimeout;
+		public static bool autorotateToPortrait = true, autorotateToPortraitUpsideDown = true, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
+	}
+
+	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+
+	public static class Debug
+	{
+		public static void Log(object message) { Console.WriteLine(message); }
+		public static void LogError(object message) { Console.Error.WriteLine(message); }
+	}
+
+	/// <summary>Preferences kept in a file under persistentDataPath, one "key\ttype\tvalue" a line.</summary>
+	public static class PlayerPrefs
+	{
+		private static Dictionary<string, object> values;
+		private static string file { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
+
+		internal static void Reload() { values = null; }
+		private static Dictionary<string, object> Values
+		{
+			get
+			{
+				if (values != null) return values;
+				values = new Dictionary<string, object>();
+				if (File.Exists(file))
+					foreach (string[] p in File.ReadAllLines(file).Select(l => l.Split('\t')).Where(p => p.Length == 3))
+						values[Uri.UnescapeDataString(p[0])] = p[1] == "i" ? int.Parse(p[2]) : p[1] == "f" ? float.Parse(p[2], System.Globalization.CultureInfo.InvariantCulture) : (object)Uri.UnescapeDataString(p[2]);
+				return values;
+			}
+		}
+		private static void Set(string key, object value) { Values[key] = value; Save(); }
+		public static void Save()
+		{
+			Directory.CreateDirectory(Application.persistentDataPath);
+			File.WriteAllLines(file, Values.Select(p => Uri.EscapeDataString(p.Key) + "\t" + (p.Value is int ? "i\t" + p.Value : p.Value is float f ? "f\t" + f.ToString(System.Globalization.CultureInfo.InvariantCulture) : "s\t" + Uri.EscapeDataString((string)p.Value))));
+		}
+		public static bool HasKey(string key) { return Values.ContainsKey(key); }
+		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
+		public static void DeleteAll() { Values.Clear(); Save(); }
+		public static void SetInt(string key, int value) { Set(key, value); }
+		public static int GetInt(string key) { return GetInt(key, 0); }
+		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
+		public static void SetFloat(string key, float value) { Set(key, value); }
+		public static float GetFloat(string key) { return GetFloat(key, 0); }
+		public static float GetFloat(string key, float defaultValue) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
+		public static void SetString(string key, string value) { Set(key, value); }
+		public static string GetString(string key) { return GetString(key, string.Empty); }
+		public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
+	}
+
+	/// <summary>A download: http and https through HttpClient, file paths and file://, and
+	/// jar:file://&lt;apk&gt;!/assets/&lt;name&gt; read from that zip. Other schemes end in an error.</summary>
+	public class WWW : IDisposable
+	{
+		private static readonly HttpClient http = new HttpClient();
+		private readonly Task<byte[]> task;
+		public string url { get; private set; }
+
+		public WWW(string url)
+		{
+			this.url = url;
+			task = Task.Run(() => Fetch(url));
+		}
+
+		private static async Task<byte[]> Fetch(string url)
+		{
+			if (url.StartsWith("http://") || url.StartsWith("https://")) return await http.GetByteArrayAsync(url);
+			if (url.StartsWith("jar:file://"))
+			{
+				string[] parts = url.Substring("jar:file://".Length).Split(new[] { "!/" }, 2, StringSplitOptions.None);
+				using (ZipArchive zip = ZipFile.OpenRead(parts[0]))
+				using (var s = new MemoryStream())
+				{
+					ZipArchiveEntry entry = zip.GetEntry(parts[1]) ?? throw new FileNotFoundException(parts[1]);
+					using (Stream e = entry.Open()) e.CopyTo(s);
+					return s.ToArray();
+				}
+			}
+			if (url.StartsWith("file://")) return File.ReadAllBytes(new Uri(url).LocalPath);
+			if (!url.Contains("://")) return File.ReadAllBytes(url);
+			throw new NotSupportedException("Unsupported URL scheme: " + url);
+		}
+
+		public bool isDone { get { return task.IsCompleted; } }
+		public float progress { get { return isDone ? 1 : 0; } }
+		public string error { get { return task.IsFaulted ? task.Exception.GetBaseException().Message : null; } }
+		public byte[] bytes { get { return task.IsCompletedSuccessfully ? task.Result : new byte[0]; } }
+		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
+		public void Dispose() { }
+		public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
+	}
+
+	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
+
+	public class TouchScreenKeyboard
+	{
+		/// <summary>The texts the keyboard was opened with, in order.</summary>
+		public static readonly List<string> Opened = new List<string>();
+		public string text;
+		public static TouchScreenKeyboard Open(string text) { Opened.Add(text); return new TouchScreenKeyboard { text = text }; }
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type) { return Open(text); }
+	}
+}
+
+namespace UnityEngine.SceneManagement
+{
+	public static class SceneManager
+	{
+		public static AsyncOperation LoadSceneAsync(string sceneName) { return Application.LoadLevelAsync(sceneName); }
+		public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
+	}
+}
