@@ -17,6 +17,8 @@ namespace UnityEngine
 		private static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		private static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		private static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
+		private static readonly List<Component> asleep = new List<Component>();
+		private static bool loading;
 
 		/// <summary>Seconds of game time one frame takes at timeScale 1.</summary>
 		public static float FrameTime = 0.02f;
@@ -29,7 +31,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToList()) go.destroyed = true;
-			objects.Clear(); coroutines.Clear(); destroyQueue.Clear(); loads.Clear(); OpenedURLs.Clear();
+			objects.Clear(); asleep.Clear(); coroutines.Clear(); destroyQueue.Clear(); loads.Clear(); OpenedURLs.Clear();
 			QuitCalled = false;
 			Time.time = Time.deltaTime = 0; Time.timeScale = 1; Time.fixedDeltaTime = 0.02f; Time.frameCount = 0;
 			Application.loadedLevelName = string.Empty;
@@ -39,6 +41,18 @@ namespace UnityEngine
 			Application.streamingAssetsPath = null;
 			PlayerPrefs.Reload();
 			TouchScreenKeyboard.Opened.Clear();
+		}
+
+		/// <summary>Loads a scene as the engine does: sets loadedLevelName, lets build create the scene's
+		/// objects, then wakes their scripts in the order they were added (Awake, OnEnable).</summary>
+		public static void LoadScene(string level, Action build)
+		{
+			Application.loadedLevelName = level;
+			loading = true;
+			try { build(); }
+			finally { loading = false; }
+			foreach (Component c in asleep.ToList()) if (!c.destroyed && c.gameObject.activeInHierarchy) Wake(c);
+			asleep.Clear();
 		}
 
 		/// <summary>Runs one frame: Start, FixedUpdate, Update, coroutines, then the end of the frame.</summary>
@@ -89,6 +103,7 @@ namespace UnityEngine
 		internal static void Wake(Component c)
 		{
 			if (!(c is MonoBehaviour b) || b.awoken) return;
+			if (loading) { if (!asleep.Contains(b)) asleep.Add(b); return; }
 			b.awoken = true;
 			b.Call("Awake");
 			if (b.enabled && Alive(b)) b.Call("OnEnable");

@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of the tests: a fresh engine with its own persistent folder, and helpers that create the
+/// objects a scene's scripts look up, as the engine does when it loads a scene.
+/// </summary>
+public abstract class Scene : IDisposable
+{
+	private readonly string dir = Path.Combine(Path.GetTempPath(), "SharpBrainTests", Guid.NewGuid().ToString("N"));
+	private readonly Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+
+	protected Scene()
+	{
+		Engine.Reset();
+		Application.persistentDataPath = dir;
+		PLevels.training = false;
+		typeof(SharpBrain_DB).GetField("conn", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+		try { Directory.Delete(dir, true); } catch (IOException) { }
+	}
+
+	/// <summary>Creates the object at path ("A/B/C"), with its missing parents, and adds components.</summary>
+	protected GameObject Make(string path, params Type[] components)
+	{
+		GameObject go = null;
+		string sofar = null;
+		foreach (string part in path.Split('/'))
+		{
+			sofar = sofar == null ? part : sofar + "/" + part;
+			if (!made.TryGetValue(sofar, out GameObject next) || !next)
+			{
+				next = new GameObject(part);
+				if (go != null) next.transform.SetParent(go.transform, false);
+				made[sofar] = next;
+			}
+			go = next;
+		}
+		foreach (Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	protected T Make<T>(string path, params Type[] more) where T : Component
+	{
+		return (T)Make(path, more.Prepend(typeof(T)).ToArray()).GetComponent(typeof(T));
+	}
+
+	protected static T Get<T>(string path) { return GameObject.Find(path).GetComponent<T>(); }
+
+	protected static Sprite[] Sprites(int n, string prefix = "sprite") { return Enumerable.Range(0, n).Select(i => new Sprite(prefix + i)).ToArray(); }
+	protected static AudioClip[] Clips(int n) { return Enumerable.Range(0, n).Select(i => new AudioClip("clip" + i)).ToArray(); }
+
+	/// <summary>The camera tagged MainCamera with its AudioSource, found by every scene.</summary>
+	protected GameObject MainCamera()
+	{
+		GameObject cam = Make("Main Camera", typeof(UnityEngine.Camera), typeof(AudioSource));
+		cam.tag = "MainCamera";
+		return cam;
+	}
+
+	/// <summary>The persistent level runner, with its timer text and background.</summary>
+	protected PLevels Runner()
+	{
+		Make("pLevels/Time", typeof(TextMesh), typeof(MeshRenderer));
+		Make("pLevels/BG", typeof(SpriteRenderer));
+		var p = Make<PLevels>("pLevels");
+		p.levelsTiming = 60;
+		p.lvlsScore = new int[5];
+		p.wrongAnswer = Clips(2);
+		p.correctAnswer = new AudioClip("correct");
+		return p;
+	}
+
+	/// <summary>The twenty levels, four for each category in the order Logic, Visual, Focus, Math, Memory.</summary>
+	protected static readonly string[] Levels = {
+		"Balance", "MagicRule", "Reflection", "CorrectPath",
+		"Fading", "LargestObject", "Mosaic", "Colors",
+		"Distance", "Expression", "FastService", "Ascending",
+		"Arithmetic", "ArithProgression", "Numbers", "TheBiggest",
+		"Arrows", "Sequence", "MissingTile", "Order" };
+	protected static readonly string[] Categories = { "Logic", "Visual", "Focus", "Math", "Memory" };
+	protected static int Target(int level) { return 20 + level; }
+
+	/// <summary>The loading screen that PLevels.LoadScene animates.</summary>
+	protected void Loading()
+	{
+		Make("Loading", typeof(Animator));
+		Make("Loading/Border", typeof(SpriteRenderer));
+		Make("Loading/Text", typeof(TextMesh));
+	}
+
+	/// <summary>The SharpBrain_Main menu: its buttons, the training panels of the five categories, the
+	/// level runner, the loading screen and the camera.</summary>
+	protected void MainMenu()
+	{
+		Engine.LoadScene("SharpBrain_Main", () =>
+		{
+			MainCamera();
+			Loading();
+			Make("Music_Sound", typeof(AudioSource));
+			Make("Training_Scene", typeof(Animator));
+			Make("Training_Scene/Stars/Txt", typeof(TextMesh));
+			Make("SpecialTests_Scene", typeof(Animator));
+			Make("Buttons", typeof(Animator));
+			var complete = Make<SB_MainMenuButtons>("Buttons/CompleteTest", typeof(SpriteRenderer), typeof(BoxCollider2D));
+			complete.levelsNames = Levels;
+			complete.lvlsTargetedScore = new int[20];
+			complete.lvlsScoreInc = new int[20];
+			for (int i = 0; i < 20; i++) { complete.lvlsTargetedScore[i] = Target(i); complete.lvlsScoreInc[i] = 5; }
+			var unlocked = new Sprite("unlocked");
+			foreach (string b in new[] { "Training", "SpecialTests", "Charts" })
+				Make<SB_MainMenuButtons>("Buttons/" + b, typeof(SpriteRenderer), typeof(BoxCollider2D)).icon_unlocked = unlocked;
+			Make("Exit/Screen_Exit", typeof(BoxCollider2D));
+			Make<SB_MainMenuButtons>("Exit", typeof(SpriteRenderer), typeof(BoxCollider2D));
+			Make("Training", typeof(Animator));
+			var scenes = new Animator[5];
+			for (int c = 0; c < 5; c++)
+			{
+				scenes[c] = Make<Animator>(Categories[c] + "_Scene");
+				for (int b = 0; b < 4; b++)
+				{
+					string button = Categories[c] + "_Scene/Button" + (b + 1) + "/" + Levels[c * 4 + b];
+					Make(button, typeof(Training_Buttons), typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().enabled = false;
+					Make(button + "/Locked", typeof(SpriteRenderer));
+					Make(button + "/Locked/TargetedStars/Txt", typeof(TextMesh));
+				}
+			}
+			foreach (Training_Buttons t in UnityEngine.Object.FindObjectsOfType(typeof(Training_Buttons)))
+			{
+				t.scenes = scenes;
+				t.loadingBorders = Sprites(5, "border");
+			}
+			Runner();
+		});
+	}
+}
