@@ -82,6 +82,49 @@ public abstract class Scene : IDisposable
 		return p;
 	}
 
+	/// <summary>Goes from the menu into a level scene: pLevels is kept, and the scene holds the camera,
+	/// the playing blocker, the Correct and Incorrect feedback and what build adds.</summary>
+	protected void Level(string name, Action build)
+	{
+		MainMenu();
+		Application.LoadLevel(name);
+		Engine.Frame();
+		Engine.LoadScene(name, () =>
+		{
+			MainCamera();
+			Make("Music_Sound", typeof(AudioSource));
+			Make("PlayingBlocker", typeof(BoxCollider2D));
+			Make("Correct", typeof(Animator));
+			foreach (string degree in new[] { "Quick", "Slow", "VerySlow", "OK" }) Make("Correct/" + degree, typeof(SpriteRenderer));
+			Make("Incorrect", typeof(Animator));
+			build();
+		});
+	}
+
+	/// <summary>The tutorial overlay of a level, whose Awake puts the level's game in tutorial mode.</summary>
+	protected void Tutorial()
+	{
+		Make("Tutorials", typeof(Tutorials), typeof(AudioSource));
+		Make("Tutorials/TheTuto").SetActive(false);
+		Make("MenuSlider");
+		Make("Subject_Ar/Subject", typeof(TextMesh), typeof(MeshRenderer));
+		Make("Subject_Ar/Subject_BG", typeof(SpriteRenderer));
+	}
+
+	/// <summary>Runs frames until the condition holds; fails after the given seconds.</summary>
+	protected static void RunUntil(Func<bool> condition, float seconds = 30)
+	{
+		for (float t = 0; !condition(); t += Engine.FrameTime)
+		{
+			Assert.True(t < seconds, "the condition did not come true in " + seconds + " s");
+			Engine.Frame();
+		}
+	}
+
+	protected static int Score { get { var p = Get<PLevels>("pLevels"); return p.lvlsScore[p.currentLevel]; } }
+	protected static bool Blocked { get { return Get<Collider2D>("PlayingBlocker").enabled; } }
+	protected static bool Heard(AudioClip clip) { return Get<AudioSource>("Main Camera").oneShots.Contains(clip); }
+
 	/// <summary>The twenty levels, four for each category in the order Logic, Visual, Focus, Math, Memory.</summary>
 	protected static readonly string[] Levels = {
 		"Balance", "MagicRule", "Reflection", "CorrectPath",
