@@ -54,7 +54,7 @@ public class SB_MainMenuButtons : MonoBehaviour {
                     SPlayerPrefs.SetInt("Stars", 0);
                 }
                 InitTargetedStars();
-            } else if (((name == "Reset") || (name == "OpenAll"))) {
+            } else if (((name == "Reset") || (name == "Reset_Yes") || (name == "OpenAll"))) {
                 levelsNames = ((SB_MainMenuButtons)GameObject.Find("Buttons/CompleteTest").GetComponent(typeof(SB_MainMenuButtons))).levelsNames;
             } else if (((name == "ShowInstNextTime_Yes") && !SPlayerPrefs.HasKey("SharpBrain_ShowInstNextTime"))) {
                 SPlayerPrefs.SetInt("SharpBrain_ShowInstNextTime", 1);

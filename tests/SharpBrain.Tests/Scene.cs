@@ -166,7 +166,12 @@ public abstract class Scene : IDisposable
 				Make<SB_MainMenuButtons>("Buttons/" + b, typeof(SpriteRenderer), typeof(BoxCollider2D)).icon_unlocked = unlocked;
 			Make("Exit/Screen_Exit", typeof(BoxCollider2D));
 			Make<SB_MainMenuButtons>("Exit", typeof(SpriteRenderer), typeof(BoxCollider2D));
-			Make("Training", typeof(Animator));
+			foreach (string b in new[] { "Settings/Reset", "Settings/Reset/Confirmation/Reset_Yes", "Settings/Reset/Confirmation/Reset_No", "Settings/OpenAll", "Settings/GoBack", "Instructions/ShowInstNextTime_No" })
+				Make<SB_MainMenuButtons>(b, typeof(BoxCollider2D)).icon_locked = new Sprite("locked");
+			foreach (string b in new[] { "Settings/Reset", "Settings/Reset/Confirmation/Reset_Yes", "Settings/Reset/Confirmation/Reset_No" })
+				Make(b + "/MenuButtonHeader_Back", typeof(SpriteRenderer));
+			Make("Settings/Reset/Confirmation", typeof(Animator));
+			Make("Instructions", typeof(Animator));
 			var scenes = new Animator[5];
 			for (int c = 0; c < 5; c++)
 			{
@@ -179,6 +184,7 @@ public abstract class Scene : IDisposable
 					Make(button + "/Locked/TargetedStars/Txt", typeof(TextMesh));
 				}
 			}
+			foreach (string c in Categories) Make("Training/" + c, typeof(Training_Buttons), typeof(BoxCollider2D));
 			foreach (Training_Buttons t in UnityEngine.Object.FindObjectsOfType(typeof(Training_Buttons)))
 			{
 				t.scenes = scenes;
