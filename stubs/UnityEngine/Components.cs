@@ -101,9 +101,13 @@ namespace UnityEngine
 		public bool playOnAwake = true;
 		public float volume = 1;
 		public float pitch = 1;
-		public bool isPlaying { get; private set; }
+		private bool playing;
+		private float startedAt;
+		/// <summary>True from Play until the clip's length has passed.</summary>
+		public bool isPlaying { get { return playing && clip != null && Time.time - startedAt < clip.length; } private set { playing = value; } }
 		public readonly List<AudioClip> oneShots = new List<AudioClip>();
-		public void Play() { isPlaying = clip != null; }
+		/// <summary>Starts the clip; a disabled source stays silent, as the engine's does.</summary>
+		public void Play() { if (!enabled) return; playing = true; startedAt = Time.time; }
 		public void Play(ulong delay) { Play(); }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }

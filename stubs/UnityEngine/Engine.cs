@@ -31,7 +31,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToList()) go.destroyed = true;
-			objects.Clear(); asleep.Clear(); coroutines.Clear(); destroyQueue.Clear(); loads.Clear(); OpenedURLs.Clear();
+			objects.Clear(); asleep.Clear(); coroutines.Clear(); Errors.Clear(); destroyQueue.Clear(); loads.Clear(); OpenedURLs.Clear();
 			QuitCalled = false;
 			Time.time = Time.deltaTime = 0; Time.timeScale = 1; Time.fixedDeltaTime = 0.02f; Time.frameCount = 0;
 			Application.loadedLevelName = string.Empty;
@@ -63,13 +63,23 @@ namespace UnityEngine
 			Time.frameCount++;
 			foreach (MonoBehaviour b in Running().Where(b => !b.started).ToList())
 			{
-				if (!b.started && Alive(b) && b.enabled) { b.started = true; b.Call("Start"); }
+				if (!b.started && Alive(b) && b.enabled) { b.started = true; Guard(b, "Start"); }
 			}
-			if (Time.timeScale > 0) foreach (MonoBehaviour b in Running().ToList()) if (Alive(b) && b.enabled && b.started) b.Call("FixedUpdate");
-			foreach (MonoBehaviour b in Running().ToList()) if (Alive(b) && b.enabled && b.started) b.Call("Update");
+			if (Time.timeScale > 0) foreach (MonoBehaviour b in Running().ToList()) if (Alive(b) && b.enabled && b.started) Guard(b, "FixedUpdate");
+			foreach (MonoBehaviour b in Running().ToList()) if (Alive(b) && b.enabled && b.started) Guard(b, "Update");
 			foreach (Coroutine c in coroutines.ToList()) if (!(c.waitingOn is WaitForEndOfFrame) && Ready(c)) Step(c);
 			foreach (Coroutine c in coroutines.ToList()) if (c.waitingOn is WaitForEndOfFrame) Step(c);
 			EndOfFrame();
+		}
+
+		/// <summary>Exceptions thrown by scripts during frames and coroutines. As in the engine, each is
+		/// recorded and the game goes on (a coroutine that threw ends).</summary>
+		public static readonly List<Exception> Errors = new List<Exception>();
+
+		private static void Guard(MonoBehaviour b, string message)
+		{
+			try { b.Call(message); }
+			catch (Exception e) { Errors.Add(e); }
 		}
 
 		public static void Frames(int count) { for (int n = 0; n < count; n++) Frame(); }
@@ -215,7 +225,10 @@ namespace UnityEngine
 			{
 				if (!Alive(c.Owner)) { StopCoroutines(r => r == c); return; }
 				IEnumerator top = c.stack.Peek();
-				if (!top.MoveNext())
+				bool more;
+				try { more = top.MoveNext(); }
+				catch (Exception e) { Errors.Add(e); StopCoroutines(r => r == c); return; }
+				if (!more)
 				{
 					c.stack.Pop();
 					if (c.stack.Count == 0) { c.done = true; coroutines.Remove(c); }

@@ -116,7 +116,7 @@ public abstract class Scene : IDisposable
 	{
 		for (float t = 0; !condition(); t += Engine.FrameTime)
 		{
-			Assert.True(t < seconds, "the condition did not come true in " + seconds + " s");
+			Assert.True(t < seconds, "the condition did not come true in " + seconds + " s; " + string.Join("\n", Engine.Errors));
 			Engine.Frame();
 		}
 	}
