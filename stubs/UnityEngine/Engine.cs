@@ -55,6 +55,14 @@ namespace UnityEngine
 			asleep.Clear();
 		}
 
+		/// <summary>Makes an object and its children a prefab: an asset outside the scene, which only
+		/// Instantiate copies (the copies are active scene objects).</summary>
+		public static GameObject Prefab(GameObject go)
+		{
+			foreach (GameObject o in Subtree(go)) o.asset = true;
+			return go;
+		}
+
 		/// <summary>Runs one frame: Start, FixedUpdate, Update, coroutines, then the end of the frame.</summary>
 		public static void Frame()
 		{
@@ -103,16 +111,16 @@ namespace UnityEngine
 		public static void Quit() { foreach (MonoBehaviour b in Running().ToList()) b.Call("OnApplicationQuit"); }
 
 		internal static void Register(GameObject go) { objects.Add(go); }
-		internal static IEnumerable<GameObject> LiveObjects() { return objects.Where(o => !o.destroyed); }
+		internal static IEnumerable<GameObject> LiveObjects() { return objects.Where(o => !o.destroyed && !o.asset); }
 		private static IEnumerable<MonoBehaviour> Running()
 		{
-			return objects.Where(o => !o.destroyed && o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.awoken);
+			return objects.Where(o => !o.destroyed && !o.asset && o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.awoken);
 		}
 		private static bool Alive(MonoBehaviour b) { return !b.destroyed && !b.gameObject.destroyed && b.gameObject.activeInHierarchy; }
 
 		internal static void Wake(Component c)
 		{
-			if (!(c is MonoBehaviour b) || b.awoken) return;
+			if (!(c is MonoBehaviour b) || b.awoken || c.gameObject.asset) return;
 			if (loading) { if (!asleep.Contains(b)) asleep.Add(b); return; }
 			b.awoken = true;
 			b.Call("Awake");
@@ -231,7 +239,13 @@ namespace UnityEngine
 				if (!more)
 				{
 					c.stack.Pop();
-					if (c.stack.Count == 0) { c.done = true; coroutines.Remove(c); }
+					if (c.stack.Count == 0)
+					{
+						// A coroutine waiting on this one goes on at once, in the same frame.
+						c.done = true;
+						coroutines.Remove(c);
+						foreach (Coroutine parent in coroutines.Where(p => p.waitingOn == c).ToList()) Step(parent);
+					}
 					continue;
 				}
 				object current = top.Current;

@@ -56,6 +56,7 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelf_ = true;
 		internal bool keptOnLoad;
+		internal bool asset;
 		public string tag = "Untagged";
 		public int layer;
 		public Transform transform { get; private set; }

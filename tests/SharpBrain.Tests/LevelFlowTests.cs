@@ -6,18 +6,10 @@ using Xunit;
 /// <summary>The level runner's timer, the level-completed panel, the test results and tutorials.</summary>
 public class LevelFlowTests : Scene
 {
-	private void Completed()
-	{
-		GameObject panel = Make("GameCompletedPanel", typeof(GameCompleted), typeof(Animator), typeof(BoxCollider2D));
-		panel.tag = "GameCompleted";
-		panel.GetComponent<GameCompleted>().letGo = Clips(2);
-		Make("GameCompletedPanel/Ads").SetActive(false);
-	}
-
 	[Fact]
 	public void The_timer_counts_down_warns_at_ten_seconds_and_completes_the_level_once()
 	{
-		Level("Numbers", Completed);
+		Level("Numbers", () => { });
 		var pLevels = Get<PLevels>("pLevels");
 		pLevels.timeOut = new AudioClip("timeOut");
 		pLevels.SetTimer();

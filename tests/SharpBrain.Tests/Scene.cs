@@ -97,8 +97,32 @@ public abstract class Scene : IDisposable
 			Make("Correct", typeof(Animator));
 			foreach (string degree in new[] { "Quick", "Slow", "VerySlow", "OK" }) Make("Correct/" + degree, typeof(SpriteRenderer));
 			Make("Incorrect", typeof(Animator));
+			Completed();
 			build();
 		});
+	}
+
+	/// <summary>The level-completed panel, which renames itself GameCompleted.</summary>
+	protected void Completed()
+	{
+		GameObject panel = Make("GameCompletedPanel", typeof(GameCompleted), typeof(Animator), typeof(BoxCollider2D));
+		panel.tag = "GameCompleted";
+		panel.GetComponent<GameCompleted>().letGo = Clips(2);
+		Make("GameCompletedPanel/Ads").SetActive(false);
+	}
+
+	/// <summary>A tappable answer: sprite, collider and script, with the BG that flashes on a tap.</summary>
+	protected GameObject Choice(string path, Type script)
+	{
+		Make(path + "/BG", typeof(SpriteRenderer));
+		return Make(path, typeof(SpriteRenderer), typeof(BoxCollider2D), script);
+	}
+
+	/// <summary>Plays the game's tutorial until it has answered right by itself.</summary>
+	protected static void AnswersByItself()
+	{
+		var pLevels = Get<PLevels>("pLevels");
+		RunUntil(() => Heard(pLevels.correctAnswer));
 	}
 
 	/// <summary>The tutorial overlay of a level, whose Awake puts the level's game in tutorial mode.</summary>
