@@ -72,7 +72,7 @@ public abstract class Scene : IDisposable
 	/// <summary>The persistent level runner, with its timer text and background.</summary>
 	protected PLevels Runner()
 	{
-		Make("pLevels/Time", typeof(TextMesh), typeof(MeshRenderer));
+		Make("pLevels/Time", typeof(TextMesh), typeof(MeshRenderer)).GetComponent<MeshRenderer>().enabled = false;
 		Make("pLevels/BG", typeof(SpriteRenderer));
 		var p = Make<PLevels>("pLevels");
 		p.levelsTiming = 60;
@@ -147,6 +147,8 @@ public abstract class Scene : IDisposable
 
 	protected static int Score { get { var p = Get<PLevels>("pLevels"); return p.lvlsScore[p.currentLevel]; } }
 	protected static bool Blocked { get { return Get<Collider2D>("PlayingBlocker").enabled; } }
+	/// <summary>Whether the level's countdown shows, as it does once the game has called SetTimer.</summary>
+	protected static bool Timing { get { return Get<MeshRenderer>("pLevels/Time").enabled; } }
 	protected static bool Heard(AudioClip clip) { return Get<AudioSource>("Main Camera").oneShots.Contains(clip); }
 
 	/// <summary>The twenty levels, four for each category in the order Logic, Visual, Focus, Math, Memory.</summary>
