@@ -7,6 +7,10 @@ public class LoadFromOBB : MonoBehaviour
 {
 	public string packageName;
 	public string bundleID;
+	/// <summary>
+	/// Where the expansion file is downloaded from; the file name is appended to it.
+	/// </summary>
+	public string downloadURL = "http://192.168.1.5/OBROLIX_Assets/";
 	public string ftpHost;
 	public string ftpUsername;
 	public string ftpPW;
@@ -22,7 +26,7 @@ public class LoadFromOBB : MonoBehaviour
             if (!Directory.Exists(directoryPath))
                 Directory.CreateDirectory(directoryPath);
             string obbFileName = "main." + bundleID + "." + packageName + ".obb";
-            string onlineURL = "http://192.168.1.5/OBROLIX_Assets/" + obbFileName;
+            string onlineURL = downloadURL + obbFileName;
 
             TextMesh progress = GetComponent(typeof(TextMesh)) as TextMesh;
             if (!File.Exists(directoryPath + "/" + obbFileName))

@@ -107,9 +107,9 @@ namespace UnityEngine
 			task = Task.Run(() => Fetch(url));
 		}
 
-		private static async Task<byte[]> Fetch(string url)
+		private async Task<byte[]> Fetch(string url)
 		{
-			if (url.StartsWith("http://") || url.StartsWith("https://")) return await http.GetByteArrayAsync(url);
+			if (url.StartsWith("http://") || url.StartsWith("https://")) return await Download(url);
 			if (url.StartsWith("jar:file://"))
 			{
 				string[] parts = url.Substring("jar:file://".Length).Split(new[] { "!/" }, 2, StringSplitOptions.None);
@@ -126,8 +126,27 @@ namespace UnityEngine
 			throw new NotSupportedException("Unsupported URL scheme: " + url);
 		}
 
+		// The bytes received so far and the whole length, for progress.
+		private long received, length;
+
+		private async Task<byte[]> Download(string url)
+		{
+			using (HttpResponseMessage response = await http.GetAsync(url, HttpCompletionOption.ResponseHeadersRead))
+			{
+				response.EnsureSuccessStatusCode();
+				length = response.Content.Headers.ContentLength ?? 0;
+				using (Stream body = await response.Content.ReadAsStreamAsync())
+				using (var data = new MemoryStream())
+				{
+					var buffer = new byte[81920];
+					for (int n; (n = await body.ReadAsync(buffer, 0, buffer.Length)) > 0; received += n) data.Write(buffer, 0, n);
+					return data.ToArray();
+				}
+			}
+		}
+
 		public bool isDone { get { return task.IsCompleted; } }
-		public float progress { get { return isDone ? 1 : 0; } }
+		public float progress { get { return isDone ? 1 : length > 0 ? (float)received / length : 0; } }
 		public string error { get { return task.IsFaulted ? task.Exception.GetBaseException().Message : null; } }
 		public byte[] bytes { get { return task.IsCompletedSuccessfully ? task.Result : new byte[0]; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
