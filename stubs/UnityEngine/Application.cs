@@ -104,7 +104,8 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			this.url = url;
-			task = Task.Run(() => Fetch(url));
+			// Local files, and schemes that can't be opened, are done at once; web downloads go on meanwhile.
+			task = url.StartsWith("http://") || url.StartsWith("https://") ? Task.Run(() => Fetch(url)) : Fetch(url);
 		}
 
 		private async Task<byte[]> Fetch(string url)
