@@ -180,8 +180,7 @@ public class ButtonsTests : Scene
 			Engine.Frame();
 			Assert.Equal("MainMenu", Application.loadedLevelName);
 			Assert.Null(GameObject.Find("pLevels"));
-			Engine.Reset();
-			Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "SharpBrainTests", System.Guid.NewGuid().ToString("N"));
+			Restart();
 		}
 		MusicScene("Numbers");
 		Engine.LoadScene("Numbers", () => Hud(typeof(OnPlayButtons)));
@@ -324,8 +323,7 @@ public class ButtonsTests : Scene
 			Engine.Click("Menu/GoBack");
 			Engine.Run(0.2f);
 			Assert.Equal(0, Get<Animator>("Menu").GetInteger("Show"));
-			Engine.Reset();
-			Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "SharpBrainTests", System.Guid.NewGuid().ToString("N"));
+			Restart();
 		}
 	}
 

@@ -141,8 +141,7 @@ public class LevelFlowTests : Scene
 			Assert.Null(GameObject.Find("MenuSlider"));
 			Assert.Null(GameObject.Find("Start_Counter_Blue"));
 			Assert.True(Get<AudioSource>("Main Camera").mute);
-			Engine.Reset();
-			Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "SharpBrainTests", Guid.NewGuid().ToString("N"));
+			Restart();
 		}
 	}
 

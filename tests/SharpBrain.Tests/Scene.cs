@@ -31,6 +31,13 @@ public abstract class Scene : IDisposable
 		try { Directory.Delete(dir, true); } catch (IOException) { }
 	}
 
+	/// <summary>Starts the player afresh, as a new run with no saved preferences.</summary>
+	protected void Restart()
+	{
+		Engine.Reset();
+		Application.persistentDataPath = Path.Combine(dir, Guid.NewGuid().ToString("N"));
+	}
+
 	/// <summary>Creates the object at path ("A/B/C"), with its missing parents, and adds components.</summary>
 	protected GameObject Make(string path, params Type[] components)
 	{
