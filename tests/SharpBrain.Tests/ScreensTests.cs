@@ -141,7 +141,7 @@ public class ScreensTests : Scene
 		int port = new System.Random().Next(20000, 60000);
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		listener.Start();
-		Task server = Task.Run(() =>
+		Task.Run(() =>
 		{
 			while (listener.IsListening)
 			{
@@ -207,7 +207,6 @@ public class ScreensTests : Scene
 		{
 			Directory.SetCurrentDirectory(here);
 			listener.Stop();
-			server.Wait(1000);
 		}
 	}
 
