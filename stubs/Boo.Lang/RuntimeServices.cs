@@ -54,7 +54,6 @@ namespace Boo.Lang.Runtime
 		}
 
 		public static int UnboxInt32(object value) { return Convert.ToInt32(value, CultureInfo.InvariantCulture); }
-		public static int UnboxInt(object value) { return UnboxInt32(value); }
 		public static float UnboxSingle(object value) { return Convert.ToSingle(value, CultureInfo.InvariantCulture); }
 
 		private static bool IsNull(object o) { return o == null || !ToBool(o) && !(o is bool) && !IsNumber(o) && !(o is string); }

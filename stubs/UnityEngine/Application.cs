@@ -11,8 +11,8 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { WindowsEditor, WindowsPlayer, OSXEditor, OSXPlayer, LinuxPlayer, Android, IPhonePlayer, WebGLPlayer }
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = LandscapeLeft }
+	public enum RuntimePlatform { WindowsEditor, Android }
+	public enum ScreenOrientation { Portrait, LandscapeLeft }
 
 	public static class Application
 	{
@@ -20,7 +20,6 @@ namespace UnityEngine
 		public static string loadedLevelName = string.Empty;
 		public static RuntimePlatform platform = RuntimePlatform.WindowsEditor;
 		public static bool runInBackground;
-		public static int targetFrameRate = -1;
 		private static string persistent, data, streaming;
 
 		public static string persistentDataPath
@@ -40,70 +39,47 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width = 1024, height = 768;
 		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
 		public static int sleepTimeout;
-		public static bool autorotateToPortrait = true, autorotateToPortraitUpsideDown = true, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
 	}
 
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
-
-	public static class Debug
-	{
-		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogError(object message) { Console.Error.WriteLine(message); }
-	}
-
-	/// <summary>Preferences kept in a file under persistentDataPath, one "key\ttype\tvalue" a line.</summary>
+	/// <summary>Integer preferences kept in a file under persistentDataPath, one "key\tvalue" a line.</summary>
 	public static class PlayerPrefs
 	{
-		private static Dictionary<string, object> values;
+		private static Dictionary<string, int> values;
 		private static string file { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
 
 		internal static void Reload() { values = null; }
-		private static Dictionary<string, object> Values
+		private static Dictionary<string, int> Values
 		{
 			get
 			{
 				if (values != null) return values;
-				values = new Dictionary<string, object>();
+				values = new Dictionary<string, int>();
 				if (File.Exists(file))
-					foreach (string[] p in File.ReadAllLines(file).Select(l => l.Split('\t')).Where(p => p.Length == 3))
-						values[Uri.UnescapeDataString(p[0])] = p[1] == "i" ? int.Parse(p[2]) : p[1] == "f" ? float.Parse(p[2], System.Globalization.CultureInfo.InvariantCulture) : (object)Uri.UnescapeDataString(p[2]);
+					foreach (string[] p in File.ReadAllLines(file).Select(l => l.Split('\t')).Where(p => p.Length == 2))
+						values[Uri.UnescapeDataString(p[0])] = int.Parse(p[1]);
 				return values;
 			}
 		}
-		private static void Set(string key, object value) { Values[key] = value; Save(); }
-		public static void Save()
-		{
-			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllLines(file, Values.Select(p => Uri.EscapeDataString(p.Key) + "\t" + (p.Value is int ? "i\t" + p.Value : p.Value is float f ? "f\t" + f.ToString(System.Globalization.CultureInfo.InvariantCulture) : "s\t" + Uri.EscapeDataString((string)p.Value))));
-		}
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
-		public static void SetInt(string key, int value) { Set(key, value); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static void SetFloat(string key, float value) { Set(key, value); }
-		public static float GetFloat(string key) { return GetFloat(key, 0); }
-		public static float GetFloat(string key, float defaultValue) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-		public static void SetString(string key, string value) { Set(key, value); }
-		public static string GetString(string key) { return GetString(key, string.Empty); }
-		public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
+		public static void SetInt(string key, int value)
+		{
+			Values[key] = value;
+			Directory.CreateDirectory(Application.persistentDataPath);
+			File.WriteAllLines(file, Values.Select(p => Uri.EscapeDataString(p.Key) + "\t" + p.Value));
+		}
+		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out int v) ? v : defaultValue; }
 	}
 
 	/// <summary>A download: http and https through HttpClient, file paths and file://, and
 	/// jar:file://&lt;apk&gt;!/assets/&lt;name&gt; read from that zip. Other schemes end in an error.</summary>
-	public class WWW : IDisposable
+	public class WWW
 	{
 		private static readonly HttpClient http = new HttpClient();
 		private readonly Task<byte[]> task;
-		public string url { get; private set; }
-
 		public WWW(string url)
 		{
-			this.url = url;
 			// Local files, and schemes that can't be opened, are done at once; web downloads go on meanwhile.
 			task = url.StartsWith("http://") || url.StartsWith("https://") ? Task.Run(() => Fetch(url)) : Fetch(url);
 		}
@@ -150,20 +126,17 @@ namespace UnityEngine
 		public float progress { get { return isDone ? 1 : length > 0 ? (float)received / length : 0; } }
 		public string error { get { return task.IsFaulted ? task.Exception.GetBaseException().Message : null; } }
 		public byte[] bytes { get { return task.IsCompletedSuccessfully ? task.Result : new byte[0]; } }
-		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
-		public void Dispose() { }
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
 	}
 
-	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
+	public enum TouchScreenKeyboardType { Default }
 
 	public class TouchScreenKeyboard
 	{
 		/// <summary>The texts the keyboard was opened with, in order.</summary>
 		public static readonly List<string> Opened = new List<string>();
 		public string text;
-		public static TouchScreenKeyboard Open(string text) { Opened.Add(text); return new TouchScreenKeyboard { text = text }; }
-		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type) { return Open(text); }
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type) { Opened.Add(text); return new TouchScreenKeyboard { text = text }; }
 	}
 }
 
@@ -172,6 +145,5 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return Application.LoadLevelAsync(sceneName); }
-		public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
 	}
 }

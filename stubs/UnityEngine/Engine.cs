@@ -70,9 +70,7 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
 			foreach (MonoBehaviour b in Running().Where(b => !b.started).ToList())
-			{
-				if (!b.started && Alive(b) && b.enabled) { b.started = true; Guard(b, "Start"); }
-			}
+				if (Alive(b) && b.enabled) { b.started = true; Guard(b, "Start"); }
 			if (Time.timeScale > 0) foreach (MonoBehaviour b in Running().ToList()) if (Alive(b) && b.enabled && b.started) Guard(b, "FixedUpdate");
 			foreach (MonoBehaviour b in Running().ToList()) if (Alive(b) && b.enabled && b.started) Guard(b, "Update");
 			foreach (Coroutine c in coroutines.ToList()) if (!(c.waitingOn is WaitForEndOfFrame) && Ready(c)) Step(c);
@@ -114,7 +112,7 @@ namespace UnityEngine
 		internal static IEnumerable<GameObject> LiveObjects() { return objects.Where(o => !o.destroyed && !o.asset); }
 		private static IEnumerable<MonoBehaviour> Running()
 		{
-			return objects.Where(o => !o.destroyed && !o.asset && o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.awoken);
+			return LiveObjects().Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.awoken);
 		}
 		private static bool Alive(MonoBehaviour b) { return !b.destroyed && !b.gameObject.destroyed && b.gameObject.activeInHierarchy; }
 
@@ -129,9 +127,9 @@ namespace UnityEngine
 
 		internal static void ActiveChanged(GameObject go, bool active)
 		{
-			foreach (GameObject o in Subtree(go).ToList())
+			// A child that is inactive itself keeps its subtree out of the change.
+			foreach (GameObject o in Subtree(go, true).ToList())
 			{
-				if (o != go && !o.activeSelf) continue;
 				foreach (Component c in o.components.ToList())
 				{
 					if (!(c is MonoBehaviour b)) continue;
@@ -143,11 +141,12 @@ namespace UnityEngine
 
 		internal static void EnabledChanged(MonoBehaviour b, bool enabled) { b.Call(enabled ? "OnEnable" : "OnDisable"); }
 
-		private static IEnumerable<GameObject> Subtree(GameObject go)
+		private static IEnumerable<GameObject> Subtree(GameObject go, bool activeChildrenOnly = false)
 		{
 			yield return go;
 			foreach (Transform t in go.transform.children.ToList())
-				foreach (GameObject o in Subtree(t.gameObject)) yield return o;
+				if (!activeChildrenOnly || t.gameObject.activeSelf)
+					foreach (GameObject o in Subtree(t.gameObject, activeChildrenOnly)) yield return o;
 		}
 
 		internal static void QueueDestroy(Object obj, float at) { destroyQueue.Add(new KeyValuePair<Object, float>(obj, at)); }
@@ -258,14 +257,14 @@ namespace UnityEngine
 		}
 
 		/// <summary>Copies an object with its children and its components' field values, as Instantiate does.</summary>
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<object, object>();
 			GameObject copy = CloneTree(source, null, map);
 			copy.name = source.name + "(Clone)";
-			if (position.HasValue) copy.transform.position = position.Value;
-			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
 				CopyFields(pair.Key, pair.Value, map);
 			if (copy.activeInHierarchy) foreach (GameObject o in Subtree(copy).ToList()) if (o.activeInHierarchy) foreach (Component c in o.components.ToList()) Wake(c);
@@ -274,7 +273,7 @@ namespace UnityEngine
 
 		private static GameObject CloneTree(GameObject source, Transform parent, Dictionary<object, object> map)
 		{
-			var copy = new GameObject(source.name) { tag = source.tag, layer = source.layer };
+			var copy = new GameObject(source.name) { tag = source.tag };
 			copy.activeSelf_ = source.activeSelf_;
 			map[source] = copy;
 			map[source.transform] = copy.transform;
@@ -299,7 +298,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					bool serialized = engineType || (f.IsPublic && (f.Attributes & FieldAttributes.NotSerialized) == 0) || f.IsDefined(typeof(SerializeField), false);
+					bool serialized = engineType || (f.IsPublic && (f.Attributes & FieldAttributes.NotSerialized) == 0);
 					if (!serialized || f.Name.Contains("awoken") || f.Name.Contains("started")) continue;
 					object value = f.GetValue(from);
 					if (value is System.Array array && array.GetType().GetElementType() != null)
@@ -341,7 +340,6 @@ namespace UnityEngine
 		internal string scene;
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public bool allowSceneActivation = true;
 	}
 
 	public static class Time
@@ -351,7 +349,5 @@ namespace UnityEngine
 		public static float timeScale = 1;
 		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount;
-		public static float timeSinceLevelLoad { get { return time; } }
-		public static float realtimeSinceStartup { get { return time; } }
 	}
 }

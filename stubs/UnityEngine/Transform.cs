@@ -43,7 +43,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) { return Find(path); }
 
 		public Vector3 position
 		{
@@ -55,26 +54,17 @@ namespace UnityEngine
 			get { return parent_ == null ? localRotation : Quaternion.Euler(parent_.rotation.eulerAngles + localRotation.eulerAngles); }
 			set { localRotation = parent_ == null ? value : Quaternion.Euler(value.eulerAngles - parent_.rotation.eulerAngles); }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 lossyScale { get { return parent_ == null ? localScale : Vector3.Scale(parent_.lossyScale, localScale); } }
 
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo) { position += translation; }
-		public void Translate(float x, float y, float z) { position += new Vector3(x, y, z); }
-		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
+		public void Translate(Vector3 translation) { position += translation; }
 		public void Rotate(Vector3 eulers, Space relativeTo) { localEulerAngles = localEulerAngles + eulers; }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis * angle); }
-		public void Rotate(Vector3 axis, float angle, Space relativeTo) { Rotate(axis * angle); }
 		/// <summary>Turns the object about an axis through point, moving its position on the circle.</summary>
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			float rad = angle * Mathf.Deg2Rad * (axis.z >= 0 ? 1 : -1);
 			Vector3 d = position - point;
 			position = point + new Vector3(d.x * Mathf.Cos(rad) - d.y * Mathf.Sin(rad), d.x * Mathf.Sin(rad) + d.y * Mathf.Cos(rad), d.z);
-			Rotate(axis * angle);
+			Rotate(axis * angle, Space.Self);
 		}
-		public bool IsChildOf(Transform p) { return this == p || (parent_ != null && parent_.IsChildOf(p)); }
 	}
 }

@@ -17,7 +17,6 @@ namespace UnityScript.Lang
 		public int push(object value) { return Push(value); }
 		public void clear() { Clear(); }
 		public bool Contains(object value) { return InnerList.Contains(value); }
-		public int IndexOf(object value) { return InnerList.IndexOf(value); }
 		public void Remove(object value) { InnerList.Remove(value); }
 	}
 
