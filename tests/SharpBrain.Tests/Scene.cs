@@ -21,13 +21,20 @@ public abstract class Scene : IDisposable
 		Engine.Reset();
 		Application.persistentDataPath = dir;
 		PLevels.training = false;
+		ForgetDatabase();
+	}
+
+	/// <summary>Drops SharpBrain_DB's shared connection, as a restart of the game does.</summary>
+	protected static void ForgetDatabase()
+	{
 		typeof(SharpBrain_DB).GetField("conn", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
 	}
 
 	public void Dispose()
 	{
 		Engine.Reset();
-		Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+		ForgetDatabase();
 		try { Directory.Delete(dir, true); } catch (IOException) { }
 	}
 

@@ -16,8 +16,7 @@ public class SharpBrainDBTests : Scene
 		Assert.Null(SharpBrain_DB.GetLast10TimesScore("Logic"));
 		SharpBrain_DB.InsertScore("Logic", 7);
 
-		typeof(SharpBrain_DB).GetField("conn", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-		Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+		ForgetDatabase();
 		SharpBrain_DB.OpenDB("SharpBrain.db");
 		Assert.Equal(new[] { 7 }, SharpBrain_DB.GetLast10TimesScore("Logic"));
 	}
