@@ -177,6 +177,7 @@ public class Comp_OnPlayButtons : MonoBehaviour
 		}
 		else if (buttonName == "GoToMain")
 		{
+			Time.timeScale = 1f;
 			// "BrainCharts" is treated as part of the game even without a pLevels object.
 			if (GameObject.Find("pLevels") || Application.loadedLevelName == "BrainCharts")
 			{
@@ -236,6 +237,7 @@ public class Comp_OnPlayButtons : MonoBehaviour
 		}
 		else if (buttonName == "GameRules")
 		{
+			Time.timeScale = 1f;
 			if (GameObject.Find("pLevels"))
 			{
 				((PLevels)GameObject.Find("pLevels").GetComponent(typeof(PLevels))).SaveTimePlayed();

@@ -55,7 +55,8 @@ public class ButtonsTests : Scene
 		PLevels.training = true;
 		Get<PLevels>("pLevels").SetTimer();
 		Engine.Run(3);
-		Make("Loading", typeof(Animator));
+		Loading();
+		Engine.Click("HUD/Pause");
 		Engine.Click("HUD/GoToMain");
 		Engine.Run(1);
 		Assert.InRange(SPlayerPrefs.GetInt("SB_TimePlayed_Numbers"), 2, 4);
@@ -97,8 +98,11 @@ public class ButtonsTests : Scene
 		Get<PLevels>("pLevels").lvlsScore[0] = 7;
 		SPlayerPrefs.SetInt("TutoShown_Numbers", 21);
 		SPlayerPrefs.SetInt("TutoJustShown", 1);
+		GameObject hud = GameObject.Find("HUD");
+		Engine.Click("HUD/Pause");
 		Engine.Click("HUD/GameRules");
 		Engine.Run(1);
+		Assert.False(hud);
 		Assert.Equal(1, SPlayerPrefs.GetInt("TutoShown_Numbers"));
 		Assert.Equal(0, SPlayerPrefs.GetInt("TutoJustShown"));
 		Assert.Equal(0, Score);
