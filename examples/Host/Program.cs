@@ -87,10 +87,26 @@ void Frames(float seconds)
 Frames(1);
 if (GameObject.Find("IntroScreen/Intro")) Engine.Click("IntroScreen/Start");
 Frames(1);
-Engine.Click(GameObject.Find("Buttons/" + button) ?? GameObject.Find(button));
+GameObject pressed = GameObject.Find("Buttons/" + button) ?? GameObject.Find(button);
+if (!pressed || !pressed.GetComponent<SB_MainMenuButtons>())
+{
+	Console.Error.WriteLine("no button named " + button + "; the buttons are: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType(typeof(SB_MainMenuButtons)).Select(b => b.name)));
+	return 1;
+}
+
+// What the click showed: the panels whose Show parameter changed, and the objects made active.
+string Path(Transform t) => (t.parent ? Path(t.parent) + "/" : "") + t.name;
+IEnumerable<Transform> Tree(Transform t) => new[] { t }.Concat(t.Cast<Transform>().SelectMany(Tree));
+var panels = UnityEngine.Object.FindObjectsOfType(typeof(Animator)).Cast<Animator>().ToDictionary(a => a, a => a.GetInteger("Show"));
+var hidden = UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Select(t => t.root).Distinct().SelectMany(Tree).Where(t => !t.gameObject.activeSelf).ToList();
+Engine.Click(pressed);
 Frames(3);
 
 foreach (var t in last.Where(t => t.Value != shown[t.Key]))
 	Console.WriteLine(string.Join("/", new[] { t.Key.transform.parent?.parent?.parent, t.Key.transform.parent?.parent, t.Key.transform.parent, t.Key.transform }.Where(p => (object)p != null).Select(p => p.name)) + ": " + t.Value);
 foreach (string level in unlocked) Console.WriteLine("unlocked: " + level);
+foreach (var a in panels.Where(a => a.Key && a.Key.GetInteger("Show") != a.Value)) Console.WriteLine("Show " + Path(a.Key.transform) + ": " + a.Key.GetInteger("Show"));
+foreach (Transform t in hidden.Where(t => t && t.gameObject.activeSelf)) Console.WriteLine("active: " + Path(t));
+if (Engine.QuitCalled) Console.WriteLine("the game quit");
 Console.WriteLine("level: " + Application.loadedLevelName);
+return 0;

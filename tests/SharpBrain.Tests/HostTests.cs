@@ -23,6 +23,14 @@ public class HostTests : Scene
 	}
 
 	[Fact]
+	public void Exit_shows_the_exit_screen_and_quits()
+	{
+		string shown = Start("Exit");
+		Assert.Contains("active: Exit/Screen_Exit", shown);
+		Assert.Contains("the game quit", shown);
+	}
+
+	[Fact]
 	public void Training_unlocks_the_levels_that_reached_their_target_and_shows_the_stars()
 	{
 		SPlayerPrefs.SetInt("Numbers", 35);
