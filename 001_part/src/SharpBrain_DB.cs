@@ -68,6 +68,7 @@ public class SharpBrain_DB : MonoBehaviour {
 		// score becomes 10. The delete must run before the shift, or the old first score would end
 		// up at Nth 0.
 		if (reader.Read()) {
+			reader.Close();
 			// Delete the 1st Score
 			cmd = conn.CreateCommand();
 			AddCategoryParam(cmd, category);
@@ -80,6 +81,7 @@ public class SharpBrain_DB : MonoBehaviour {
 			cmd.CommandText = "INSERT INTO ScoreByCat VALUES(:category, 10, " + score + ")";
 			cmd.ExecuteNonQuery();
 		} else {
+			reader.Close();
 			// With fewer than ten scores, the new score is appended at the highest Nth plus one,
 			// so Nth stays a 1-based sequence.
 			cmd.CommandText = "SELECT MAX(Nth) as nth_max FROM ScoreByCat WHERE Category = :category";
@@ -95,6 +97,7 @@ public class SharpBrain_DB : MonoBehaviour {
 					"1, " +
 					score + ")";
 			}
+			reader.Close();
 			cmd.ExecuteNonQuery();
 		}
 
@@ -110,7 +113,8 @@ public class SharpBrain_DB : MonoBehaviour {
 		reader = cmd.ExecuteReader();
 		int count;
 		// Returns null rather than an empty array when the category has no scores.
-		if (!reader.Read() || (count = int.Parse(reader["c"].ToString())) == 0) { return null; }
+		if (!reader.Read() || (count = int.Parse(reader["c"].ToString())) == 0) { reader.Close(); return null; }
+		reader.Close();
 		result = new int[count];
 
 		cmd = conn.CreateCommand();
@@ -122,6 +126,7 @@ public class SharpBrain_DB : MonoBehaviour {
 		while (reader.Read()) {
 			result[++i] = int.Parse(reader["Score"].ToString());
 		}
+		reader.Close();
 
 		return result;
 	}
@@ -131,6 +136,8 @@ public class SharpBrain_DB : MonoBehaviour {
 		cmd.CommandText = "SELECT * FROM DoYouKnow ORDER BY RANDOM() LIMIT 1";
 		reader = cmd.ExecuteReader();
 		reader.Read();
-		return reader["Information"].ToString();
+		string msg = reader["Information"].ToString();
+		reader.Close();
+		return msg;
 	}
 }

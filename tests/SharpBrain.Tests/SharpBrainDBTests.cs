@@ -39,6 +39,24 @@ public class SharpBrainDBTests : Scene
 	}
 
 	[Fact]
+	public void Fetches_and_inserts_leave_the_database_unlocked()
+	{
+		SharpBrain_DB.OpenDB("SharpBrain.db");
+		using var other = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + Copy + ";Pooling=False;Default Timeout=1");
+		other.Open();
+		var lockAll = other.CreateCommand();
+		lockAll.CommandText = "BEGIN EXCLUSIVE; COMMIT";
+		SharpBrain_DB.DoYouKnowMsg();
+		lockAll.ExecuteNonQuery();
+		Assert.Null(SharpBrain_DB.GetLast10TimesScore("Logic"));
+		lockAll.ExecuteNonQuery();
+		for (int s = 1; s <= 11; s++) SharpBrain_DB.InsertScore("Logic", s);
+		lockAll.ExecuteNonQuery();
+		SharpBrain_DB.GetLast10TimesScore("Logic");
+		lockAll.ExecuteNonQuery();
+	}
+
+	[Fact]
 	public void On_Android_the_database_and_its_companions_are_unpacked_from_the_apk()
 	{
 		Application.platform = RuntimePlatform.Android;
