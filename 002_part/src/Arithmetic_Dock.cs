@@ -114,6 +114,7 @@ public class Arithmetic_Dock : MonoBehaviour {
 
 
 	public IEnumerator Correct () {
+		float tapTime = Time.time;
 
 		StartCoroutine(((PLevels)GameObject.Find("pLevels").GetComponent(typeof(PLevels))).UpdateScore("Correct"));
 
@@ -127,10 +128,10 @@ public class Arithmetic_Dock : MonoBehaviour {
 
 		// Elapsed time since NewTest is rated against the ascending thresholds, e.g. with {3, 6},
 		// 4.5 s rates "Slow".
-		if (Time.time - arithmetic.test_StartTime <= arithmetic.answerDegreesTime[0])
+		if (tapTime - arithmetic.test_StartTime <= arithmetic.answerDegreesTime[0])
         	correctDegree = (SpriteRenderer)correct.transform.Find("Quick").GetComponent(typeof(SpriteRenderer));
 		
-		else if (Time.time - arithmetic.test_StartTime <= arithmetic.answerDegreesTime[1])
+		else if (tapTime - arithmetic.test_StartTime <= arithmetic.answerDegreesTime[1])
         	correctDegree = (SpriteRenderer)correct.transform.Find("Slow").GetComponent(typeof(SpriteRenderer));
 		
 		else

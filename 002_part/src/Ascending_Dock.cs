@@ -35,6 +35,7 @@ public class Ascending_Dock : MonoBehaviour
 
 	public virtual IEnumerator OnMouseDown()
 	{
+		float tapTime = Time.time;
 		// Right only if this dock's colour is the next in order; a right tap hides the whole
 		// colour group.
 		if(tag == pDocksOrderByTag[k] as string)
@@ -55,8 +56,8 @@ public class Ascending_Dock : MonoBehaviour
 				yield return new WaitForSeconds(0.33f);
 				
 				//CORRECT TIME
-				if(Time.time - ascending.test_StartTime <= ascending.answerDegreesTime[0]) correctDegree = (SpriteRenderer)correct.transform.Find("Quick").GetComponent(typeof(SpriteRenderer));
-				else if(Time.time - ascending.test_StartTime <= ascending.answerDegreesTime[1]) correctDegree = (SpriteRenderer)correct.transform.Find("Slow").GetComponent(typeof(SpriteRenderer));
+				if(tapTime - ascending.test_StartTime <= ascending.answerDegreesTime[0]) correctDegree = (SpriteRenderer)correct.transform.Find("Quick").GetComponent(typeof(SpriteRenderer));
+				else if(tapTime - ascending.test_StartTime <= ascending.answerDegreesTime[1]) correctDegree = (SpriteRenderer)correct.transform.Find("Slow").GetComponent(typeof(SpriteRenderer));
 				else correctDegree = (SpriteRenderer)correct.transform.Find("VerySlow").GetComponent(typeof(SpriteRenderer));			
 				correctDegree.enabled = true;
 

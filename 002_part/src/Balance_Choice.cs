@@ -33,6 +33,7 @@ public class Balance_Choice : MonoBehaviour
 
     public virtual IEnumerator OnMouseDown()
     {
+        float tapTime = Time.time;
         // The blocker is enabled before the first yield so that further taps cannot start an
         // overlapping answer sequence while this one runs.
         playingBlocker.enabled = true;
@@ -54,11 +55,11 @@ public class Balance_Choice : MonoBehaviour
             correct.SetInteger("Show", 1);
             yield return new WaitForSeconds(0.33f);
 
-            // Elapsed time is measured after the 0.07 s flash and the 0.33 s wait. With thresholds
-            // of 2 and 5, a tap at 1.8 s is checked at about 2.2 s and rates Slow.
-            if (Time.time - balance.test_StartTime <= balance.answerDegreesTime[0])
+            // Elapsed time is measured at the tap, before the 0.07 s flash and the 0.33 s wait. With
+            // thresholds of 2 and 5, a tap at 1.8 s rates Quick.
+            if (tapTime - balance.test_StartTime <= balance.answerDegreesTime[0])
                 correctDegree = (SpriteRenderer)correct.transform.Find("Quick").GetComponent(typeof(SpriteRenderer));
-            else if (Time.time - balance.test_StartTime <= balance.answerDegreesTime[1])
+            else if (tapTime - balance.test_StartTime <= balance.answerDegreesTime[1])
                 correctDegree = (SpriteRenderer)correct.transform.Find("Slow").GetComponent(typeof(SpriteRenderer));
             else
                 correctDegree = (SpriteRenderer)correct.transform.Find("VerySlow").GetComponent(typeof(SpriteRenderer));

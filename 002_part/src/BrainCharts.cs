@@ -293,11 +293,11 @@ public class BrainCharts : MonoBehaviour
 			// the line is animated from left to right.
 			charts[1].Find((i + 1) + "").position = charts[1].Find(i + "").position;
 
-			// Moves at 10 units per second in 0.02 s steps. The 0.1 threshold keeps the point from
-			// overshooting back and forth, and the snap after the loop closes the remaining gap.
+			// Moves at 10 units per second in 0.02 s steps. A step never goes past the target, so the
+			// point can't overshoot back and forth, and the snap after the loop closes the remaining gap.
 			while(Vector3.Distance(pos, charts[1].Find((i + 1) + "").position) > 0.1f)	//Animation
 			{
-				charts[1].Find((i + 1) + "").position += (pos - charts[1].Find((i + 1) + "").position).normalized * Time.deltaTime * 10;
+				charts[1].Find((i + 1) + "").position += (pos - charts[1].Find((i + 1) + "").position).normalized * Mathf.Min(Time.deltaTime * 10, Vector3.Distance(pos, charts[1].Find((i + 1) + "").position));
 
 				// Offsetting by -forward draws the line in front of the chart sprites.
 				lr.SetPosition(1, charts[1].Find((i + 1) + "").position -Vector3.forward);	//similar to (charts[1].Find(i + "").position + charts[1].Find((i + 1) + "").position) / 2

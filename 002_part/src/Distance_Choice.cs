@@ -44,6 +44,7 @@ public class Distance_Choice : MonoBehaviour
     /// </summary>
     public virtual System.Collections.IEnumerator OnMouseDown()
     {
+        float tapTime = Time.time;
         ((Behaviour) playingBlocker).enabled = true;
         // The text is parsed back to a number, so the value shown is the one compared.
         if (UnityBuiltins.parseInt(txt.text) == dist)
@@ -55,12 +56,12 @@ public class Distance_Choice : MonoBehaviour
             bg.color = Color.black;
             correct.SetInteger("Show", 1);
             yield return new WaitForSeconds(0.33f);
-            // Elapsed time also includes the 0.07 and 0.33 second waits above.
-            if (Time.time - distance.test_StartTime <= distance.answerDegreesTime[0])
+            // Elapsed time is taken at the tap, so it leaves out the 0.07 and 0.33 second waits above.
+            if (tapTime - distance.test_StartTime <= distance.answerDegreesTime[0])
                 correctDegree =
                     (SpriteRenderer) ((Component) ((Component) correct).transform.Find("Quick")).GetComponent(
                         typeof (SpriteRenderer));
-            else if (Time.time - distance.test_StartTime <= distance.answerDegreesTime[1])
+            else if (tapTime - distance.test_StartTime <= distance.answerDegreesTime[1])
                 correctDegree =
                     (SpriteRenderer) ((Component) ((Component) correct).transform.Find("Slow")).GetComponent(
                         typeof (SpriteRenderer));

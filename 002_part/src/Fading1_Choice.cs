@@ -22,6 +22,7 @@ public class Fading1_Choice : MonoBehaviour {
 	}
 
 	public IEnumerator OnMouseDown () {
+		float tapTime = Time.time;
 		// Blocks further taps until the next test lifts the blocker again.
 		playingBlocker.enabled = true;
 
@@ -38,10 +39,10 @@ public class Fading1_Choice : MonoBehaviour {
 
 			yield return new WaitForSeconds (.33f);
 
-			// With thresholds 2 and 4, an answer after 3 seconds rates Slow; the time includes the
-			// 0.4 seconds of feedback already played.
-			if (Time.time - fading1.test_StartTime <= fading1.answerDegreesTime[0]) correctDegree = (SpriteRenderer)correct.transform.Find ("Quick").GetComponent (typeof(SpriteRenderer));
-			else if (Time.time - fading1.test_StartTime <= fading1.answerDegreesTime[1]) correctDegree = (SpriteRenderer)correct.transform.Find ("Slow").GetComponent (typeof(SpriteRenderer));
+			// With thresholds 2 and 4, an answer after 3 seconds rates Slow; the time is taken at the
+			// tap, before the 0.4 seconds of feedback.
+			if (tapTime - fading1.test_StartTime <= fading1.answerDegreesTime[0]) correctDegree = (SpriteRenderer)correct.transform.Find ("Quick").GetComponent (typeof(SpriteRenderer));
+			else if (tapTime - fading1.test_StartTime <= fading1.answerDegreesTime[1]) correctDegree = (SpriteRenderer)correct.transform.Find ("Slow").GetComponent (typeof(SpriteRenderer));
 			else correctDegree = (SpriteRenderer)correct.transform.Find ("VerySlow").GetComponent (typeof(SpriteRenderer));
 
 			correctDegree.enabled = true;

@@ -30,6 +30,7 @@ public class MagicRule_Choice : MonoBehaviour
 
 	public virtual IEnumerator OnMouseDown()
 	{
+		float tapTime = Time.time;
 		// Blocks further clicks while the feedback plays. The blocker stays enabled here, so
 		// whatever starts the next round must release it.
 		playingBlocker.enabled = true;
@@ -45,10 +46,10 @@ public class MagicRule_Choice : MonoBehaviour
 			pShape.enabled = true;
 			correct.SetInteger("Show", 1);
 			yield return new WaitForSeconds(0.33f);
-			// Elapsed time includes the 0.4 s of feedback waits above. With answerDegreesTime {2,
-			// 4}, a pick 2.6 s after the round started rates Slow.
-			if (Time.time - magicRule.test_StartTime <= magicRule.answerDegreesTime[0])  correctDegree = (SpriteRenderer) correct.transform.Find("Quick").GetComponent(typeof(SpriteRenderer));
-			else if (Time.time - magicRule.test_StartTime <= magicRule.answerDegreesTime[1])  correctDegree = (SpriteRenderer) correct.transform.Find("Slow").GetComponent(typeof(SpriteRenderer));
+			// Elapsed time is taken at the tap, before the 0.4 s of feedback waits above. With
+			// answerDegreesTime {2, 4}, a pick 2.6 s after the round started rates Slow.
+			if (tapTime - magicRule.test_StartTime <= magicRule.answerDegreesTime[0])  correctDegree = (SpriteRenderer) correct.transform.Find("Quick").GetComponent(typeof(SpriteRenderer));
+			else if (tapTime - magicRule.test_StartTime <= magicRule.answerDegreesTime[1])  correctDegree = (SpriteRenderer) correct.transform.Find("Slow").GetComponent(typeof(SpriteRenderer));
 			else correctDegree = (SpriteRenderer) correct.transform.Find("VerySlow").GetComponent(typeof(SpriteRenderer));
 			correctDegree.enabled = true;
 			yield return new WaitForSeconds(1f);

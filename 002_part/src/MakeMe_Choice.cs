@@ -25,6 +25,7 @@ public class MakeMe_Choice : MonoBehaviour {
 	}
 
 	public virtual IEnumerator OnMouseDown () {
+		float tapTime = Time.time;
 		// Blocks further taps for the whole feedback sequence. This handler never clears it again,
 		// so re-enabling input falls to whatever runs after NewTest.
 		playingBlocker.enabled = true;
@@ -38,10 +39,10 @@ public class MakeMe_Choice : MonoBehaviour {
 
 			correct.SetInteger("Show",1);
 			yield return new WaitForSeconds(0.33f);
-			// Elapsed time is measured after the 0.4 s of flash and animation delay. With limits
-			// of 3 and 6, a tap at 2.7 s is timed at 3.1 s and rates Slow.
-			if(Time.time - makeMe.test_StartTime <= makeMe.answerDegreesTime[0]) correctDegree = correct.transform.Find("Quick").GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
-			else if(Time.time - makeMe.test_StartTime <= makeMe.answerDegreesTime[1]) correctDegree = correct.transform.Find("Slow").GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+			// Elapsed time is measured at the tap, before the 0.4 s of flash and animation delay.
+			// With limits of 3 and 6, a tap at 2.7 s rates Quick.
+			if(tapTime - makeMe.test_StartTime <= makeMe.answerDegreesTime[0]) correctDegree = correct.transform.Find("Quick").GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+			else if(tapTime - makeMe.test_StartTime <= makeMe.answerDegreesTime[1]) correctDegree = correct.transform.Find("Slow").GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
 			else correctDegree = correct.transform.Find("VerySlow").GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
 			correctDegree.enabled = true;
 			yield return new WaitForSeconds(1);

@@ -36,6 +36,7 @@ public class MathArithProg_Dock : MonoBehaviour {
 	}
 
 	public virtual IEnumerator OnMouseDown () {
+		float tapTime = Time.time;
 		// Stops the same tile from counting twice. Reset re-enables every tile before the next
 		// test.
 		GetComponent<Collider2D>().enabled = false;
@@ -53,8 +54,8 @@ public class MathArithProg_Dock : MonoBehaviour {
 				yield return new WaitForSeconds(0.33f);
 				// Timing is read 0.33 s after the final tap, so that delay counts against the
 				// Quick and Slow limits.
-				if(Time.time - mathArithProgress.test_StartTime <= mathArithProgress.answerDegreesTime[0]) correctDegree = correct.transform.Find("Quick").GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
-				else if(Time.time - mathArithProgress.test_StartTime <= mathArithProgress.answerDegreesTime[1]) correctDegree = correct.transform.Find("Slow").GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+				if(tapTime - mathArithProgress.test_StartTime <= mathArithProgress.answerDegreesTime[0]) correctDegree = correct.transform.Find("Quick").GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+				else if(tapTime - mathArithProgress.test_StartTime <= mathArithProgress.answerDegreesTime[1]) correctDegree = correct.transform.Find("Slow").GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
 				else correctDegree = correct.transform.Find("VerySlow").GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
 				correctDegree.enabled = true;
 				yield return new WaitForSeconds(1);

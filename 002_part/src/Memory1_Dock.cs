@@ -28,6 +28,7 @@ public class Memory1_Dock : UnityEngine.MonoBehaviour
     }
     public virtual System.Collections.IEnumerator OnMouseDown()
     {
+        float tapTime = UnityEngine.Time.time;
         ((UnityEngine.Behaviour)(GetComponent<UnityEngine.Collider2D>())).enabled = false;
         // k is the index in pDocks of the spot expected next and is shared by every dock. It
         // starts at 1, so index 0 is never a tap target.
@@ -46,7 +47,7 @@ public class Memory1_Dock : UnityEngine.MonoBehaviour
                 // Rates the round by time since test_StartTime. answerDegreesTime[0] and [1] are
                 // inclusive upper bounds. With bounds 3 and 6, 4 s shows Slow and 7 s shows
                 // VerySlow.
-                if (!((UnityEngine.Time.time - memory1.test_StartTime) > memory1.answerDegreesTime[0])) correctDegree = ((UnityEngine.SpriteRenderer)(object)(((UnityEngine.Component)((UnityEngine.Component)correct).transform.Find((string)"Quick")).GetComponent(typeof(UnityEngine.SpriteRenderer)))); else if (!((UnityEngine.Time.time - memory1.test_StartTime) > memory1.answerDegreesTime[1])) correctDegree = ((UnityEngine.SpriteRenderer)(object)(((UnityEngine.Component)((UnityEngine.Component)correct).transform.Find((string)"Slow")).GetComponent(typeof(UnityEngine.SpriteRenderer)))); else correctDegree = ((UnityEngine.SpriteRenderer)(object)(((UnityEngine.Component)((UnityEngine.Component)correct).transform.Find((string)"VerySlow")).GetComponent(typeof(UnityEngine.SpriteRenderer))));
+                if (!((tapTime - memory1.test_StartTime) > memory1.answerDegreesTime[0])) correctDegree = ((UnityEngine.SpriteRenderer)(object)(((UnityEngine.Component)((UnityEngine.Component)correct).transform.Find((string)"Quick")).GetComponent(typeof(UnityEngine.SpriteRenderer)))); else if (!((tapTime - memory1.test_StartTime) > memory1.answerDegreesTime[1])) correctDegree = ((UnityEngine.SpriteRenderer)(object)(((UnityEngine.Component)((UnityEngine.Component)correct).transform.Find((string)"Slow")).GetComponent(typeof(UnityEngine.SpriteRenderer)))); else correctDegree = ((UnityEngine.SpriteRenderer)(object)(((UnityEngine.Component)((UnityEngine.Component)correct).transform.Find((string)"VerySlow")).GetComponent(typeof(UnityEngine.SpriteRenderer))));
                 ((UnityEngine.Renderer)correctDegree).enabled = true;
                 yield return new WaitForSeconds(1f);
                 ((UnityEngine.Renderer)correctDegree).enabled = false;

@@ -42,6 +42,7 @@ public class MissingTile_Choice : MonoBehaviour
 	}
 
 	public virtual IEnumerator OnMouseDown ()  {
+		float tapTime = Time.time;
 		if(((IList) pDocks).Contains(rend.sprite)) {
 			StartCoroutine(((PLevels) GameObject.Find("pLevels").GetComponent(typeof(PLevels))).UpdateScore("Correct"));
 			bg.color = Color.green;
@@ -65,9 +66,9 @@ public class MissingTile_Choice : MonoBehaviour
 				// Elapsed time since the puzzle began picks the rating: within
 				// answerDegreesTime[0] is Quick, within [1] is Slow, anything later VerySlow. With
 				// limits 5 and 10, a 7 second finish shows Slow.
-				if(Time.time - missingTile.test_StartTime <= missingTile.answerDegreesTime[0])
+				if(tapTime - missingTile.test_StartTime <= missingTile.answerDegreesTime[0])
 					correctDegree = (SpriteRenderer) correct.transform.Find("Quick").GetComponent(typeof(SpriteRenderer));
-				else if(Time.time - missingTile.test_StartTime <= missingTile.answerDegreesTime[1])
+				else if(tapTime - missingTile.test_StartTime <= missingTile.answerDegreesTime[1])
 					correctDegree = (SpriteRenderer) correct.transform.Find("Slow").GetComponent(typeof(SpriteRenderer));
 				else
 					correctDegree = (SpriteRenderer) correct.transform.Find("VerySlow").GetComponent(typeof(SpriteRenderer));

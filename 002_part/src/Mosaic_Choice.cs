@@ -34,6 +34,7 @@ rend=GetComponent<SpriteRenderer>();
 }
 
 public virtual IEnumerator OnMouseDown (){
+float tapTime = Time.time;
 // Correct only if this piece's sprite matches the one expected at the shared step k; every choice
 // reads and advances the same static k.
 if (rend.sprite==pDocks[k])
@@ -56,8 +57,8 @@ correct.SetInteger("Show",1);
 yield return new WaitForSeconds(0.33f);
 // Elapsed time since the test started picks the rating: within answerDegreesTime[0] is Quick,
 // within [1] Slow, otherwise VerySlow.
-if (Time.time-mosaic.test_StartTime<=mosaic.answerDegreesTime[0]) correctDegree= (correct.transform.Find("Quick").GetComponent<SpriteRenderer>());
-else if (Time.time-mosaic.test_StartTime<=mosaic.answerDegreesTime[1]) correctDegree= (correct.transform.Find("Slow").GetComponent<SpriteRenderer>());
+if (tapTime-mosaic.test_StartTime<=mosaic.answerDegreesTime[0]) correctDegree= (correct.transform.Find("Quick").GetComponent<SpriteRenderer>());
+else if (tapTime-mosaic.test_StartTime<=mosaic.answerDegreesTime[1]) correctDegree= (correct.transform.Find("Slow").GetComponent<SpriteRenderer>());
 else correctDegree= (correct.transform.Find("VerySlow").GetComponent<SpriteRenderer>());
 
 correctDegree.enabled=true;

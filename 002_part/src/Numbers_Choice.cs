@@ -28,6 +28,7 @@ public class Numbers_Choice : MonoBehaviour
 
     public virtual System.Collections.IEnumerator OnMouseDown()
     {
+        float tapTime = Time.time;
 
 
 
@@ -47,9 +48,9 @@ public class Numbers_Choice : MonoBehaviour
 
             // Rates the speed by the thresholds from Numbers.Animate: at or below the first is
             // Quick, at or below the second is Slow, otherwise VerySlow.
-            if (!(Time.time - numbers.test_StartTime > numbers.answerDegreesTime[0]))
+            if (!(tapTime - numbers.test_StartTime > numbers.answerDegreesTime[0]))
                 correctDegree = (SpriteRenderer)((Transform)correct.transform.Find("Quick")).GetComponent(typeof(SpriteRenderer));
-            else if (!(Time.time - numbers.test_StartTime > numbers.answerDegreesTime[1]))
+            else if (!(tapTime - numbers.test_StartTime > numbers.answerDegreesTime[1]))
                 correctDegree = (SpriteRenderer)((Transform)correct.transform.Find("Slow")).GetComponent(typeof(SpriteRenderer));
             else
                 correctDegree = (SpriteRenderer)((Transform)correct.transform.Find("VerySlow")).GetComponent(typeof(SpriteRenderer));

@@ -38,6 +38,7 @@ public class Order_Choice : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator OnMouseDown()
 	{
+		float tapTime = Time.time;
 		playingBlocker.enabled = true;
 		if (rend.sprite == sprite && rend.color == color)
 		{
@@ -50,7 +51,7 @@ public class Order_Choice : MonoBehaviour
 			// Elapsed time since the test started picks the badge: within answerDegreesTime[0]
 			// shows Quick, within [1] shows Slow, otherwise VerySlow. With 2 and 4, an answer
 			// after 3 seconds shows Slow.
-			if (Time.time - order.test_StartTime <= order.answerDegreesTime[0]) correctDegree = (SpriteRenderer)correct.transform.Find("Quick").GetComponent(typeof(SpriteRenderer)); else if (Time.time - order.test_StartTime <= order.answerDegreesTime[1]) correctDegree = (SpriteRenderer)correct.transform.Find("Slow").GetComponent(typeof(SpriteRenderer)); else correctDegree = (SpriteRenderer)correct.transform.Find("VerySlow").GetComponent(typeof(SpriteRenderer));
+			if (tapTime - order.test_StartTime <= order.answerDegreesTime[0]) correctDegree = (SpriteRenderer)correct.transform.Find("Quick").GetComponent(typeof(SpriteRenderer)); else if (tapTime - order.test_StartTime <= order.answerDegreesTime[1]) correctDegree = (SpriteRenderer)correct.transform.Find("Slow").GetComponent(typeof(SpriteRenderer)); else correctDegree = (SpriteRenderer)correct.transform.Find("VerySlow").GetComponent(typeof(SpriteRenderer));
 			correctDegree.enabled = true;
 			yield return new WaitForSeconds(1f);
 			correctDegree.enabled = false;

@@ -48,6 +48,7 @@ public class Reflection_Choice : MonoBehaviour
 
 	public virtual IEnumerator OnMouseDown()
 	{
+		float tapTime = Time.time;
 		((Behaviour)playingBlocker).enabled = true;
 		if (myAngle != -1)
 		{
@@ -62,11 +63,11 @@ public class Reflection_Choice : MonoBehaviour
 			yield return new WaitForSeconds(0.33f);
 			// If elapsed time ≤ answerDegreesTime[0] the grade is Quick, else if ≤ [1] Slow, else
 			// VerySlow. With 2 and 4, an answer at 3 s is Slow.
-			if (!(Time.time - reflection.test_StartTime > reflection.answerDegreesTime[0]))
+			if (!(tapTime - reflection.test_StartTime > reflection.answerDegreesTime[0]))
 			{
 				correctDegree = (SpriteRenderer)((Component)((Transform)((Component)correct).transform.Find("Quick"))).GetComponent(typeof(SpriteRenderer));
 			}
-			else if (!(Time.time - reflection.test_StartTime > reflection.answerDegreesTime[1]))
+			else if (!(tapTime - reflection.test_StartTime > reflection.answerDegreesTime[1]))
 			{
 				correctDegree = (SpriteRenderer)((Component)((Transform)((Component)correct).transform.Find("Slow"))).GetComponent(typeof(SpriteRenderer));
 			}

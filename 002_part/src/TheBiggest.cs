@@ -12,11 +12,11 @@ using UnityScript.Lang;
 /// </summary>
 [System.Serializable]
 public class TheBiggest_Dock : MonoBehaviour
-{Animator correct;Animator incorrect;SpriteRenderer correctDegree;Collider2D playingBlocker;TheBiggest theBiggest;TextMesh txt;public int myNum;public void  Start (){correct=(Animator)GameObject.Find("Correct").GetComponent(typeof(Animator));incorrect=(Animator)GameObject.Find("Incorrect").GetComponent(typeof(Animator));playingBlocker=(Collider2D)GameObject.Find("PlayingBlocker").GetComponent(typeof(Collider2D));theBiggest=(TheBiggest)GameObject.Find("TheBiggest").GetComponent(typeof(TheBiggest));txt=(TextMesh)GetComponent(typeof(TextMesh));}public new  IEnumerator  OnMouseDown (){playingBlocker.enabled=true;if ((myNum==theBiggest.max))
+{Animator correct;Animator incorrect;SpriteRenderer correctDegree;Collider2D playingBlocker;TheBiggest theBiggest;TextMesh txt;public int myNum;public void  Start (){correct=(Animator)GameObject.Find("Correct").GetComponent(typeof(Animator));incorrect=(Animator)GameObject.Find("Incorrect").GetComponent(typeof(Animator));playingBlocker=(Collider2D)GameObject.Find("PlayingBlocker").GetComponent(typeof(Collider2D));theBiggest=(TheBiggest)GameObject.Find("TheBiggest").GetComponent(typeof(TheBiggest));txt=(TextMesh)GetComponent(typeof(TextMesh));}public new  IEnumerator  OnMouseDown (){float tapTime=Time.time;playingBlocker.enabled=true;if ((myNum==theBiggest.max))
     {((Animator)GetComponent(typeof(Animator))).SetInteger("Show",0);if ((theBiggest.UpdateMax()==0))
-        {StartCoroutine(((PLevels)(GameObject.Find("pLevels").GetComponent(typeof(PLevels)))).UpdateScore("Correct"));correct.SetInteger("Show",1);yield return new WaitForSeconds(0.33f);if (!((Time.time-theBiggest.test_StartTime) > theBiggest.answerDegreesTime[0]))
+        {StartCoroutine(((PLevels)(GameObject.Find("pLevels").GetComponent(typeof(PLevels)))).UpdateScore("Correct"));correct.SetInteger("Show",1);yield return new WaitForSeconds(0.33f);if (!((tapTime-theBiggest.test_StartTime) > theBiggest.answerDegreesTime[0]))
                 {correctDegree=((SpriteRenderer)(((Transform)correct.transform.Find("Quick")).GetComponent(typeof(SpriteRenderer))));}
-            else if (!((Time.time-theBiggest.test_StartTime)>theBiggest.answerDegreesTime[1]))
+            else if (!((tapTime-theBiggest.test_StartTime)>theBiggest.answerDegreesTime[1]))
                 {correctDegree=((SpriteRenderer)(((Transform)correct.transform.Find("Slow")).GetComponent(typeof(SpriteRenderer))));}
             else
                 {correctDegree=((SpriteRenderer)(((Transform)correct.transform.Find("VerySlow")).GetComponent(typeof(SpriteRenderer))));}correctDegree.enabled=true;yield return new WaitForSeconds(1.0f);correctDegree.enabled=false;correct.SetInteger("Show",0);yield return new WaitForSeconds(0.33f);theBiggest.NewTest_();}

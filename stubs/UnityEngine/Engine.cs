@@ -33,6 +33,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToList()) go.destroyed = true;
 			objects.Clear(); asleep.Clear(); coroutines.Clear(); Errors.Clear(); destroyQueue.Clear(); loads.Clear(); OpenedURLs.Clear();
 			QuitCalled = false;
+			FrameTime = 0.02f;
 			Time.time = Time.deltaTime = 0; Time.timeScale = 1; Time.fixedDeltaTime = 0.02f; Time.frameCount = 0;
 			Application.loadedLevelName = string.Empty;
 			Application.platform = RuntimePlatform.WindowsEditor;

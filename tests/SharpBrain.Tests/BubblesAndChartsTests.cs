@@ -100,9 +100,12 @@ public class BubblesAndChartsTests : Scene
 		Assert.Null(GameObject.Find("Instructions"));
 	}
 
-	[Fact]
-	public void Brain_charts_grow_the_bars_page_through_the_last_scores_and_show_the_statistics()
+	[Theory]
+	[InlineData(0.02f)]
+	[InlineData(1 / 30f)]
+	public void Brain_charts_grow_the_bars_page_through_the_last_scores_and_show_the_statistics(float frameTime)
 	{
+		Engine.FrameTime = frameTime;
 		int[] allTime = { 12, 7, 0, 30, 3 };
 		for (int c = 0; c < 5; c++) SPlayerPrefs.SetInt("Score_AllTime_" + Categories[c], allTime[c]);
 		SPlayerPrefs.SetInt("SB_TimePlayed_Balance", 3725);

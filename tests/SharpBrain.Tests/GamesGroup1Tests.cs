@@ -114,9 +114,11 @@ public class GamesGroup1Tests : Scene
 		RunUntil(() => !Blocked);
 		Sprite heaviest = Get<Balance>("BalanceControl").heaviest;
 		Assert.Contains(BalanceChoices(), c => c.GetComponent<SpriteRenderer>().sprite == heaviest);
+		RunUntil(() => Time.time - Get<Balance>("BalanceControl").test_StartTime >= 1.8f);
 		Engine.Click(BalanceChoices().First(c => c.GetComponent<SpriteRenderer>().sprite == heaviest));
-		Engine.Run(0.1f);
+		Engine.Run(0.5f);
 		Assert.Equal(5, Score);
+		Assert.True(Get<SpriteRenderer>("Correct/Quick").enabled);
 		RunUntil(() => !Blocked);
 		heaviest = Get<Balance>("BalanceControl").heaviest;
 		Engine.Click(BalanceChoices().First(c => c.GetComponent<SpriteRenderer>().sprite != heaviest));

@@ -109,7 +109,7 @@ public abstract class Scene : IDisposable
 			Make("Music_Sound", typeof(AudioSource));
 			Make("PlayingBlocker", typeof(BoxCollider2D));
 			Make("Correct", typeof(Animator));
-			foreach (string degree in new[] { "Quick", "Slow", "VerySlow", "OK" }) Make("Correct/" + degree, typeof(SpriteRenderer));
+			foreach (string degree in new[] { "Quick", "Slow", "VerySlow", "OK" }) Make("Correct/" + degree, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().enabled = false;
 			Make("Incorrect", typeof(Animator));
 			Completed();
 			build();
