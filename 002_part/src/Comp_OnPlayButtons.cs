@@ -122,14 +122,14 @@ public class Comp_OnPlayButtons : MonoBehaviour
 			this.name = "Play";
 			// Pausing stops scaled time and enables the blocker so the board ignores taps.
 			Time.timeScale = 0f;
-			this.transform.root.Find("PlayingBlocker").GetComponent<Collider>().enabled = true;
+			this.transform.root.Find("PlayingBlocker").GetComponent<Collider2D>().enabled = true;
 		}
 		else if (buttonName == "Play")
 		{
 			((SpriteRenderer)this.GetComponent(typeof(SpriteRenderer))).sprite = this.pause;
 			this.name = "Pause";
 			Time.timeScale = 1f;
-			this.transform.root.Find("PlayingBlocker").GetComponent<Collider>().enabled = false;
+			this.transform.root.Find("PlayingBlocker").GetComponent<Collider2D>().enabled = false;
 		}
 		else if (buttonName == "SoundOn")
 		{
@@ -245,7 +245,7 @@ public class Comp_OnPlayButtons : MonoBehaviour
 			// Marks this scene's tutorial as seen so the reload starts the real game.
 			SPlayerPrefs.SetInt(RuntimeServices.op_Addition("TutoShown_", Application.loadedLevelName), 1);
 			SPlayerPrefs.SetInt("TutoJustShown", 0);
-			((PLevels)GameObject.Find("pLevels").GetComponent(typeof(PLevels))).ResetScore();
+			if (GameObject.Find("pLevels")) ((PLevels)GameObject.Find("pLevels").GetComponent(typeof(PLevels))).ResetScore();
 			this.StartCoroutine(PLevels.LoadScene(Application.loadedLevelName));
 		}
 		else if (buttonName == "ShowInstructions")

@@ -47,14 +47,14 @@ public class OnPlayButtons : MonoBehaviour
 			// A zero time scale freezes gameplay, and the blocker collider stops clicks reaching
 			// the board.
 			Time.timeScale = 0;
-			transform.root.Find("PlayingBlocker").GetComponent<Collider>().enabled = true;
+			transform.root.Find("PlayingBlocker").GetComponent<Collider2D>().enabled = true;
 		}
 		else if (o == "Play")
 		{
 			((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).sprite = pause;
 			name = "Pause";
 			Time.timeScale = 1f;
-			transform.root.Find("PlayingBlocker").GetComponent<Collider>().enabled = false;
+			transform.root.Find("PlayingBlocker").GetComponent<Collider2D>().enabled = false;
 		}
 		else if (o == "SoundOn")
 		{

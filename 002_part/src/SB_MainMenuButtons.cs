@@ -83,9 +83,10 @@ public class SB_MainMenuButtons : MonoBehaviour {
         string buttonName = name;
         if ((buttonName == "CompleteTest")) {
             k = 0;
-            // The queue is rebuilt on every press, so a previous run's levels never carry over.
-            // Only pLevels is cleared here, while targetedLvlsScore keeps being pushed to.
+            // The queue and its targets are rebuilt on every press, so a previous run's levels never
+            // carry over.
             pLevels.pLevels.Clear();
+            pLevels.targetedLvlsScore.Clear();
             // Levels are grouped in blocks of four (indices 0-3, 4-7, 8-11, 12-15, 16-19). For
             // each block only the first level below its target score is queued, then i jumps to
             // the block's last index so the loop's i++ moves on to the next block. Example: if

@@ -15,9 +15,9 @@ public class ButtonsTests : Scene
 		return go.AddComponent(script);
 	}
 
-	private void Hud(System.Type script, bool blocker3D = true)
+	private void Hud(System.Type script)
 	{
-		Make("HUD/PlayingBlocker", blocker3D ? typeof(BoxCollider) : typeof(BoxCollider2D));
+		Make("HUD/PlayingBlocker", typeof(BoxCollider2D));
 		foreach (string b in new[] { "Pause", "SoundOn", "MusicOn", "GoToMain", "Restart", "Ooops", "GameRules" })
 		{
 			Component c = Button(Make("HUD/" + b), script);
@@ -39,10 +39,10 @@ public class ButtonsTests : Scene
 
 		Engine.Click("HUD/Pause");
 		Assert.Equal(0, Time.timeScale);
-		Assert.True(Get<Collider>("HUD/PlayingBlocker").enabled);
+		Assert.True(Get<Collider2D>("HUD/PlayingBlocker").enabled);
 		Engine.Click("HUD/Play");
 		Assert.Equal(1, Time.timeScale);
-		Assert.False(Get<Collider>("HUD/PlayingBlocker").enabled);
+		Assert.False(Get<Collider2D>("HUD/PlayingBlocker").enabled);
 
 		Engine.Click("HUD/SoundOff");
 		Assert.False(Get<AudioSource>("Main Camera").mute);
@@ -108,6 +108,14 @@ public class ButtonsTests : Scene
 		Assert.Equal(0, Score);
 		Assert.Equal("Numbers", Application.loadedLevelName);
 
+		Restart();
+		Engine.LoadScene("OTD_Level2", () => { MainCamera(); Loading(); Make("Music_Sound", typeof(AudioSource)); Button<Comp_OnPlayButtons>(Make("GameRules")); });
+		GameObject rules = GameObject.Find("GameRules");
+		Engine.Click(rules);
+		Engine.Run(1);
+		Assert.False(rules);
+		Assert.Equal("OTD_Level2", Application.loadedLevelName);
+
 		Engine.LoadScene("Kids_Drawing", () =>
 		{
 			MainCamera();
@@ -154,7 +162,7 @@ public class ButtonsTests : Scene
 			var music = new GameObject("Music_Sound", typeof(AudioSource), typeof(MusicSound)).GetComponent<MusicSound>();
 			music.music = Enumerable.Range(0, 3).Select(i => new AudioClip("track" + i) { length = 1 }).ToArray();
 			music.playedMusic = new AudioClip[3];
-			foreach (System.Type t in more) Make("HUD/PlayingBlocker", typeof(BoxCollider), typeof(BoxCollider2D)).transform.parent.gameObject.AddComponent(t);
+			foreach (System.Type t in more) Make("HUD/PlayingBlocker", typeof(BoxCollider2D)).transform.parent.gameObject.AddComponent(t);
 		});
 	}
 
@@ -165,12 +173,14 @@ public class ButtonsTests : Scene
 		{
 			SPlayerPrefs.SetInt("SoundState", 1);
 			MusicScene("Numbers");
-			Engine.LoadScene("Numbers", () => { Hud(script, script == typeof(OnPlayButtons)); Make("Loading", typeof(SpriteRenderer), typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().enabled = false; Make("pLevels"); });
+			Engine.LoadScene("Numbers", () => { Hud(script); Make("Loading", typeof(SpriteRenderer), typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().enabled = false; Make("pLevels"); });
 			Engine.Run(0.5f);
 			Engine.Click("HUD/Pause");
 			Assert.Equal(0, Time.timeScale);
+			Assert.True(Get<Collider2D>("HUD/PlayingBlocker").enabled);
 			Engine.Click("HUD/Play");
 			Assert.Equal(1, Time.timeScale);
+			Assert.False(Get<Collider2D>("HUD/PlayingBlocker").enabled);
 			Engine.Click("HUD/SoundOn");
 			Assert.False(Get<MusicSound>("Music_Sound").enabled);
 			Assert.False(Get<AudioSource>("Music_Sound").isPlaying);

@@ -23,6 +23,8 @@ public class MenuTests : Scene
 
 		PLevels.training = true;
 		Assert.True(Engine.Click("Buttons/CompleteTest"));
+		Engine.Run(0.2f);
+		Assert.True(Engine.Click("Buttons/CompleteTest"));
 		Engine.Run(1.5f);
 		var pLevels = Get<PLevels>("pLevels");
 		Assert.Equal(new object[] { "MagicRule", "Colors", "Distance", "Arithmetic", "Arrows" }, pLevels.pLevels.Cast<object>());
