@@ -54,8 +54,9 @@ public class FastService : MonoBehaviour
         if (((System.Collections.CollectionBase)platesInUse).Count >= 3) yield break;
         Transform plate = null;
         // Slots are found by name, Order1 to Order4, and each must have an Animator with an
-        // integer "Show".
-        for (int ordrIndex = nextOrderIndex; ordrIndex <= 4; ordrIndex++)
+        // integer "Show". The scan starts at nextOrderIndex and wraps past 4 back to 1, so every
+        // slot is tried once.
+        for (int n = 0, ordrIndex = nextOrderIndex; n < 4; n++, ordrIndex = ordrIndex % 4 + 1)
         {
             if (((Animator)GameObject.Find("Order" + ordrIndex).GetComponent(typeof(Animator))).GetInteger("Show") == 0)
             {
@@ -92,14 +93,13 @@ public class FastService : MonoBehaviour
                 pointer.parent = order.Find("Order_/Timer");
                 ((Component)pointer).gameObject.SetActive(true);
                 // Moves the starting slot to the one after the slot just filled, wrapping 4 back
-                // to 1: 1→2, 2→3, 3→4, 4→1. The scan below still runs only from nextOrderIndex up
-                // to 4.
-                nextOrderIndex = nextOrderIndex % 4 + 1;
+                // to 1: 1→2, 2→3, 3→4, 4→1.
+                nextOrderIndex = ordrIndex % 4 + 1;
                 // One order per call. Leaving here keeps later free slots for later calls.
                 break;
             }
         }
-        // plate is still null if no slot from nextOrderIndex to 4 had Show == 0.
+        // plate is still null if no slot had Show == 0.
         if (tutorialMode)
         {
             StartCoroutine((System.Collections.IEnumerator)TutoMode(plate));
@@ -170,6 +170,7 @@ public class FastService : MonoBehaviour
             // The 0.25 second pauses between clicks let each step's result show before the next
             // click.
             yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Dock5").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+            yield return new WaitForSeconds(0.25f);
             // Count/1 and Count/2 choose how many of the item are taken. Fried_Egg and Sausage
             // take one. 2Fried_Eggs and Sausages take two.
             yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Count/1").GetComponent(typeof(FastService_Dock))).OnMouseDown());

@@ -71,9 +71,8 @@ public class FastService_Dock : MonoBehaviour
 				}
 			}
 			
-			// Speed uses fixedDeltaTime inside Update, so the sweep rate is tied to frame rate
-			// rather than elapsed time.
-			transform.RotateAround(transform.parent.position, Vector3.forward, Time.fixedDeltaTime * -rotSpeed);
+			// Speed uses the frame's deltaTime, so the sweep takes the same time at any frame rate.
+			transform.RotateAround(transform.parent.position, Vector3.forward, Time.deltaTime * -rotSpeed);
 		}
 	}
 
@@ -293,14 +292,15 @@ public class FastService_Dock : MonoBehaviour
 					GetComponent<TextMesh>().color = Color.yellow;
 					yield return new WaitForSeconds (0.1f);
 					GetComponent<TextMesh>().color = color;
-					// A digit name is parsed as the count to select; "0" clears the count and the
-					// dock highlight when the dock item is selected.
+					// A digit name is parsed as the count to select; "0" clears the count, the
+					// dock highlight and the selection when the dock item is selected.
 					if(name!="0")
 						SelectItem(int.Parse(name));
 					else if(sel[0]==currentDock.transform.GetChild(0))
 						{
 						itemCount  = 0;
 						sel[0].root.GetComponent<SpriteRenderer>().color = Color.white;
+						sel[0] = null;
 						}
 						count.SetActive(false);
 
@@ -321,12 +321,12 @@ public class FastService_Dock : MonoBehaviour
 
 	// Set the color of every item to white. (no selection is shown.)
 	public void UnSelectItem(){
-		// Station groups named Sliced_Tomatos are whitened child by child; dock items whiten the
-		// dock itself.
+		// Station groups, such as Sliced_Tomatos, are whitened child by child; dock items whiten
+		// the dock itself.
 		if(sel[0])
 		{
 			itemCount = 0;
-			if(sel[0].parent.name=="Sliced_Tomatos")
+			if(sel[0].parent != sel[0].root)
 			{
 				for(int i = 0; i < sel[0].parent.childCount; i++)
 					sel[0].parent.GetChild(i).GetComponent<SpriteRenderer>().color = Color.white;

@@ -205,12 +205,14 @@ public class GamesGroup1Tests : Scene
 			Make("Order" + o + "/Order_/Timer/PointerSP");
 		}
 		GameObject count = Make("Count");
-		foreach (string n in new[] { "1", "2" }) Make("Count/" + n, typeof(TextMesh), typeof(BoxCollider2D), typeof(FastService_Dock)).GetComponent<FastService_Dock>().count = count;
-		foreach (string dock in new[] { "Dock1", "Dock10" })
+		foreach (string n in new[] { "0", "1", "2" }) Make("Count/" + n, typeof(TextMesh), typeof(BoxCollider2D), typeof(FastService_Dock)).GetComponent<FastService_Dock>().count = count;
+		foreach (var (dock, item) in new[] { ("Dock1", "Apple"), ("Dock10", "Sausage"), ("Dock5", "Egg") })
 		{
 			Make(dock, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(FastService_Dock)).GetComponent<FastService_Dock>().count = count;
-			Make(dock + "/" + (dock == "Dock1" ? "Apple" : "Sausage"), typeof(SpriteRenderer));
+			Make(dock + "/" + item, typeof(SpriteRenderer));
 		}
+		Make("FryingPan", typeof(Animator), typeof(BoxCollider2D), typeof(FastService_Dock)).GetComponent<FastService_Dock>().count = count;
+		foreach (string cooked in new[] { "Fried_Egg", "2Fried_Eggs" }) Make("FryingPan/" + cooked).SetActive(false);
 		count.SetActive(false);
 		var service = Make<FastService>("FastService");
 		Make("FastService/Pointer", typeof(FastService_Dock)).SetActive(false);
@@ -228,8 +230,21 @@ public class GamesGroup1Tests : Scene
 	[Fact]
 	public void FastService_serves_a_plate_prepared_from_its_ingredient_and_count()
 	{
+		Engine.FrameTime = 1 / 30f;
 		Level("FastService", FastServiceScene);
 		RunUntil(() => Get<Animator>("Order1").GetInteger("Show") == 1 && GameObject.Find("Order1/Order_/Timer/Pointer(Clone)"));
+		float angle = Get<Transform>("Order1/Order_/Timer/Pointer(Clone)").localEulerAngles.z;
+		Engine.Run(1);
+		Assert.Equal(10, (angle - Get<Transform>("Order1/Order_/Timer/Pointer(Clone)").localEulerAngles.z + 360) % 360, 1);
+		foreach (string n in new[] { "1", "0" })
+		{
+			Engine.Click("Dock5");
+			Engine.Click("Count/" + n);
+			Engine.Run(0.2f);
+		}
+		Engine.Click("FryingPan");
+		Engine.Run(2);
+		Assert.False(GameObject.Find("FryingPan/2Fried_Eggs"));
 		Transform plate = Get<Transform>("Order1/Order_").Cast<Transform>().First(t => t.name.StartsWith("Plate_"));
 		Assert.NotEqual(string.Empty, Get<TextMesh>("Order1/Order_/Text").text);
 		bool two = plate.name == "Plate_Sausages";
@@ -249,6 +264,9 @@ public class GamesGroup1Tests : Scene
 
 		Level("FastService", () => { FastServiceScene(); Tutorial(); });
 		AnswersByItself();
+		foreach (int o in new[] { 2, 3, 4 }) Get<Animator>("Order" + o).SetInteger("Show", 1);
+		RunUntil(() => Get<Animator>("Order1").GetInteger("Show") == 1);
+		Assert.Empty(Engine.Errors);
 	}
 
 	private void LargestObjectScene()
