@@ -135,16 +135,16 @@ public class Distance : MonoBehaviour
             // Distractors lie within 210 of the answer, e.g. dist 340 gives 130..549.
             ans = UnityEngine.Random.Range(dist - 210, dist + 210);
             R = RuntimeServices.op_Addition(ans, "");
-            // Rejects a value equal to the previous text, and anything outside 1..999. With dist 0
-            // all three candidates are compared as text, so equal strings are skipped.
-            for (; (R == R_1) || (ans >= 1000) || (ans <= 0);)
+            // Rejects a value equal to the previous text or to the answer, and anything outside
+            // 1..999. With dist 0 all three candidates are compared as text, so equal strings are
+            // skipped.
+            for (; (R == R_1) || (ans == dist) || (ans >= 1000) || (ans <= 0);)
             {
                 ans = UnityEngine.Random.Range(dist - 210, dist + 210);
                 R = RuntimeServices.op_Addition(ans, "");
             }
             ((TextMesh) ((Component) choice).GetComponent(typeof(TextMesh))).text = R;
-            // Each distractor is compared only with the one before it, so the first distractor may
-            // repeat the answer only if drawn before this update.
+            // Each distractor is compared with the answer and with the one before it.
             R_1 = R;
         }
         return result;

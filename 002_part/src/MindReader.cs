@@ -271,7 +271,7 @@ public class MindReader : MonoBehaviour {
 			(GetComponent(typeof(SpriteRenderer))as SpriteRenderer).color = Color.gray;
 			yield return new WaitForSeconds(0.15f);
 			(GetComponent(typeof(SpriteRenderer))as SpriteRenderer).color = Color.white;	
-			msg1.sprite = messages[3];
+			msg2.sprite = messages[1];
 			(msg2.GetComponent(typeof(Animator))as Animator).SetInteger("Show", 1);
 			Camera.main.GetComponent<AudioSource>().PlayOneShot(trainingClick);
 			yield return new WaitForSeconds(0.3f);

@@ -144,8 +144,10 @@ public class PLevels : MonoBehaviour
 
 	public virtual void SaveTimePlayed()
 	{
-		// Adds the whole seconds since startTime to the stored total for the current scene.
+		// Adds the whole seconds since startTime to the stored total for the current scene, then
+		// counts from now, so time already saved is not added again.
 		SPlayerPrefs.SetInt("SB_TimePlayed_" + Application.loadedLevelName, (int)(SPlayerPrefs.GetInt("SB_TimePlayed_" + Application.loadedLevelName) + Time.time - startTime));
+		startTime = Time.time;
 	}
 
 	public virtual IEnumerator UpdateScore(string answer)
@@ -155,11 +157,11 @@ public class PLevels : MonoBehaviour
 		float wait = 0.33f;
 		int scoreInc = lvlScoreInc;
 		// "Correct_N" gives a custom increment N outside training; in training the base increment
-		// is kept.
+		// is kept. A "|noWait" tag after N still applies.
 		if (answer.Contains("Correct_"))
 		{
-			if (!training) scoreInc = int.Parse(answer.Substring(answer.IndexOf("_") + 1));
-			answer = "Correct";
+			if (!training) scoreInc = int.Parse(answer.Substring(answer.IndexOf("_") + 1).Split('|')[0]);
+			answer = "Correct" + (answer.Contains("|noWait") ? "|noWait" : string.Empty);
 		}
 		if (answer.Contains("|noWait"))
 		{
@@ -175,9 +177,9 @@ public class PLevels : MonoBehaviour
 		}
 		else
 		{
-			// A wrong answer subtracts two less than the increment, with a floor of 0. With an
-			// increment of 5, a score of 2 drops to 0.
-			lvlsScore[currentLevel] = lvlsScore[currentLevel] - (lvlScoreInc - 2);
+			// A wrong answer subtracts two less than the increment (nothing when that is below 0),
+			// with a floor of 0. With an increment of 5, a score of 2 drops to 0.
+			lvlsScore[currentLevel] = lvlsScore[currentLevel] - Mathf.Max(lvlScoreInc - 2, 0);
 			lvlsScore[currentLevel] = Mathf.Max(lvlsScore[currentLevel], 0);
 			yield return new WaitForSeconds(wait);
 			((AudioSource)Camera.main.GetComponent<AudioSource>()).PlayOneShot(wrongAnswer[UnityEngine.Random.Range(0, wrongAnswer.Length)]);

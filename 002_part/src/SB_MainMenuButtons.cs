@@ -318,6 +318,7 @@ public class SB_MainMenuButtons : MonoBehaviour {
                 ((Animator)transform.root.GetComponent(typeof(Animator))).SetInteger("Show", 0);
                 yield break;
             } else if ((buttonName == "ShowInstNextTime_Yes")) {
+                SPlayerPrefs.SetInt("SharpBrain_ShowInstNextTime", 1);
                 ((Animator)transform.root.GetComponent(typeof(Animator))).SetInteger("Show", 0);
                 yield break;
             }

@@ -49,7 +49,7 @@ public class Sequence : MonoBehaviour {
         // it.
         seq.push(this.r);
         subject.text = !(lang == "Ar") ? "Watch . . ." : "شاهد . . .";
-        // Each tile fades out then back in, about four steps of 0.06 s each way.
+        // Each tile fades out then back in, about five steps of 0.06 s each way.
         for (i = 0; i < seq.length; i++) {
             yield return StartCoroutine(this.Fade((SpriteRenderer)(((Transform)docks.Find("Dock" + seq[i])).GetComponent(typeof(SpriteRenderer))), "Out"));
             yield return StartCoroutine(this.Fade((SpriteRenderer)(((Transform)docks.Find("Dock" + seq[i])).GetComponent(typeof(SpriteRenderer))), "In"));
@@ -72,7 +72,7 @@ public class Sequence : MonoBehaviour {
     /// </summary>
     public virtual IEnumerator Fade(SpriteRenderer rend, string inout) {
         if (inout == "In") {
-            while (rend.color.a < 0.8f) {
+            while (rend.color.a < 1f) {
                 Color color = rend.color;
                 color.a = color.a + 0.2f;
                 rend.color = color;

@@ -21,8 +21,10 @@ public class PLevelsTests : Scene
 		Assert.Equal(2, pLevels.lvlsScore[0]);
 		pLevels.StartCoroutine(pLevels.UpdateScore("Incorrect"));
 		Assert.Equal(0, pLevels.lvlsScore[0]);
+		pLevels.StartCoroutine(pLevels.UpdateScore("Correct_4|noWait"));
+		Assert.Equal(4, pLevels.lvlsScore[0]);
 		Engine.Run(1);
-		Assert.Equal(1, SPlayerPrefs.GetInt("SB_CorrectAnswers"));
+		Assert.Equal(2, SPlayerPrefs.GetInt("SB_CorrectAnswers"));
 		Assert.Equal(2, SPlayerPrefs.GetInt("SB_WrongAnswers"));
 	}
 }
