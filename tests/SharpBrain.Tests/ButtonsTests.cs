@@ -26,6 +26,17 @@ public class ButtonsTests : Scene
 		}
 	}
 
+	/// <summary>Pause stops time and turns the HUD's blocker on; Play undoes both.</summary>
+	private static void PausesAndPlays()
+	{
+		Engine.Click("HUD/Pause");
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(Get<Collider2D>("HUD/PlayingBlocker").enabled);
+		Engine.Click("HUD/Play");
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(Get<Collider2D>("HUD/PlayingBlocker").enabled);
+	}
+
 	[Fact]
 	public void In_level_buttons_restore_pause_toggle_sound_and_music_and_leave_the_level()
 	{
@@ -37,12 +48,7 @@ public class ButtonsTests : Scene
 		Assert.True(Get<AudioSource>("Main Camera").mute);
 		Assert.False(Get<AudioSource>("Music_Sound").mute);
 
-		Engine.Click("HUD/Pause");
-		Assert.Equal(0, Time.timeScale);
-		Assert.True(Get<Collider2D>("HUD/PlayingBlocker").enabled);
-		Engine.Click("HUD/Play");
-		Assert.Equal(1, Time.timeScale);
-		Assert.False(Get<Collider2D>("HUD/PlayingBlocker").enabled);
+		PausesAndPlays();
 
 		Engine.Click("HUD/SoundOff");
 		Assert.False(Get<AudioSource>("Main Camera").mute);
@@ -175,12 +181,7 @@ public class ButtonsTests : Scene
 			MusicScene("Numbers");
 			Engine.LoadScene("Numbers", () => { Hud(script); Make("Loading", typeof(SpriteRenderer), typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().enabled = false; Make("pLevels"); });
 			Engine.Run(0.5f);
-			Engine.Click("HUD/Pause");
-			Assert.Equal(0, Time.timeScale);
-			Assert.True(Get<Collider2D>("HUD/PlayingBlocker").enabled);
-			Engine.Click("HUD/Play");
-			Assert.Equal(1, Time.timeScale);
-			Assert.False(Get<Collider2D>("HUD/PlayingBlocker").enabled);
+			PausesAndPlays();
 			Engine.Click("HUD/SoundOn");
 			Assert.False(Get<MusicSound>("Music_Sound").enabled);
 			Assert.False(Get<AudioSource>("Music_Sound").isPlaying);
