@@ -44,12 +44,12 @@ public class Balance : MonoBehaviour
 		
 	public virtual IEnumerator Start () {
 		choices = GameObject.Find ("Balance_Choices").transform;
-		categories.Push ((object)fruits);
-		categories.Push ((object)toons);
-		categories.Push ((object)coffee);
-		categories.Push ((object)animals);
-		categories.Push ((object)balls);
-		categories.Push ((object)studies);
+		categories.Push (fruits);
+		categories.Push (toons);
+		categories.Push (coffee);
+		categories.Push (animals);
+		categories.Push (balls);
+		categories.Push (studies);
 		playingBlocker = GameObject.Find ("PlayingBlocker").GetComponent<Collider2D>();
 		// The delay is skipped in tutorial mode so the first round shows at once.
 		if (!tutorialMode) yield return new WaitForSeconds (2.5f);
@@ -74,7 +74,7 @@ public class Balance : MonoBehaviour
 		}
 		else if (selected == cases[2])
 		{
-			((SpriteRenderer)((Component)balance[1].Find("Balance")).GetComponent(typeof(SpriteRenderer))).sprite = balanceEqu;
+			((SpriteRenderer)balance[1].Find("Balance").GetComponent(typeof(SpriteRenderer))).sprite = balanceEqu;
 			var y = balance[1].Find("Balance/Lightest").position.y;
 			var v = balance[1].Find("Balance/Heaviest").position;
 			v.y = y;
@@ -95,7 +95,7 @@ public class Balance : MonoBehaviour
 		}
 		else if (selected == cases[5])
 		{
-			((SpriteRenderer)((Component)balance[(int)side[1]].Find("Balance")).GetComponent(typeof(SpriteRenderer))).sprite = balanceEqu;
+			((SpriteRenderer)balance[(int)side[1]].Find("Balance").GetComponent(typeof(SpriteRenderer))).sprite = balanceEqu;
 			// Reads the y from balance[1] even though the scale being levelled is
 			// balance[side[1]].
 			var lightestY = balance[1].Find("Balance/Lightest").position.y;
@@ -136,11 +136,11 @@ public class Balance : MonoBehaviour
 		}
 		if (case3)
 		{
-			((SpriteRenderer)((Component)balance[index].Find("Balance/Lightest/Lightest_1_1")).GetComponent(typeof(SpriteRenderer))).sprite = heaviest;
+			((SpriteRenderer)balance[index].Find("Balance/Lightest/Lightest_1_1").GetComponent(typeof(SpriteRenderer))).sprite = heaviest;
 		}
 		else if (case4)
 		{
-			heaviest2 = ((SpriteRenderer)((Component)balance[index].Find("Balance/Heaviest/Heaviest_1_1")).GetComponent(typeof(SpriteRenderer))).sprite = lightest;
+			heaviest2 = ((SpriteRenderer)balance[index].Find("Balance/Heaviest/Heaviest_1_1").GetComponent(typeof(SpriteRenderer))).sprite = lightest;
 		}
 		else if (case6)
 		{
@@ -148,16 +148,16 @@ public class Balance : MonoBehaviour
 			{
 				// The Heaviest_n_1 path and the later loop depend on maxHeaviestCount from
 				// NewTest, which must be set before this branch runs.
-				heaviest = ((SpriteRenderer)((Component)balance[index].Find("Balance/Heaviest/Heaviest_" + maxHeaviestCount + "_1")).GetComponent(typeof(SpriteRenderer))).sprite = sprites[UnityEngine.Random.Range(0, sprites.Length)];
+				heaviest = ((SpriteRenderer)balance[index].Find("Balance/Heaviest/Heaviest_" + maxHeaviestCount + "_1").GetComponent(typeof(SpriteRenderer))).sprite = sprites[UnityEngine.Random.Range(0, sprites.Length)];
 			}
 			else
 			{
-				((SpriteRenderer)((Component)balance[index].Find("Balance/Heaviest/Heaviest_" + maxHeaviestCount + "_1")).GetComponent(typeof(SpriteRenderer))).sprite = heaviest;
+				((SpriteRenderer)balance[index].Find("Balance/Heaviest/Heaviest_" + maxHeaviestCount + "_1").GetComponent(typeof(SpriteRenderer))).sprite = heaviest;
 			}
 			i = 2;
 			while (i <= maxHeaviestCount)
 			{
-				((SpriteRenderer)((Component)balance[index].Find("Balance/Heaviest/Heaviest_" + maxHeaviestCount + "_" + i)).GetComponent(typeof(SpriteRenderer))).sprite = heaviest;
+				((SpriteRenderer)balance[index].Find("Balance/Heaviest/Heaviest_" + maxHeaviestCount + "_" + i).GetComponent(typeof(SpriteRenderer))).sprite = heaviest;
 				i++;
 			}
 		}
@@ -165,11 +165,11 @@ public class Balance : MonoBehaviour
 		{
 			if ((heaviest == null))
 			{
-				heaviest = ((SpriteRenderer)((Component)balance[index].Find("Balance/Heaviest/Heaviest_1_1")).GetComponent(typeof(SpriteRenderer))).sprite = sprites[UnityEngine.Random.Range(0, sprites.Length)];
+				heaviest = ((SpriteRenderer)balance[index].Find("Balance/Heaviest/Heaviest_1_1").GetComponent(typeof(SpriteRenderer))).sprite = sprites[UnityEngine.Random.Range(0, sprites.Length)];
 			}
 			else
 			{
-				((SpriteRenderer)((Component)balance[index].Find("Balance/Heaviest/Heaviest_1_1")).GetComponent(typeof(SpriteRenderer))).sprite = heaviest;
+				((SpriteRenderer)balance[index].Find("Balance/Heaviest/Heaviest_1_1").GetComponent(typeof(SpriteRenderer))).sprite = heaviest;
 			}
 		}
 		// Range's upper bound is exclusive for ints, so the count lies in
@@ -203,7 +203,7 @@ public class Balance : MonoBehaviour
 				{
 					lightests.Push(lightest);
 				}
-				((SpriteRenderer)((Component)balance[index].Find("Balance/Lightest/Lightest_" + lightestsCount + "_" + i)).GetComponent(typeof(SpriteRenderer))).sprite = lightest;
+				((SpriteRenderer)balance[index].Find("Balance/Lightest/Lightest_" + lightestsCount + "_" + i).GetComponent(typeof(SpriteRenderer))).sprite = lightest;
 				i++;
 			}
 		}
@@ -223,26 +223,26 @@ public class Balance : MonoBehaviour
 			{
 				if (!case3)
 				{
-					((SpriteRenderer)((Component)balance[index].Find("Balance/Lightest/Lightest_" + lightestsCount + "_" + i)).GetComponent(typeof(SpriteRenderer))).sprite = lightest;
+					((SpriteRenderer)balance[index].Find("Balance/Lightest/Lightest_" + lightestsCount + "_" + i).GetComponent(typeof(SpriteRenderer))).sprite = lightest;
 				}
 				else
 				{
-					((SpriteRenderer)((Component)balance[index].Find("Balance/Heaviest/Heaviest_" + lightestsCount + "_" + i)).GetComponent(typeof(SpriteRenderer))).sprite = lightest;
+					((SpriteRenderer)balance[index].Find("Balance/Heaviest/Heaviest_" + lightestsCount + "_" + i).GetComponent(typeof(SpriteRenderer))).sprite = lightest;
 				}
 				i++;
 			}
 		}
-		((Animator)((Component)balance[index]).GetComponent(typeof(Animator))).SetInteger("Show", 1);
+		((Animator)balance[index].GetComponent(typeof(Animator))).SetInteger("Show", 1);
 	}
 	
 	public virtual void SetChoices () {
 		// Row "Choice_n" holds n = lightests.length + 1 slots; the heaviest goes into a random
 		// slot from 1 to n, and the lightest items fill the remaining empty slots in order.
 		choice = choices.Find("Choice_" + (lightests.length + 1) + "_" + UnityEngine.Random.Range(1, lightests.length+2));
-		((SpriteRenderer)((Component)choice).GetComponent(typeof(SpriteRenderer))).sprite = heaviest;
-		((Component)choice).GetComponent<Collider2D>().enabled = true;
-		((SpriteRenderer)((Component)choice.Find("BG")).GetComponent(typeof(SpriteRenderer))).enabled = true;
-		theChoice = (Balance_Choice)((Component)choice).GetComponent(typeof(Balance_Choice));
+		((SpriteRenderer)choice.GetComponent(typeof(SpriteRenderer))).sprite = heaviest;
+		choice.GetComponent<Collider2D>().enabled = true;
+		((SpriteRenderer)choice.Find("BG").GetComponent(typeof(SpriteRenderer))).enabled = true;
+		theChoice = (Balance_Choice)choice.GetComponent(typeof(Balance_Choice));
 		i = 0;
 		while (i < lightests.length)
 		{
@@ -252,18 +252,18 @@ public class Balance : MonoBehaviour
 				choice = choices.Find("Choice_" + (lightests.length + 1) + "_" + j);
 				// A slot counts as free when it has no sprite, so the slot taken by heaviest is
 				// skipped.
-				if (!((SpriteRenderer)((Component)choice).GetComponent(typeof(SpriteRenderer))).sprite)
+				if (!((SpriteRenderer)choice.GetComponent(typeof(SpriteRenderer))).sprite)
 				{
-					((SpriteRenderer)((Component)choice).GetComponent(typeof(SpriteRenderer))).sprite = (Sprite)lightests[i];
-					((Component)choice).GetComponent<Collider2D>().enabled = true;
-					((SpriteRenderer)((Component)choice.Find("BG")).GetComponent(typeof(SpriteRenderer))).enabled = true;
+					((SpriteRenderer)choice.GetComponent(typeof(SpriteRenderer))).sprite = (Sprite)lightests[i];
+					choice.GetComponent<Collider2D>().enabled = true;
+					((SpriteRenderer)choice.Find("BG").GetComponent(typeof(SpriteRenderer))).enabled = true;
 					break;
 				}
 				j++;
 			}
 			i++;
 		}
-		((Animator)((Component)choices).GetComponent(typeof(Animator))).SetInteger("Show", 1);
+		((Animator)choices.GetComponent(typeof(Animator))).SetInteger("Show", 1);
 		Camera.main.GetComponent<AudioSource>().PlayOneShot(((GameCompleted)GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesShow);
 		// In tutorial mode the blocker stays on, so only the automatic choice below can answer.
 		if (!tutorialMode) playingBlocker.enabled = false;
@@ -275,10 +275,10 @@ public class Balance : MonoBehaviour
 		i = 0;
 		while (i < balance.Length)
 		{
-			((Animator)((Component)balance[i]).GetComponent(typeof(Animator))).SetInteger("Show", 0);
+			((Animator)balance[i].GetComponent(typeof(Animator))).SetInteger("Show", 0);
 			i++;
 		}
-		((Animator)((Component)choices).GetComponent(typeof(Animator))).SetInteger("Show", 0);
+		((Animator)choices.GetComponent(typeof(Animator))).SetInteger("Show", 0);
 		Camera.main.GetComponent<AudioSource>().PlayOneShot(((GameCompleted)GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesHide);
 		// Gives the hide animations one second before the objects are destroyed and rebuilt from
 		// prefabs.

@@ -48,14 +48,14 @@ public class Distance : MonoBehaviour
         scene = GameObject.Find("Scene").transform;
 
         sceneCut = (Animator)GameObject.Find("SceneCut").GetComponent(typeof(Animator));
-        pos1Txt = (TextMesh)((Component)scene.Find("Tom/Tom_Pos")).GetComponent(typeof(TextMesh));
-        pos2Txt = (TextMesh)((Component)scene.Find("Jerry/Jerry_Pos")).GetComponent(typeof(TextMesh));
+        pos1Txt = (TextMesh)scene.Find("Tom/Tom_Pos").GetComponent(typeof(TextMesh));
+        pos2Txt = (TextMesh)scene.Find("Jerry/Jerry_Pos").GetComponent(typeof(TextMesh));
 
         choices = GameObject.Find("Distance_Choices").transform;
         playingBlocker = GameObject.Find("PlayingBlocker").GetComponent<Collider2D>();
         distance_Choice =
-            (Distance_Choice)((Component) choices.Find("Choice_1")).GetComponent(typeof(Distance_Choice));
-        ((Behaviour) GameObject.Find("PlayingBlocker").GetComponent<Collider2D>()).enabled = true;
+            (Distance_Choice)choices.Find("Choice_1").GetComponent(typeof(Distance_Choice));
+        GameObject.Find("PlayingBlocker").GetComponent<Collider2D>().enabled = true;
         
         if (!tutorialMode) yield return new WaitForSeconds(2.5f);
         yield return StartCoroutine(NewTest());
@@ -75,29 +75,29 @@ public class Distance : MonoBehaviour
         // Integer overload, so the start position is a whole number from 0 to 1999.
         pos1 = UnityEngine.Random.Range(0, 2000);
         dist = dist/10*10;
-        ((Animator) ((Component) sceneCut).GetComponent(typeof(Animator))).SetInteger("Show", 0);
+        ((Animator)sceneCut.GetComponent(typeof(Animator))).SetInteger("Show", 0);
         yield return new WaitForSeconds(0.33f);
-        ((Animator) ((Component) scene).GetComponent(typeof(Animator))).SetInteger("Animate", 1);
-        ((Behaviour) ((Animator) ((Component) scene.Find("Tom/Tom")).GetComponent(typeof(Animator)))).enabled = true;
-        ((Behaviour) ((Animator) ((Component) scene.Find("Jerry/Jerry")).GetComponent(typeof(Animator)))).enabled = true;
+        ((Animator)scene.GetComponent(typeof(Animator))).SetInteger("Animate", 1);
+        ((Animator)scene.Find("Tom/Tom").GetComponent(typeof(Animator))).enabled = true;
+        ((Animator)scene.Find("Jerry/Jerry").GetComponent(typeof(Animator))).enabled = true;
         move = true;
         // The walkers move for two seconds, so pos1 rises by about 400 at 200 per second.
         yield return new WaitForSeconds(2);
         move = false;
-        ((Behaviour) ((Animator) ((Component) scene.Find("Tom/Tom")).GetComponent(typeof(Animator)))).enabled = false;
-        ((Behaviour) ((Animator) ((Component) scene.Find("Jerry/Jerry")).GetComponent(typeof(Animator)))).enabled = false;
+        ((Animator)scene.Find("Tom/Tom").GetComponent(typeof(Animator))).enabled = false;
+        ((Animator)scene.Find("Jerry/Jerry").GetComponent(typeof(Animator))).enabled = false;
         Transform theChoice = SetChoices();
 
         // Static so every choice compares against the same answer.
         Distance_Choice.dist = dist;
 
-        ((Animator) ((Component) choices).GetComponent(typeof(Animator))).SetInteger("Show", 1);
-        ((Component) Camera.main).GetComponent<AudioSource>().PlayOneShot(
+        ((Animator)choices.GetComponent(typeof(Animator))).SetInteger("Show", 1);
+        Camera.main.GetComponent<AudioSource>().PlayOneShot(
             ((GameCompleted) GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesShow);
         yield return new WaitForSeconds(0.33f);
         // In tutorial mode the blocker stays on so player input cannot interfere with the
         // automatic pick.
-        if (!tutorialMode)((Behaviour) playingBlocker).enabled = false;
+        if (!tutorialMode) playingBlocker.enabled = false;
         // Timing starts only once the choices are shown, so the speed rating excludes the
         // animation.
         test_StartTime = Time.time;
@@ -107,7 +107,7 @@ public class Distance : MonoBehaviour
     public virtual void ChoiceMouseDown(Transform theChoice)
     {
         StartCoroutine(
-            ((Distance_Choice) ((Component) theChoice).GetComponent(typeof(Distance_Choice))).OnMouseDown_());
+            ((Distance_Choice)theChoice.GetComponent(typeof(Distance_Choice))).OnMouseDown_());
     }
 
     /// <summary>
@@ -122,7 +122,7 @@ public class Distance : MonoBehaviour
         ans = default(int);
         // Range(1, 4) yields 1..3, matching Choice_1 to Choice_3.
         Transform result = choices.Find(RuntimeServices.op_Addition("Choice_", UnityEngine.Random.Range(1, 4)));
-        ((TextMesh) ((Component) result).GetComponent(typeof(TextMesh))).text =
+        ((TextMesh)result.GetComponent(typeof(TextMesh))).text =
             RuntimeServices.op_Addition(dist, "");
         R_1 = RuntimeServices.op_Addition(dist, "");
         for (i = 0; i < 2; i++)
@@ -130,7 +130,7 @@ public class Distance : MonoBehaviour
             choice = choices.Find(RuntimeServices.op_Addition("Choice_", UnityEngine.Random.Range(1, 4)));
             // Redraws until an empty slot is found; this needs Reset to have cleared all three
             // texts.
-            for (; !string.IsNullOrEmpty(((TextMesh) ((Component) choice).GetComponent(typeof(TextMesh))).text);)
+            for (; !string.IsNullOrEmpty(((TextMesh)choice.GetComponent(typeof(TextMesh))).text);)
                 choice = choices.Find(RuntimeServices.op_Addition("Choice_", UnityEngine.Random.Range(1, 4)));
             // Distractors lie within 210 of the answer, e.g. dist 340 gives 130..549.
             ans = UnityEngine.Random.Range(dist - 210, dist + 210);
@@ -143,7 +143,7 @@ public class Distance : MonoBehaviour
                 ans = UnityEngine.Random.Range(dist - 210, dist + 210);
                 R = RuntimeServices.op_Addition(ans, "");
             }
-            ((TextMesh) ((Component) choice).GetComponent(typeof(TextMesh))).text = R;
+            ((TextMesh)choice.GetComponent(typeof(TextMesh))).text = R;
             // Each distractor is compared with the answer and with the one before it.
             R_1 = R;
         }
@@ -169,20 +169,20 @@ public class Distance : MonoBehaviour
 
     public virtual System.Collections.IEnumerator Reset()
     {
-        ((Animator) ((Component) choices).GetComponent(typeof(Animator))).SetInteger("Show", 0);
-        ((Component) Camera.main).GetComponent<AudioSource>().PlayOneShot(
+        ((Animator)choices.GetComponent(typeof(Animator))).SetInteger("Show", 0);
+        Camera.main.GetComponent<AudioSource>().PlayOneShot(
             ((GameCompleted) GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesHide);
         yield return new WaitForSeconds(0.33f);
         // Empties all three texts so SetChoices can tell free slots apart.
         for (i = 0; i < 3; i++)
-            ((TextMesh) ((Component) choices.Find(RuntimeServices.op_Addition("Choice_", (i + 1)))).GetComponent(
+            ((TextMesh)choices.Find(RuntimeServices.op_Addition("Choice_", (i + 1))).GetComponent(
                 typeof(TextMesh))).text = null;
         move = false;
-        ((Animator) ((Component) sceneCut).GetComponent(typeof(Animator))).SetInteger("Show", 1);
+        ((Animator)sceneCut.GetComponent(typeof(Animator))).SetInteger("Show", 1);
         yield return new WaitForSeconds(0.33f);
-        ((Component) Camera.main).GetComponent<AudioSource>().PlayOneShot(
+        Camera.main.GetComponent<AudioSource>().PlayOneShot(
             ((GameCompleted) GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).trainingClick);
-        ((Animator) ((Component) scene).GetComponent(typeof(Animator))).SetInteger("Animate", 0);
+        ((Animator)scene.GetComponent(typeof(Animator))).SetInteger("Animate", 0);
         yield return new WaitForSeconds(0.2f);
     }
 

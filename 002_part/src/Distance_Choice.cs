@@ -35,7 +35,7 @@ public class Distance_Choice : MonoBehaviour
         incorrect = (Animator) GameObject.Find("Incorrect").GetComponent(typeof(Animator));
         playingBlocker = GameObject.Find("PlayingBlocker").GetComponent<Collider2D>();
         distance = (Distance) GameObject.Find("Distance").GetComponent(typeof(Distance));
-        bg = (SpriteRenderer) ((Component) transform.Find("BG")).GetComponent(typeof(SpriteRenderer));
+        bg = (SpriteRenderer)transform.Find("BG").GetComponent(typeof(SpriteRenderer));
         txt = (TextMesh) GetComponent(typeof(TextMesh));
     }
 
@@ -45,7 +45,7 @@ public class Distance_Choice : MonoBehaviour
     public virtual System.Collections.IEnumerator OnMouseDown()
     {
         float tapTime = Time.time;
-        ((Behaviour) playingBlocker).enabled = true;
+        playingBlocker.enabled = true;
         // The text is parsed back to a number, so the value shown is the one compared.
         if (UnityBuiltins.parseInt(txt.text) == dist)
         {
@@ -59,15 +59,15 @@ public class Distance_Choice : MonoBehaviour
             // Elapsed time is taken at the tap, so it leaves out the 0.07 and 0.33 second waits above.
             if (tapTime - distance.test_StartTime <= distance.answerDegreesTime[0])
                 correctDegree =
-                    (SpriteRenderer) ((Component) ((Component) correct).transform.Find("Quick")).GetComponent(
+                    (SpriteRenderer)correct.transform.Find("Quick").GetComponent(
                         typeof (SpriteRenderer));
             else if (tapTime - distance.test_StartTime <= distance.answerDegreesTime[1])
                 correctDegree =
-                    (SpriteRenderer) ((Component) ((Component) correct).transform.Find("Slow")).GetComponent(
+                    (SpriteRenderer)correct.transform.Find("Slow").GetComponent(
                         typeof (SpriteRenderer));
             else
                 correctDegree =
-                    (SpriteRenderer) ((Component) ((Component) correct).transform.Find("VerySlow")).GetComponent(
+                    (SpriteRenderer)correct.transform.Find("VerySlow").GetComponent(
                         typeof (SpriteRenderer));
             correctDegree.enabled = true;
             yield return new WaitForSeconds(1);

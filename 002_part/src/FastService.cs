@@ -41,9 +41,9 @@ public class FastService : MonoBehaviour
         }
         pLevels.SetTimer();
         // Opens orders until four are in use. Each NewTest call returns only after its own delay.
-        while (((System.Collections.CollectionBase)platesInUse).Count < 4)
+        while (platesInUse.Count < 4)
         {
-            yield return StartCoroutine((System.Collections.IEnumerator)NewTest());
+            yield return StartCoroutine(NewTest());
         }
     }
 
@@ -51,7 +51,7 @@ public class FastService : MonoBehaviour
     {
         // Stops once three orders are open, so NewTest never fills the fourth slot itself. After
         // the early exit it returns without the random delay.
-        if (((System.Collections.CollectionBase)platesInUse).Count >= 3) yield break;
+        if (platesInUse.Count >= 3) yield break;
         Transform plate = null;
         // Slots are found by name, Order1 to Order4, and each must have an Animator with an
         // integer "Show". The scan starts at nextOrderIndex and wraps past 4 back to 1, so every
@@ -61,37 +61,37 @@ public class FastService : MonoBehaviour
             if (((Animator)GameObject.Find("Order" + ordrIndex).GetComponent(typeof(Animator))).GetInteger("Show") == 0)
             {
                 Transform order = GameObject.Find("Order" + ordrIndex).transform;
-                int rnd = UnityEngine.Random.Range(0, ((System.Array)plates).Length);
+                int rnd = UnityEngine.Random.Range(0, plates.Length);
                 // Rerolls until a dish not already in platesInUse is picked, so two open orders
                 // never show the same dish. platesInUse holds names, so this relies on each prefab
                 // in plates having a distinct name.
-                while (RuntimeServices.op_Member(((UnityEngine.Object)plates[rnd]).name, platesInUse))
+                while (RuntimeServices.op_Member(plates[rnd].name, platesInUse))
                 {
-                    rnd = UnityEngine.Random.Range(0, ((System.Array)plates).Length);
+                    rnd = UnityEngine.Random.Range(0, plates.Length);
                 }
                 plate = UnityEngine.Object.Instantiate(plates[rnd], new Vector3(20f, 20f, 0f), Quaternion.identity);
                 plate.parent = order.Find("Order_");
-                ((UnityEngine.Object)plate).name = ((UnityEngine.Object)plates[rnd]).name;
+                plate.name = plates[rnd].name;
                 plate.localPosition = order.Find("Order_/PlateSP").localPosition;
                 // Each entry in texts must line up by index with plates. The Arabic comma
                 // separates menu lines, so "a،b،c" gives three lines under the dish.
                 string[] menu = texts[rnd].Split('،');
-                ((TextMesh)((Component)order.Find("Order_/Text")).GetComponent(typeof(TextMesh))).text = ArabicSupport.ArabicFixer.Fix(menu[0], false, false);
-                for (int i = 1; i < ((System.Array)menu).Length; i++)
+                ((TextMesh)order.Find("Order_/Text").GetComponent(typeof(TextMesh))).text = ArabicSupport.ArabicFixer.Fix(menu[0], false, false);
+                for (int i = 1; i < menu.Length; i++)
                 {
-                    ((TextMesh)((Component)order.Find("Order_/Text")).GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition(((TextMesh)((Component)order.Find("Order_/Text")).GetComponent(typeof(TextMesh))).text, ArabicSupport.ArabicFixer.Fix(RuntimeServices.op_Addition(Environment.NewLine, menu[i]), false, false));
+                    ((TextMesh)order.Find("Order_/Text").GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition(((TextMesh)order.Find("Order_/Text").GetComponent(typeof(TextMesh))).text, ArabicSupport.ArabicFixer.Fix(RuntimeServices.op_Addition(Environment.NewLine, menu[i]), false, false));
                 }
                 // Reserved only after the name is set. The dish stays excluded from later picks
                 // until ResetAndNewTest removes this name.
-                platesInUse.Add(((UnityEngine.Object)plate).name);
+                platesInUse.Add(plate.name);
                 ((Animator)GameObject.Find("Order" + ordrIndex).GetComponent(typeof(Animator))).SetInteger("Show", 1);
                 // The timer pointer is created half a second after the show animation starts.
                 yield return new WaitForSeconds(0.5f);
                 // The Pointer child of this object is the template. Each copy is positioned at the
                 // slot's PointerSP and parented under its Timer.
-                Transform pointer = (Transform)UnityEngine.Object.Instantiate(((Component)this).transform.Find("Pointer"), order.Find("Order_/Timer/PointerSP").position, Quaternion.identity);
+                Transform pointer = UnityEngine.Object.Instantiate(this.transform.Find("Pointer"), order.Find("Order_/Timer/PointerSP").position, Quaternion.identity);
                 pointer.parent = order.Find("Order_/Timer");
-                ((Component)pointer).gameObject.SetActive(true);
+                pointer.gameObject.SetActive(true);
                 // Moves the starting slot to the one after the slot just filled, wrapping 4 back
                 // to 1: 1→2, 2→3, 3→4, 4→1.
                 nextOrderIndex = ordrIndex % 4 + 1;
@@ -102,7 +102,7 @@ public class FastService : MonoBehaviour
         // plate is still null if no slot had Show == 0.
         if (tutorialMode)
         {
-            StartCoroutine((System.Collections.IEnumerator)TutoMode(plate));
+            StartCoroutine(TutoMode(plate));
         }
         // This wait keeps Start's fill loop from opening orders back to back. Each call that opens
         // a slot spaces the next one by 5.5 to 8 seconds.
@@ -123,7 +123,7 @@ public class FastService : MonoBehaviour
 
     public void /* method */ NewTest_()
     {
-        StartCoroutine((System.Collections.IEnumerator)NewTest());
+        StartCoroutine(NewTest());
     }
 
     public System.Collections.IEnumerator /* coroutine */ TutoMode(Transform plate)
@@ -141,7 +141,7 @@ public class FastService : MonoBehaviour
         int j = -1;
         for (int i = 0; i < plate.childCount; i++)
         {
-            if (((UnityEngine.Object)plate.GetChild(i)).name != "Plate")
+            if (plate.GetChild(i).name != "Plate")
             {
                 j = j + 1;
                 childs[j] = plate.GetChild(i);
@@ -149,9 +149,9 @@ public class FastService : MonoBehaviour
         }
         // Ingredients are prepared in child order, one after another, each finishing before the
         // next starts.
-        for (int i = 0; i < ((System.Array)childs).Length; i++)
+        for (int i = 0; i < childs.Length; i++)
         {
-            yield return StartCoroutine((System.Collections.IEnumerator)PrepareFood(((UnityEngine.Object)childs[i]).name, (FastService_Dock)((Component)plate).GetComponent(typeof(FastService_Dock))));
+            yield return StartCoroutine(PrepareFood(childs[i].name, (FastService_Dock)plate.GetComponent(typeof(FastService_Dock))));
         }
         // Opens the gate for the next waiting tutorial order.
         tutoModeState = true;
@@ -169,94 +169,94 @@ public class FastService : MonoBehaviour
         {
             // The 0.25 second pauses between clicks let each step's result show before the next
             // click.
-            yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Dock5").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+            yield return StartCoroutine(((FastService_Dock)GameObject.Find("Dock5").GetComponent(typeof(FastService_Dock))).OnMouseDown());
             yield return new WaitForSeconds(0.25f);
             // Count/1 and Count/2 choose how many of the item are taken. Fried_Egg and Sausage
             // take one. 2Fried_Eggs and Sausages take two.
-            yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Count/1").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+            yield return StartCoroutine(((FastService_Dock)GameObject.Find("Count/1").GetComponent(typeof(FastService_Dock))).OnMouseDown());
             yield return new WaitForSeconds(0.25f);
-            yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("FryingPan").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+            yield return StartCoroutine(((FastService_Dock)GameObject.Find("FryingPan").GetComponent(typeof(FastService_Dock))).OnMouseDown());
             yield return new WaitForSeconds(0.25f);
             // The cooked item is clicked on the pan by the same name as the ingredient, so the
             // child under FryingPan, Knife or Blender must be named like the plate's ingredient
             // child.
-            yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("FryingPan/Fried_Egg").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+            yield return StartCoroutine(((FastService_Dock)GameObject.Find("FryingPan/Fried_Egg").GetComponent(typeof(FastService_Dock))).OnMouseDown());
             yield return new WaitForSeconds(0.25f);
-            yield return StartCoroutine((System.Collections.IEnumerator)plate.OnMouseDown());
+            yield return StartCoroutine(plate.OnMouseDown());
         }
         else
         {
             if (dish == "2Fried_Eggs")
             {
-                yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Dock5").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                yield return StartCoroutine(((FastService_Dock)GameObject.Find("Dock5").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                 yield return new WaitForSeconds(0.25f);
-                yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Count/2").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                yield return StartCoroutine(((FastService_Dock)GameObject.Find("Count/2").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                 yield return new WaitForSeconds(0.25f);
-                yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("FryingPan").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                yield return StartCoroutine(((FastService_Dock)GameObject.Find("FryingPan").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                 yield return new WaitForSeconds(0.25f);
-                yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("FryingPan/2Fried_Eggs").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                yield return StartCoroutine(((FastService_Dock)GameObject.Find("FryingPan/2Fried_Eggs").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                 yield return new WaitForSeconds(0.25f);
-                yield return StartCoroutine((System.Collections.IEnumerator)plate.OnMouseDown());
+                yield return StartCoroutine(plate.OnMouseDown());
             }
             else
             {
                 if (dish == "Meat_Cooked")
                 {
-                    yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Dock3").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                    yield return StartCoroutine(((FastService_Dock)GameObject.Find("Dock3").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                     yield return new WaitForSeconds(0.25f);
-                    yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("FryingPan").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                    yield return StartCoroutine(((FastService_Dock)GameObject.Find("FryingPan").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                     yield return new WaitForSeconds(0.25f);
-                    yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("FryingPan/Meat_Cooked").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                    yield return StartCoroutine(((FastService_Dock)GameObject.Find("FryingPan/Meat_Cooked").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                     yield return new WaitForSeconds(0.25f);
-                    yield return StartCoroutine((System.Collections.IEnumerator)plate.OnMouseDown());
+                    yield return StartCoroutine(plate.OnMouseDown());
                 }
                 else
                 {
                     if (dish == "Cutted_Bread")
                     {
-                        yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Dock4").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                        yield return StartCoroutine(((FastService_Dock)GameObject.Find("Dock4").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                         yield return new WaitForSeconds(0.25f);
-                        yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Knife").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                        yield return StartCoroutine(((FastService_Dock)GameObject.Find("Knife").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                         yield return new WaitForSeconds(0.25f);
-                        yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Knife/Cutted_Bread").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                        yield return StartCoroutine(((FastService_Dock)GameObject.Find("Knife/Cutted_Bread").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                         yield return new WaitForSeconds(0.25f);
-                        yield return StartCoroutine((System.Collections.IEnumerator)plate.OnMouseDown());
+                        yield return StartCoroutine(plate.OnMouseDown());
                     }
                     else
                     {
                         if (dish == "Cutted_Apple")
                         {
-                            yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Dock1").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                            yield return StartCoroutine(((FastService_Dock)GameObject.Find("Dock1").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                             yield return new WaitForSeconds(0.25f);
-                            yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Knife").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                            yield return StartCoroutine(((FastService_Dock)GameObject.Find("Knife").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                             yield return new WaitForSeconds(0.25f);
-                            yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Knife/Cutted_Apple").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                            yield return StartCoroutine(((FastService_Dock)GameObject.Find("Knife/Cutted_Apple").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                             yield return new WaitForSeconds(0.25f);
-                            yield return StartCoroutine((System.Collections.IEnumerator)plate.OnMouseDown());
+                            yield return StartCoroutine(plate.OnMouseDown());
                         }
                         else
                         {
                             if (dish == "Sliced_Cheese")
                             {
-                                yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Dock9").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                yield return StartCoroutine(((FastService_Dock)GameObject.Find("Dock9").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                 yield return new WaitForSeconds(0.25f);
-                                yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Knife").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                yield return StartCoroutine(((FastService_Dock)GameObject.Find("Knife").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                 yield return new WaitForSeconds(0.25f);
-                                yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Knife/Sliced_Cheese").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                yield return StartCoroutine(((FastService_Dock)GameObject.Find("Knife/Sliced_Cheese").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                 yield return new WaitForSeconds(0.25f);
-                                yield return StartCoroutine((System.Collections.IEnumerator)plate.OnMouseDown());
+                                yield return StartCoroutine(plate.OnMouseDown());
                             }
                             else
                             {
                                 if (dish == "Sliced_Tomatos")
                                 {
-                                    yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Dock6").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                    yield return StartCoroutine(((FastService_Dock)GameObject.Find("Dock6").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                     yield return new WaitForSeconds(0.25f);
-                                    yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Knife").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                    yield return StartCoroutine(((FastService_Dock)GameObject.Find("Knife").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                     yield return new WaitForSeconds(0.25f);
-                                    yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Knife/Sliced_Tomatos").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                    yield return StartCoroutine(((FastService_Dock)GameObject.Find("Knife/Sliced_Tomatos").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                     yield return new WaitForSeconds(0.25f);
-                                    yield return StartCoroutine((System.Collections.IEnumerator)plate.OnMouseDown());
+                                    yield return StartCoroutine(plate.OnMouseDown());
                                 }
                                 else
                                 {
@@ -264,57 +264,57 @@ public class FastService : MonoBehaviour
                                     {
                                         // Sausages go straight from the count choice to the plate,
                                         // with no tool step.
-                                        yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Dock10").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                        yield return StartCoroutine(((FastService_Dock)GameObject.Find("Dock10").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                         yield return new WaitForSeconds(0.25f);
-                                        yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Count/2").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                        yield return StartCoroutine(((FastService_Dock)GameObject.Find("Count/2").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                         yield return new WaitForSeconds(0.25f);
-                                        yield return StartCoroutine((System.Collections.IEnumerator)plate.OnMouseDown());
+                                        yield return StartCoroutine(plate.OnMouseDown());
                                     }
                                     else
                                     {
                                         if (dish == "Sausage")
                                         {
-                                            yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Dock10").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                            yield return StartCoroutine(((FastService_Dock)GameObject.Find("Dock10").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                             yield return new WaitForSeconds(0.25f);
-                                            yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Count/1").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                            yield return StartCoroutine(((FastService_Dock)GameObject.Find("Count/1").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                             yield return new WaitForSeconds(0.25f);
-                                            yield return StartCoroutine((System.Collections.IEnumerator)plate.OnMouseDown());
+                                            yield return StartCoroutine(plate.OnMouseDown());
                                         }
                                         else
                                         {
                                             if (dish == "Juice_Lemon")
                                             {
-                                                yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Dock7").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                                yield return StartCoroutine(((FastService_Dock)GameObject.Find("Dock7").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                                 yield return new WaitForSeconds(0.25f);
-                                                yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Blender").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                                yield return StartCoroutine(((FastService_Dock)GameObject.Find("Blender").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                                 yield return new WaitForSeconds(0.25f);
-                                                yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Blender/Juice_Lemon").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                                yield return StartCoroutine(((FastService_Dock)GameObject.Find("Blender/Juice_Lemon").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                                 yield return new WaitForSeconds(0.25f);
-                                                yield return StartCoroutine((System.Collections.IEnumerator)plate.OnMouseDown());
+                                                yield return StartCoroutine(plate.OnMouseDown());
                                             }
                                             else
                                             {
                                                 if (dish == "Juice_Orange")
                                                 {
-                                                    yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Dock2").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                                    yield return StartCoroutine(((FastService_Dock)GameObject.Find("Dock2").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                                     yield return new WaitForSeconds(0.25f);
-                                                    yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Blender").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                                    yield return StartCoroutine(((FastService_Dock)GameObject.Find("Blender").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                                     yield return new WaitForSeconds(0.25f);
-                                                    yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Blender/Juice_Orange").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                                    yield return StartCoroutine(((FastService_Dock)GameObject.Find("Blender/Juice_Orange").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                                     yield return new WaitForSeconds(0.25f);
-                                                    yield return StartCoroutine((System.Collections.IEnumerator)plate.OnMouseDown());
+                                                    yield return StartCoroutine(plate.OnMouseDown());
                                                 }
                                                 else
                                                 {
                                                     if (dish == "Juice_Strawberry")
                                                     {
-                                                        yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Dock8").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                                        yield return StartCoroutine(((FastService_Dock)GameObject.Find("Dock8").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                                         yield return new WaitForSeconds(0.25f);
-                                                        yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Blender").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                                        yield return StartCoroutine(((FastService_Dock)GameObject.Find("Blender").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                                         yield return new WaitForSeconds(0.25f);
-                                                        yield return StartCoroutine((System.Collections.IEnumerator)((FastService_Dock)GameObject.Find("Blender/Juice_Strawberry").GetComponent(typeof(FastService_Dock))).OnMouseDown());
+                                                        yield return StartCoroutine(((FastService_Dock)GameObject.Find("Blender/Juice_Strawberry").GetComponent(typeof(FastService_Dock))).OnMouseDown());
                                                         yield return new WaitForSeconds(0.25f);
-                                                        yield return StartCoroutine((System.Collections.IEnumerator)plate.OnMouseDown());
+                                                        yield return StartCoroutine(plate.OnMouseDown());
                                                     }
                                                 }
                                             }

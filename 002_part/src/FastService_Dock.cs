@@ -112,9 +112,9 @@ public class FastService_Dock : MonoBehaviour
 			// second raw sprite.
 			int iCountInFryingPan = itemCount;
 			Transform[] freshFoods = new Transform[2];
-			freshFoods[0] = Instantiate(item, transform.position, Quaternion.identity) as Transform;
+			freshFoods[0] = Instantiate(item, transform.position, Quaternion.identity);
 			if(item.name=="Egg" && iCountInFryingPan == 2)
-				freshFoods[1] = Instantiate(item, transform.position, Quaternion.identity) as Transform;
+				freshFoods[1] = Instantiate(item, transform.position, Quaternion.identity);
 				
 				for(i = 0; i < 2; i++)
 				if(freshFoods[i])

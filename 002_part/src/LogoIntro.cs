@@ -52,7 +52,7 @@ public class LogoIntro : MonoBehaviour {
                     ((TextMesh)transform.Find("Text"+k).GetComponent(typeof(TextMesh))).text = string.Empty;
                     k++;
                }
-               ((AudioSource)GameObject.Find("Music_Sound").GetComponent<AudioSource>()).enabled = false;
+               GameObject.Find("Music_Sound").GetComponent<AudioSource>().enabled = false;
           }
      }
      
@@ -86,7 +86,7 @@ public class LogoIntro : MonoBehaviour {
 			((TextMesh)transform.Find("Text"+i).GetComponent(typeof(TextMesh))).text = string.Empty;
 		}
 
-          ((AudioSource)GameObject.Find("Music_Sound").GetComponent<AudioSource>()).enabled = true;
+          GameObject.Find("Music_Sound").GetComponent<AudioSource>().enabled = true;
 		
 		var rend = ((SpriteRenderer)transform.Find("BG").GetComponent(typeof(SpriteRenderer)));
 		// Alpha falls 0.05 per 0.02 s step, about 20 steps or roughly 0.4 s from full opacity.
@@ -161,7 +161,7 @@ public class LogoIntro : MonoBehaviour {
 		if( this.name == "Start" ) 
 		{
                ((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).color = Color.gray;
-               ((AudioSource)Camera.main.GetComponent<AudioSource>()).PlayOneShot(this.tap);
+               Camera.main.GetComponent<AudioSource>().PlayOneShot(this.tap);
                // Shows the grey pressed tint for 0.1 s before the panel switch.
                yield return new WaitForSeconds(0.1f);
                 ((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).color = Color.white;

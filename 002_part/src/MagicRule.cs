@@ -60,8 +60,8 @@ public class MagicRule : MonoBehaviour
 
 		((Animator)shapes.GetComponent(typeof(Animator))).SetInteger("Show", 1); 
 		yield return new WaitForSeconds(0.33f);
-		((Animator)choices.GetComponent(typeof(Animator))).SetInteger("Show", 1); 
-		((AudioSource)Camera.main.GetComponent<AudioSource>()).PlayOneShot(((GameCompleted)GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesShow); 
+		((Animator)choices.GetComponent(typeof(Animator))).SetInteger("Show", 1);
+		Camera.main.GetComponent<AudioSource>().PlayOneShot(((GameCompleted)GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesShow); 
 		// Shares the hidden answer with the choice buttons through a static field, after SetShapes
 		// has chosen it.
 		MagicRule_Choice.pShape = pShape;
@@ -178,8 +178,8 @@ public class MagicRule : MonoBehaviour
 	public virtual IEnumerator Reset() 
 	{
 		((Animator)shapes.GetComponent(typeof(Animator))).SetInteger("Show", 0); 
-		((Animator)choices.GetComponent(typeof(Animator))).SetInteger("Show", 0); 
-		((AudioSource)Camera.main.GetComponent<AudioSource>()).PlayOneShot(((GameCompleted)GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesHide); 
+		((Animator)choices.GetComponent(typeof(Animator))).SetInteger("Show", 0);
+		Camera.main.GetComponent<AudioSource>().PlayOneShot(((GameCompleted)GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesHide); 
 		yield return new WaitForSeconds(0.417f);
 		
 		// Brings back the shape hidden by the previous test once the hide animation has had 0.417

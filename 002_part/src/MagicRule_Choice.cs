@@ -23,7 +23,7 @@ public class MagicRule_Choice : MonoBehaviour
 		correct = (Animator) GameObject.Find("Correct").GetComponent(typeof(Animator));
 		incorrect = (Animator) GameObject.Find("Incorrect").GetComponent(typeof(Animator));
 		playingBlocker = GameObject.Find("PlayingBlocker").GetComponent<Collider2D>();
-		bg = (SpriteRenderer) ((Component) transform.Find("BG")).GetComponent(typeof(SpriteRenderer));
+		bg = (SpriteRenderer)transform.Find("BG").GetComponent(typeof(SpriteRenderer));
 		magicRule = (MagicRule) GameObject.Find("MagicRule").GetComponent(typeof(MagicRule));
 		rend = (SpriteRenderer) GetComponent(typeof(SpriteRenderer));
 	}

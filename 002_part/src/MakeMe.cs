@@ -29,8 +29,8 @@ public class MakeMe : MonoBehaviour
 	{
 		// Lookups depend on this object's name: "<name>Txt" under the parent, and "<name>_Choices"
 		// anywhere in the scene.
-		faceName = (TextMesh) ((Component) transform.parent.Find(((UnityEngine.Object) this).name + "Txt")).GetComponent(typeof(TextMesh));
-		choices = GameObject.Find(((UnityEngine.Object) this).name + "_Choices").transform;
+		faceName = (TextMesh)transform.parent.Find(this.name + "Txt").GetComponent(typeof(TextMesh));
+		choices = GameObject.Find(this.name + "_Choices").transform;
 		// In tutorial mode the blocker is left as is and there is no start delay, because the game
 		// answers itself.
 		if (!tutorialMode)
@@ -48,7 +48,7 @@ public class MakeMe : MonoBehaviour
 		index = UnityEngine.Random.Range(0, facesNames.Length);
 		// Both width tweaks apply only to the object named "MakeMe". The else binds to the inner
 		// if.
-		if (((UnityEngine.Object) this).name == "MakeMe") if (index == 2)
+		if (this.name == "MakeMe") if (index == 2)
 		{
 			var temp_scale = faceName.transform.localScale;
 			var temp_scale_x = 0.2261609f;
@@ -78,7 +78,7 @@ public class MakeMe : MonoBehaviour
 			if (!(bool) choice.sprite)
 			{
 				otherFace = faces[UnityEngine.Random.Range(0, faces.Length)];
-				while (RuntimeServices.op_Member((object) otherFace, (System.Collections.IList) choiceFaces)) otherFace = faces[UnityEngine.Random.Range(0, faces.Length)];
+				while (RuntimeServices.op_Member(otherFace, choiceFaces)) otherFace = faces[UnityEngine.Random.Range(0, faces.Length)];
 				choice.sprite = otherFace;
 				choice.GetComponent<Collider2D>().enabled = true;
 				choiceFaces.Push(choice.sprite);

@@ -15,7 +15,7 @@ public class MakeMe_Choice : MonoBehaviour {
 	public virtual void Start () {
 		// The MakeMe component lives on "MakeMe" only when this choice sits under the
 		// "MakeMe_Choices" root; every other root uses the one on "Expressions".
-		if((transform.root as Transform).name == "MakeMe_Choices") makeMe = GameObject.Find("MakeMe").GetComponent(typeof(MakeMe)) as MakeMe;
+		if(transform.root.name == "MakeMe_Choices") makeMe = GameObject.Find("MakeMe").GetComponent(typeof(MakeMe)) as MakeMe;
 		else makeMe = GameObject.Find("Expressions").GetComponent(typeof(MakeMe)) as MakeMe;
 		rend = GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
 		correct = GameObject.Find("Correct").GetComponent(typeof(Animator)) as Animator;

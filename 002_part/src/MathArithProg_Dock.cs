@@ -42,7 +42,7 @@ public class MathArithProg_Dock : MonoBehaviour {
 		GetComponent<Collider2D>().enabled = false;
 		if(UnityScript.Lang.UnityBuiltins.parseInt((GetComponent(typeof(TextMesh)) as TextMesh).text) == num) {
 			(root.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = mathArithProgress.clicked;
-			dockBGEff.position = new Vector3((root as Transform).position.x, (root as Transform).position.y, dockBGEff.position.z);
+			dockBGEff.position = new Vector3(root.position.x, root.position.y, dockBGEff.position.z);
 			(GameObject.Find("pLevels").GetComponent(typeof(PLevels)) as PLevels).PlayDockCorrectSnd();
 
 			// Only the last number in the sequence scores and ends the test. Earlier correct taps
@@ -109,8 +109,8 @@ public class MathArithProg_Dock : MonoBehaviour {
 	public virtual void Reset () {
 		var pDocks = mathArithProgress.docks;
 		for(var i=0; i<pDocks.Length; ++i) {
-			((pDocks[i] as Transform).transform.root.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = mathArithProgress.normal;
-			(pDocks[i] as Transform).GetComponent<Collider2D>().enabled = true;
+			(pDocks[i].transform.root.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = mathArithProgress.normal;
+			pDocks[i].GetComponent<Collider2D>().enabled = true;
 		}
 	}
 }

@@ -29,53 +29,53 @@ public class Memory1_Dock : UnityEngine.MonoBehaviour
     public virtual System.Collections.IEnumerator OnMouseDown()
     {
         float tapTime = UnityEngine.Time.time;
-        ((UnityEngine.Behaviour)(GetComponent<UnityEngine.Collider2D>())).enabled = false;
+        GetComponent<UnityEngine.Collider2D>().enabled = false;
         // k is the index in pDocks of the spot expected next and is shared by every dock. It
         // starts at 1, so index 0 is never a tap target.
-        if ((((UnityEngine.Component)this).transform  ==  pDocks[k]))
+        if ((this.transform  ==  pDocks[k]))
         {
-            ((UnityEngine.SpriteRenderer)(object)(((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.SpriteRenderer)))).sprite = ((Sprite)pDocksSprites[k]);
-            ((UnityEngine.SpriteRenderer)(object)(((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.SpriteRenderer)))).color = Color.white;
+            ((UnityEngine.SpriteRenderer)(object)(this.GetComponent(typeof(UnityEngine.SpriteRenderer)))).sprite = ((Sprite)pDocksSprites[k]);
+            ((UnityEngine.SpriteRenderer)(object)(this.GetComponent(typeof(UnityEngine.SpriteRenderer)))).color = Color.white;
             ((PLevels)(object)(GameObject.Find("pLevels").GetComponent(typeof(PLevels)))).PlayDockCorrectSnd();
             // Tapping the last index completes the sequence.
             if ((k  ==  (pDocks.length - 1)))
             {
-                ((UnityEngine.Behaviour)playingBlocker).enabled = true;
-                StartCoroutine(((PLevels)(object)(GameObject.Find("pLevels").GetComponent(typeof(PLevels)))).UpdateScore((string)"Correct"));
-                correct.SetInteger((string)"Show", 1);
+                playingBlocker.enabled = true;
+                StartCoroutine(((PLevels)(object)(GameObject.Find("pLevels").GetComponent(typeof(PLevels)))).UpdateScore("Correct"));
+                correct.SetInteger("Show", 1);
                 yield return new WaitForSeconds(0.33f);
                 // Rates the round by time since test_StartTime. answerDegreesTime[0] and [1] are
                 // inclusive upper bounds. With bounds 3 and 6, 4 s shows Slow and 7 s shows
                 // VerySlow.
-                if (!((tapTime - memory1.test_StartTime) > memory1.answerDegreesTime[0])) correctDegree = ((UnityEngine.SpriteRenderer)(object)(((UnityEngine.Component)((UnityEngine.Component)correct).transform.Find((string)"Quick")).GetComponent(typeof(UnityEngine.SpriteRenderer)))); else if (!((tapTime - memory1.test_StartTime) > memory1.answerDegreesTime[1])) correctDegree = ((UnityEngine.SpriteRenderer)(object)(((UnityEngine.Component)((UnityEngine.Component)correct).transform.Find((string)"Slow")).GetComponent(typeof(UnityEngine.SpriteRenderer)))); else correctDegree = ((UnityEngine.SpriteRenderer)(object)(((UnityEngine.Component)((UnityEngine.Component)correct).transform.Find((string)"VerySlow")).GetComponent(typeof(UnityEngine.SpriteRenderer))));
-                ((UnityEngine.Renderer)correctDegree).enabled = true;
+                if (!((tapTime - memory1.test_StartTime) > memory1.answerDegreesTime[0])) correctDegree = ((UnityEngine.SpriteRenderer)(object)(correct.transform.Find("Quick").GetComponent(typeof(UnityEngine.SpriteRenderer)))); else if (!((tapTime - memory1.test_StartTime) > memory1.answerDegreesTime[1])) correctDegree = ((UnityEngine.SpriteRenderer)(object)(correct.transform.Find("Slow").GetComponent(typeof(UnityEngine.SpriteRenderer)))); else correctDegree = ((UnityEngine.SpriteRenderer)(object)(correct.transform.Find("VerySlow").GetComponent(typeof(UnityEngine.SpriteRenderer))));
+                correctDegree.enabled = true;
                 yield return new WaitForSeconds(1f);
-                ((UnityEngine.Renderer)correctDegree).enabled = false;
-                correct.SetInteger((string)"Show", 0);
+                correctDegree.enabled = false;
+                correct.SetInteger("Show", 0);
                 yield return new WaitForSeconds(0.33f);
                 // Restores every spot's sprite, colour and collider and sets k back to 1 before
                 // the new test is built.
                 Reset();
                 yield return StartCoroutine(memory1.NewTest());
-                ((UnityEngine.Behaviour)playingBlocker).enabled = false;
+                playingBlocker.enabled = false;
             }
             else k++;
         }
         else
         {
-            StartCoroutine(((PLevels)(object)(GameObject.Find("pLevels").GetComponent(typeof(PLevels)))).UpdateScore((string)"Incorrect"));
-            ((UnityEngine.Behaviour)playingBlocker).enabled = true;
-            ((UnityEngine.SpriteRenderer)(object)(((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.SpriteRenderer)))).color = UnityEngine.Color.red;
-            incorrect.SetInteger((string)"Show", 1);
+            StartCoroutine(((PLevels)(object)(GameObject.Find("pLevels").GetComponent(typeof(PLevels)))).UpdateScore("Incorrect"));
+            playingBlocker.enabled = true;
+            ((UnityEngine.SpriteRenderer)(object)(this.GetComponent(typeof(UnityEngine.SpriteRenderer)))).color = UnityEngine.Color.red;
+            incorrect.SetInteger("Show", 1);
             yield return new WaitForSeconds(0.33f);
             // Together with the wait above this matches the correct path's 1.33 s before the
             // animation hides.
             yield return new WaitForSeconds(1f);
-            incorrect.SetInteger((string)"Show", 0);
+            incorrect.SetInteger("Show", 0);
             yield return new WaitForSeconds(0.33f);
             Reset();
             yield return StartCoroutine(memory1.NewTest());
-            ((UnityEngine.Behaviour)playingBlocker).enabled = false;
+            playingBlocker.enabled = false;
         }
     }
     public virtual System.Collections.IEnumerator OnMouseDown_(UnityScript.Lang.Array pDocks, int i)
@@ -102,7 +102,7 @@ public class Memory1_Dock : UnityEngine.MonoBehaviour
             UnityEngine.Transform item = array79[item79];
             ((UnityEngine.SpriteRenderer)(object)(item.GetComponent(typeof(UnityEngine.SpriteRenderer)))).sprite = memory1.normal;
             ((UnityEngine.SpriteRenderer)(object)(item.GetComponent(typeof(UnityEngine.SpriteRenderer)))).color = new Color(1, 0.766f, 0, 1);
-            ((UnityEngine.Behaviour)item.GetComponent<UnityEngine.Collider2D>()).enabled = true;
+            item.GetComponent<UnityEngine.Collider2D>().enabled = true;
         }
         // Must match the starting index used in Awake.
         k = 1;

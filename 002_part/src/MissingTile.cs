@@ -41,7 +41,7 @@ public class MissingTile : UnityEngine.MonoBehaviour
 	public virtual System.Collections.IEnumerator Start()
 	{
 		// The language depends only on whether an object named InArabic exists in the scene.
-		this.lang = !(bool)(UnityEngine.Object)UnityEngine.GameObject.Find("InArabic") ? "Eng" : "Ar";
+		this.lang = !(bool)UnityEngine.GameObject.Find("InArabic") ? "Eng" : "Ar";
 		this.subject = (UnityEngine.TextMesh)UnityEngine.GameObject.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Subject_", this.lang), "/Subject")).GetComponent(typeof(UnityEngine.TextMesh));
 		this.docks = UnityEngine.GameObject.Find("Docks/Docks").transform;
 		this.choices = UnityEngine.GameObject.Find("MissingTile_Choices").transform;
@@ -49,12 +49,12 @@ public class MissingTile : UnityEngine.MonoBehaviour
 		this.missingTile_Choice = (MissingTile_Choice)this.choices.Find("Choices_3/Choice_1").GetComponent(typeof(MissingTile_Choice));
 		this.i = 0;
 		// Snapshot the inspector limits before any test scales them. Reset copies these back.
-		for (; this.i < ((System.Array)this.answerDegreesTime).Length; this.i++)
-			this.answerDegreesTime_default.Push((object)this.answerDegreesTime[this.i]);
+		for (; this.i < this.answerDegreesTime.Length; this.i++)
+			this.answerDegreesTime_default.Push(this.answerDegreesTime[this.i]);
 		// Outside the tutorial, input opens 2.5 s after start. In the tutorial it stays blocked.
 		if (!this.tutorialMode) {
 			yield return new UnityEngine.WaitForSeconds(2.5f);
-			((UnityEngine.Behaviour)UnityEngine.GameObject.Find("PlayingBlocker").GetComponent<UnityEngine.Collider2D>()).enabled = false;
+			UnityEngine.GameObject.Find("PlayingBlocker").GetComponent<UnityEngine.Collider2D>().enabled = false;
 		}
 		// The level timer starts only after the first test is on screen.
 		yield return this.StartCoroutine(this.NewTest());
@@ -71,11 +71,11 @@ public class MissingTile : UnityEngine.MonoBehaviour
 		while (this.i <= this.docksCount) {
 			// sprites needs at least docksCount distinct entries, up to 6, or this retry never
 			// ends.
-			this.sprite = this.sprites[UnityEngine.Random.Range(0, ((System.Array)this.sprites).Length)];
-			while (Boo.Lang.Runtime.RuntimeServices.op_Member((object)this.sprite, (System.Collections.IList)this.pSprites))
-				this.sprite = this.sprites[UnityEngine.Random.Range(0, ((System.Array)this.sprites).Length)];
-			this.pSprites.Push((object)this.sprite);
-			((UnityEngine.SpriteRenderer)(object)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks_", (object)this.docksCount), "/Dock_"), (object)this.i)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprite;
+			this.sprite = this.sprites[UnityEngine.Random.Range(0, this.sprites.Length)];
+			while (Boo.Lang.Runtime.RuntimeServices.op_Member(this.sprite, this.pSprites))
+				this.sprite = this.sprites[UnityEngine.Random.Range(0, this.sprites.Length)];
+			this.pSprites.Push(this.sprite);
+			((UnityEngine.SpriteRenderer)(object)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks_", this.docksCount), "/Dock_"), this.i)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprite;
 			this.i++;
 		}
 		float widthCopy;
@@ -89,7 +89,7 @@ public class MissingTile : UnityEngine.MonoBehaviour
 		this.docks.parent.Find("Factory").localScale = newScale = factoryScale;
 		((UnityEngine.Animator)(object)this.docks.parent.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 1);
 		// Viewing time grows with the row: 4 tiles give 3.5 s, plus the 0.5 s below.
-		yield return new UnityEngine.WaitForSeconds((float)this.docksCount - 0.5f);
+		yield return new UnityEngine.WaitForSeconds(this.docksCount - 0.5f);
 		((UnityEngine.Animator)(object)this.docks.parent.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 2);
 		yield return new UnityEngine.WaitForSeconds(0.5f);
 		// At least one tile always remains. Rows of fewer than 4 lose one tile; longer rows lose 1
@@ -102,15 +102,15 @@ public class MissingTile : UnityEngine.MonoBehaviour
 		while (this.i < this.r) {
 			// Retrying on duplicates works because the row's sprites are distinct, so r different
 			// tiles are removed.
-			this.dock = ((UnityEngine.SpriteRenderer)(object)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks_", (object)this.docksCount), "/Dock_"), (object)UnityEngine.Random.Range(1, this.docksCount + 1))).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite;
-			while (Boo.Lang.Runtime.RuntimeServices.op_Member((object)this.dock, (System.Collections.IList)this.pDocks))
-				this.dock = ((UnityEngine.SpriteRenderer)(object)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks_", (object)this.docksCount), "/Dock_"), (object)UnityEngine.Random.Range(1, this.docksCount + 1))).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite;
-			this.pDocks.Push((object)this.dock);
+			this.dock = ((UnityEngine.SpriteRenderer)(object)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks_", this.docksCount), "/Dock_"), UnityEngine.Random.Range(1, this.docksCount + 1))).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite;
+			while (Boo.Lang.Runtime.RuntimeServices.op_Member(this.dock, this.pDocks))
+				this.dock = ((UnityEngine.SpriteRenderer)(object)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks_", this.docksCount), "/Dock_"), UnityEngine.Random.Range(1, this.docksCount + 1))).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite;
+			this.pDocks.Push(this.dock);
 			this.i++;
 		}
 		this.i = 1;
 		for (; this.i <= this.docksCount; this.i++)
-			((UnityEngine.SpriteRenderer)(object)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks_", (object)this.docksCount), "/Dock_"), (object)this.i)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = (UnityEngine.Sprite)null;
+			((UnityEngine.SpriteRenderer)(object)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks_", this.docksCount), "/Dock_"), this.i)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null;
 		this.i = 1;
 		while (this.i <= this.docksCount - this.r) {
 			MissingTile target = this;
@@ -118,15 +118,15 @@ public class MissingTile : UnityEngine.MonoBehaviour
 			if (!(picked is UnityEngine.Sprite))
 				picked = Boo.Lang.Runtime.RuntimeServices.Coerce(picked, typeof(UnityEngine.Sprite));
 			target.sprite = (UnityEngine.Sprite)picked;
-			while (Boo.Lang.Runtime.RuntimeServices.op_Member((object)this.sprite, (System.Collections.IList)this.pDocks) || Boo.Lang.Runtime.RuntimeServices.op_Member((object)this.sprite, (System.Collections.IList)this.new_pSprites)) {
+			while (Boo.Lang.Runtime.RuntimeServices.op_Member(this.sprite, this.pDocks) || Boo.Lang.Runtime.RuntimeServices.op_Member(this.sprite, this.new_pSprites)) {
 				MissingTile retryTarget = this;
 				object retryPicked = this.pSprites[UnityEngine.Random.Range(0, this.pSprites.length)];
 				if (!(retryPicked is UnityEngine.Sprite))
 					retryPicked = Boo.Lang.Runtime.RuntimeServices.Coerce(retryPicked, typeof(UnityEngine.Sprite));
 				retryTarget.sprite = (UnityEngine.Sprite)retryPicked;
 			}
-			((UnityEngine.SpriteRenderer)(object)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks_", (object)(this.docksCount - this.r)), "/Dock_"), (object)this.i)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprite;
-			this.new_pSprites.Push((object)this.sprite);
+			((UnityEngine.SpriteRenderer)(object)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks_", this.docksCount - this.r), "/Dock_"), this.i)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprite;
+			this.new_pSprites.Push(this.sprite);
 			this.i++;
 		}
 		yield return new UnityEngine.WaitForSeconds(0.5f);
@@ -135,18 +135,18 @@ public class MissingTile : UnityEngine.MonoBehaviour
 		var theChoices = this.SetChoices();
 		yield return new UnityEngine.WaitForSeconds(0.2f);
 		((UnityEngine.Animator)(object)this.choices.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 1);
-		((UnityEngine.Component)UnityEngine.Camera.main).GetComponent<UnityEngine.AudioSource>().PlayOneShot(((GameCompleted)(object)UnityEngine.GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesShow);
+		UnityEngine.Camera.main.GetComponent<UnityEngine.AudioSource>().PlayOneShot(((GameCompleted)(object)UnityEngine.GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesShow);
 		// This shares the same list object, so the Clear in Reset also empties what
 		// MissingTile_Choice sees.
 		MissingTile_Choice.pDocks = this.pDocks;
 		this.i = 0;
-		for (; this.i < ((System.Array)this.answerDegreesTime).Length; this.i++)
-			this.answerDegreesTime[this.i] = this.answerDegreesTime[this.i] * (float)this.pDocks.length;
+		for (; this.i < this.answerDegreesTime.Length; this.i++)
+			this.answerDegreesTime[this.i] = this.answerDegreesTime[this.i] * this.pDocks.length;
 		yield return new UnityEngine.WaitForSeconds(0.417f);
 		// In tutorial mode the blocker stays on, so the player cannot tap while the first choice
 		// is played automatically.
 		if (!this.tutorialMode)
-			((UnityEngine.Behaviour)this.playingBlocker).enabled = false;
+			this.playingBlocker.enabled = false;
 		// Answer timing starts here, once the choices are shown and input is open.
 		this.test_StartTime = UnityEngine.Time.time;
 		if (this.tutorialMode)
@@ -155,7 +155,7 @@ public class MissingTile : UnityEngine.MonoBehaviour
 
 	public virtual void ChoiceMouseDown(UnityEngine.Transform[] theChoices)
 	{
-		this.StartCoroutine(((MissingTile_Choice)((UnityEngine.Component)theChoices[0]).GetComponent(typeof(MissingTile_Choice))).OnMouseDown_(0, theChoices));
+		this.StartCoroutine(((MissingTile_Choice)theChoices[0].GetComponent(typeof(MissingTile_Choice))).OnMouseDown_(0, theChoices));
 	}
 
 	public virtual UnityEngine.Transform[] SetChoices()
@@ -163,22 +163,22 @@ public class MissingTile : UnityEngine.MonoBehaviour
 		// There are always at least two more slots than missing tiles, capped at 6. Since r is at
 		// most 4, rnd ranges from r+2 to 6, so r = 2 gives 4 to 6 slots.
 		this.rnd = UnityEngine.Random.Range(this.r + 2, 7);
-		((System.Collections.CollectionBase)this.new_pSprites).Clear();
-		UnityEngine.Transform[] Choices = new UnityEngine.Transform[((System.Collections.CollectionBase)this.pDocks).Count];
+		this.new_pSprites.Clear();
+		UnityEngine.Transform[] Choices = new UnityEngine.Transform[this.pDocks.Count];
 		this.i = 0;
 		while (this.i < this.pDocks.length) {
-			this.choice = this.choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choices_", (object)this.rnd), "/Choice_"), (object)UnityEngine.Random.Range(1, this.rnd + 1)));
+			this.choice = this.choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choices_", this.rnd), "/Choice_"), UnityEngine.Random.Range(1, this.rnd + 1)));
 			// A slot that already holds a removed sprite was filled this round, so another slot is
 			// drawn.
-			while (Boo.Lang.Runtime.RuntimeServices.op_Member((object)((UnityEngine.SpriteRenderer)(object)((UnityEngine.Component)this.choice).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite, (System.Collections.IList)this.pDocks))
-				this.choice = this.choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choices_", (object)this.rnd), "/Choice_"), (object)UnityEngine.Random.Range(1, this.rnd + 1)));
-			UnityEngine.SpriteRenderer choiceRenderer = (UnityEngine.SpriteRenderer)((UnityEngine.Component)this.choice).GetComponent(typeof(UnityEngine.SpriteRenderer));
+			while (Boo.Lang.Runtime.RuntimeServices.op_Member(((UnityEngine.SpriteRenderer)(object)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite, this.pDocks))
+				this.choice = this.choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choices_", this.rnd), "/Choice_"), UnityEngine.Random.Range(1, this.rnd + 1)));
+			UnityEngine.SpriteRenderer choiceRenderer = (UnityEngine.SpriteRenderer)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer));
 			object docked = this.pDocks[this.i];
 			if (!(docked is UnityEngine.Sprite))
 				docked = Boo.Lang.Runtime.RuntimeServices.Coerce(docked, typeof(UnityEngine.Sprite));
 			choiceRenderer.sprite = (UnityEngine.Sprite)docked;
-			((UnityEngine.Behaviour)((UnityEngine.Component)this.choice).GetComponent<UnityEngine.Collider2D>()).enabled = true;
-			((UnityEngine.Renderer)(UnityEngine.SpriteRenderer)((UnityEngine.Component)this.choice.Find("BG")).GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = true;
+			this.choice.GetComponent<UnityEngine.Collider2D>().enabled = true;
+			((UnityEngine.SpriteRenderer)this.choice.Find("BG").GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = true;
 			// Entry i holds the right answer for pDocks[i], so theChoices[0] is always a correct
 			// choice. The tutorial relies on this.
 			Choices[this.i] = this.choice;
@@ -186,23 +186,23 @@ public class MissingTile : UnityEngine.MonoBehaviour
 		}
 		this.i = 1;
 		while (this.i <= this.rnd) {
-			this.choice = this.choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choices_", (object)this.rnd), "/Choice_"), (object)this.i));
-			if (!(bool)(UnityEngine.Object)((UnityEngine.SpriteRenderer)(object)((UnityEngine.Component)this.choice).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite) {
-				this.sprite = this.sprites[UnityEngine.Random.Range(0, ((System.Array)this.sprites).Length)];
+			this.choice = this.choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choices_", this.rnd), "/Choice_"), this.i));
+			if (!(bool)((UnityEngine.SpriteRenderer)(object)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite) {
+				this.sprite = this.sprites[UnityEngine.Random.Range(0, this.sprites.Length)];
 				// Distractors are never a picture from the row, whether shown or removed, and
 				// never repeat. With 6 tiles, r = 1 and 6 slots, this needs 11 distinct sprites;
 				// with fewer, the loop never ends.
-				while (Boo.Lang.Runtime.RuntimeServices.op_Member((object)this.sprite, (System.Collections.IList)this.pSprites) || Boo.Lang.Runtime.RuntimeServices.op_Member((object)this.sprite, (System.Collections.IList)this.new_pSprites))
-					this.sprite = this.sprites[UnityEngine.Random.Range(0, ((System.Array)this.sprites).Length)];
-				this.new_pSprites.Push((object)this.sprite);
-				((UnityEngine.SpriteRenderer)(object)((UnityEngine.Component)this.choice).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprite;
-				((UnityEngine.Behaviour)((UnityEngine.Component)this.choice).GetComponent<UnityEngine.Collider2D>()).enabled = true;
-				((UnityEngine.Renderer)(UnityEngine.SpriteRenderer)((UnityEngine.Component)this.choice.Find("BG")).GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = true;
+				while (Boo.Lang.Runtime.RuntimeServices.op_Member(this.sprite, this.pSprites) || Boo.Lang.Runtime.RuntimeServices.op_Member(this.sprite, this.new_pSprites))
+					this.sprite = this.sprites[UnityEngine.Random.Range(0, this.sprites.Length)];
+				this.new_pSprites.Push(this.sprite);
+				((UnityEngine.SpriteRenderer)(object)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprite;
+				this.choice.GetComponent<UnityEngine.Collider2D>().enabled = true;
+				((UnityEngine.SpriteRenderer)this.choice.Find("BG").GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = true;
 			}
 			this.i++;
 		}
 		// For example, 4 slots give a background width of 1.88.
-		float bgWidth = (float)this.rnd * 0.47f;
+		float bgWidth = this.rnd * 0.47f;
 		UnityEngine.Vector3 bgScale = this.choices.Find("Choices_BG").localScale;
 		float xCopy;
 		bgScale.x = xCopy = bgWidth;
@@ -215,25 +215,25 @@ public class MissingTile : UnityEngine.MonoBehaviour
 	{
 		((UnityEngine.Animator)(object)this.docks.parent.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 0);
 		((UnityEngine.Animator)(object)this.choices.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 0);
-		((UnityEngine.Component)UnityEngine.Camera.main).GetComponent<UnityEngine.AudioSource>().PlayOneShot(((GameCompleted)(object)UnityEngine.GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesHide);
+		UnityEngine.Camera.main.GetComponent<UnityEngine.AudioSource>().PlayOneShot(((GameCompleted)(object)UnityEngine.GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesHide);
 		// Lists and sprites are cleared only after this delay, so the hide animation starts before
 		// tiles go blank.
 		yield return new UnityEngine.WaitForSeconds(0.417f);
-		((System.Collections.CollectionBase)this.pSprites).Clear();
-		((System.Collections.CollectionBase)this.pDocks).Clear();
-		((System.Collections.CollectionBase)this.new_pSprites).Clear();
+		this.pSprites.Clear();
+		this.pDocks.Clear();
+		this.new_pSprites.Clear();
 		this.i = 1;
 		// This uses docksCount and r from the previous test, so Reset has to run before NewTest
 		// draws new values. On the first run both are zero and nothing is cleared.
 		for (; this.i <= this.docksCount - this.r; this.i++)
-			((UnityEngine.SpriteRenderer)(object)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks_", (object)(this.docksCount - this.r)), "/Dock_"), (object)this.i)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = (UnityEngine.Sprite)null;
+			((UnityEngine.SpriteRenderer)(object)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks_", this.docksCount - this.r), "/Dock_"), this.i)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null;
 		this.i = 1;
-		for (; this.i <= this.rnd; ((UnityEngine.SpriteRenderer)(object)((UnityEngine.Component)this.choice).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = (UnityEngine.Sprite)null, ((UnityEngine.Behaviour)((UnityEngine.Component)this.choice).GetComponent<UnityEngine.Collider2D>()).enabled = false, ((UnityEngine.Renderer)(UnityEngine.SpriteRenderer)((UnityEngine.Component)this.choice.Find("BG")).GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = false, this.i++)
-			this.choice = this.choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choices_", (object)this.rnd), "/Choice_"), (object)this.i));
+		for (; this.i <= this.rnd; ((UnityEngine.SpriteRenderer)(object)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null, this.choice.GetComponent<UnityEngine.Collider2D>().enabled = false, ((UnityEngine.SpriteRenderer)this.choice.Find("BG").GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = false, this.i++)
+			this.choice = this.choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choices_", this.rnd), "/Choice_"), this.i));
 		yield return new UnityEngine.WaitForSeconds(0.667f);
 		this.i = 0;
-		for (; this.i < ((System.Array)this.answerDegreesTime).Length; this.i++)
-			this.answerDegreesTime[this.i] = System.Convert.ToSingle((object)this.answerDegreesTime_default[this.i]);
+		for (; this.i < this.answerDegreesTime.Length; this.i++)
+			this.answerDegreesTime[this.i] = System.Convert.ToSingle(this.answerDegreesTime_default[this.i]);
 	}
 
 	public virtual void Main()

@@ -33,7 +33,7 @@ public class MissingTile_Choice : MonoBehaviour
 		correct = (Animator) GameObject.Find("Correct").GetComponent(typeof(Animator));
 		incorrect = (Animator) GameObject.Find("Incorrect").GetComponent(typeof(Animator));
 
-		playingBlocker = ((Collider2D) GameObject.Find("PlayingBlocker").GetComponent<Collider2D>());
+		playingBlocker = GameObject.Find("PlayingBlocker").GetComponent<Collider2D>();
 		
 		missingTile = (MissingTile) GameObject.Find("MissingTile").GetComponent(typeof(MissingTile));
 		

@@ -105,10 +105,10 @@ public class Mosaic : MonoBehaviour
         for (i = 0; i < pDocks.length; i++)
         {
             choice = choices.Find("Choices_" + r + "/Choice_" + UnityEngine.Random.Range(1, r + 1));
-            while (RuntimeServices.op_Member(((SpriteRenderer)((Component)choice).GetComponent(typeof(SpriteRenderer))).sprite, pDocks)) choice = choices.Find("Choices_" + r + "/Choice_" + UnityEngine.Random.Range(1, r + 1));
-            ((SpriteRenderer)((Component)choice).GetComponent(typeof(SpriteRenderer))).sprite = ((Sprite)pDocks[i]);
-            ((Collider2D)((Component)choice).GetComponent<Collider2D>()).enabled=true;
-            ((SpriteRenderer)((Component)choice.Find("BG")).GetComponent(typeof(SpriteRenderer))).enabled = true;
+            while (RuntimeServices.op_Member(((SpriteRenderer)choice.GetComponent(typeof(SpriteRenderer))).sprite, pDocks)) choice = choices.Find("Choices_" + r + "/Choice_" + UnityEngine.Random.Range(1, r + 1));
+            ((SpriteRenderer)choice.GetComponent(typeof(SpriteRenderer))).sprite = ((Sprite)pDocks[i]);
+            choice.GetComponent<Collider2D>().enabled=true;
+            ((SpriteRenderer)choice.Find("BG").GetComponent(typeof(SpriteRenderer))).enabled = true;
         }
         Transform t = choices.Find("Choices_BG");
         Vector3 temp = t.localScale;
@@ -129,9 +129,9 @@ public class Mosaic : MonoBehaviour
         for (i = 0; i < pDocks.length; i++)
         {
             choice = choices.Find("Choices_" + r + "/Choice_" + (i + 1));
-            ((SpriteRenderer)((Component)choice).GetComponent(typeof(SpriteRenderer))).sprite = null;
-            ((Collider2D)((Component)choice).GetComponent<Collider2D>()).enabled = false;
-            ((SpriteRenderer)((Component)choice.Find("BG")).GetComponent(typeof(SpriteRenderer))).enabled = false;
+            ((SpriteRenderer)choice.GetComponent(typeof(SpriteRenderer))).sprite = null;
+            choice.GetComponent<Collider2D>().enabled = false;
+            ((SpriteRenderer)choice.Find("BG").GetComponent(typeof(SpriteRenderer))).enabled = false;
         }
         pDocks.Clear();
         // r is 0 only before the first round, when no dock row has been filled yet and there is no

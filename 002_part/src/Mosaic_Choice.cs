@@ -109,7 +109,7 @@ StartCoroutine(DockMouseDown1());
 public virtual IEnumerator DockMouseDown1 (){
 yield return new WaitForSeconds(0.4f);
 // Finds the choice whose sprite is expected next and picks it, chaining picks until the row ends.
-for (var i=0; i<((System.Collections.CollectionBase)pDocks).Count; i++)
+for (var i=0; i< pDocks.Count; i++)
 if (((transform.parent.Find("Choice_"+(i+1)).GetComponent<SpriteRenderer>())).sprite==pDocks[k] 
 )
 {

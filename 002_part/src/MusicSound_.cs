@@ -55,7 +55,7 @@ public class MusicSound_ : MonoBehaviour
 			playedMusic[k] = currentMusic;
 			GetComponent<AudioSource>().clip = currentMusic;
 			// A disabled source gets the clip but stays silent.
-			if (((Behaviour)GetComponent<AudioSource>()).enabled) GetComponent<AudioSource>().Play();
+			if (GetComponent<AudioSource>().enabled) GetComponent<AudioSource>().Play();
 			state = true;
 		}
 	}

@@ -48,7 +48,7 @@ public class Numbers : MonoBehaviour
             // Gives the intro time to play before the blocker is lifted; tutorial mode keeps it
             // on.
             yield return new WaitForSeconds(2.5f);
-            ((Collider2D)GameObject.Find("PlayingBlocker").GetComponent<Collider2D>()).enabled = false;
+            GameObject.Find("PlayingBlocker").GetComponent<Collider2D>().enabled = false;
         }
         yield return StartCoroutine(NewTest());
         ((PLevels)GameObject.Find("pLevels").GetComponent(typeof(PLevels))).SetTimer();

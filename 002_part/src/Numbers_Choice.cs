@@ -37,7 +37,7 @@ public class Numbers_Choice : MonoBehaviour
         playingBlocker.enabled = true;
         // Stops the Numbers animation loop as soon as any answer is picked.
         Numbers.animate = false;
-        if (txt.text == (string)num)
+        if (txt.text == num)
         {
             StartCoroutine(((PLevels)GameObject.Find("pLevels").GetComponent(typeof(PLevels))).UpdateScore("Correct"));
             bg.color = Color.green;
@@ -49,11 +49,11 @@ public class Numbers_Choice : MonoBehaviour
             // Rates the speed by the thresholds from Numbers.Animate: at or below the first is
             // Quick, at or below the second is Slow, otherwise VerySlow.
             if (!(tapTime - numbers.test_StartTime > numbers.answerDegreesTime[0]))
-                correctDegree = (SpriteRenderer)((Transform)correct.transform.Find("Quick")).GetComponent(typeof(SpriteRenderer));
+                correctDegree = (SpriteRenderer)correct.transform.Find("Quick").GetComponent(typeof(SpriteRenderer));
             else if (!(tapTime - numbers.test_StartTime > numbers.answerDegreesTime[1]))
-                correctDegree = (SpriteRenderer)((Transform)correct.transform.Find("Slow")).GetComponent(typeof(SpriteRenderer));
+                correctDegree = (SpriteRenderer)correct.transform.Find("Slow").GetComponent(typeof(SpriteRenderer));
             else
-                correctDegree = (SpriteRenderer)((Transform)correct.transform.Find("VerySlow")).GetComponent(typeof(SpriteRenderer));
+                correctDegree = (SpriteRenderer)correct.transform.Find("VerySlow").GetComponent(typeof(SpriteRenderer));
             correctDegree.enabled = true;
             yield return new WaitForSeconds(1);
             correctDegree.enabled = false;

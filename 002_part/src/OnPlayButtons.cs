@@ -62,7 +62,7 @@ public class OnPlayButtons : MonoBehaviour
 			name = "SoundOff";
 			// The click plays before muting so it is still heard.
 			Camera.main.GetComponent<AudioSource>().PlayOneShot(click);
-			((MusicSound)((Component)musicSound).GetComponent(typeof(MusicSound))).enabled = false;
+			((MusicSound)musicSound.GetComponent(typeof(MusicSound))).enabled = false;
 			musicSound.Pause();
 			musicSound.mute = true;
 			Camera.main.GetComponent<AudioSource>().mute = true;

@@ -46,7 +46,7 @@ public class Order_Choice : MonoBehaviour
 			bg.color = Color.green;
 			yield return new WaitForSeconds(0.07f);
 			bg.color = Color.black;
-			(correct as Animator).SetInteger("Show", 1);
+			correct.SetInteger("Show", 1);
 			yield return new WaitForSeconds(0.33f);
 			// Elapsed time since the test started picks the badge: within answerDegreesTime[0]
 			// shows Quick, within [1] shows Slow, otherwise VerySlow. With 2 and 4, an answer
@@ -55,7 +55,7 @@ public class Order_Choice : MonoBehaviour
 			correctDegree.enabled = true;
 			yield return new WaitForSeconds(1f);
 			correctDegree.enabled = false;
-			(correct as Animator).SetInteger("Show", 0);
+			correct.SetInteger("Show", 0);
 			yield return new WaitForSeconds(0.33f);
 		}
 		else
@@ -64,12 +64,12 @@ public class Order_Choice : MonoBehaviour
 			bg.color = Color.red;
 			yield return new WaitForSeconds(0.07f);
 			bg.color = Color.black;
-			(incorrect as Animator).SetInteger("Show", 1);
+			incorrect.SetInteger("Show", 1);
 			yield return new WaitForSeconds(0.33f);
 			// The wrong branch waits the same 1 second the right branch spends showing its speed
 			// badge, so both take equal time before the next test.
 			yield return new WaitForSeconds(1f);
-			(incorrect as Animator).SetInteger("Show", 0);
+			incorrect.SetInteger("Show", 0);
 			yield return new WaitForSeconds(0.33f);
 		}
 		// The next test starts only after the hide animation's wait has finished.

@@ -136,7 +136,7 @@ public class PLevels : MonoBehaviour
 			SaveTimePlayed();
 			time.GetComponent<Renderer>().enabled = false;
 			bg.enabled = false;
-			((Collider2D)GameObject.Find("PlayingBlocker").GetComponent<Collider2D>()).enabled = true;
+			GameObject.Find("PlayingBlocker").GetComponent<Collider2D>().enabled = true;
 			StartCoroutine(((GameCompleted)GameObject.FindGameObjectWithTag("GameCompleted").GetComponent(typeof(GameCompleted))).Show());
 			transform.position = startPos;
 		}
@@ -172,7 +172,7 @@ public class PLevels : MonoBehaviour
 		{
 			lvlsScore[currentLevel] = lvlsScore[currentLevel] + scoreInc;
 			yield return new WaitForSeconds(wait);
-			((AudioSource)Camera.main.GetComponent<AudioSource>()).PlayOneShot(correctAnswer);
+			Camera.main.GetComponent<AudioSource>().PlayOneShot(correctAnswer);
 			if (!tutorialMode) SPlayerPrefs.SetInt("SB_CorrectAnswers", SPlayerPrefs.GetInt("SB_CorrectAnswers") + 1);
 		}
 		else
@@ -182,7 +182,7 @@ public class PLevels : MonoBehaviour
 			lvlsScore[currentLevel] = lvlsScore[currentLevel] - Mathf.Max(lvlScoreInc - 2, 0);
 			lvlsScore[currentLevel] = Mathf.Max(lvlsScore[currentLevel], 0);
 			yield return new WaitForSeconds(wait);
-			((AudioSource)Camera.main.GetComponent<AudioSource>()).PlayOneShot(wrongAnswer[UnityEngine.Random.Range(0, wrongAnswer.Length)]);
+			Camera.main.GetComponent<AudioSource>().PlayOneShot(wrongAnswer[UnityEngine.Random.Range(0, wrongAnswer.Length)]);
 			if (!tutorialMode) SPlayerPrefs.SetInt("SB_WrongAnswers", SPlayerPrefs.GetInt("SB_WrongAnswers") + 1);
 		}
 	}
@@ -214,7 +214,7 @@ public class PLevels : MonoBehaviour
 		if (state2)
 		{
 			state2 = false;
-			((AudioSource)Camera.main.GetComponent<AudioSource>()).PlayOneShot(timeOut);
+			Camera.main.GetComponent<AudioSource>().PlayOneShot(timeOut);
 			yield return new WaitForSeconds(0.15f);
 			time.fontSize = 70;
 			yield return new WaitForSeconds(0.65f);
@@ -226,7 +226,7 @@ public class PLevels : MonoBehaviour
 
 	public virtual void PlayDockCorrectSnd()
 	{
-		((AudioSource)Camera.main.GetComponent<AudioSource>()).PlayOneShot(dockCorrectSnd);
+		Camera.main.GetComponent<AudioSource>().PlayOneShot(dockCorrectSnd);
 	}
 
 	public virtual int GetTargetedScoreForLevel(string lvl)

@@ -57,16 +57,16 @@ public class Reflection : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		docks = GameObject.Find("Docks").transform;
-		leftDock = (SpriteRenderer)((Component)((Transform)docks.Find("Dock_Left")).GetComponent(typeof(SpriteRenderer)));
+		leftDock = (SpriteRenderer)docks.Find("Dock_Left").GetComponent(typeof(SpriteRenderer));
 		choices = GameObject.Find("Reflection_Choices").transform;
 		playingBlocker = GameObject.Find("PlayingBlocker").GetComponent<Collider2D>();
-		reflection_Choice = (Reflection_Choice)((Component)((Transform)choices.Find("BG_1")).GetComponent(typeof(Reflection_Choice)));
+		reflection_Choice = (Reflection_Choice)choices.Find("BG_1").GetComponent(typeof(Reflection_Choice));
 		if (!tutorialMode)
 		{
 			// Outside tutorial mode the blocker stays on for 2.5 s so no clicks land before play
 			// starts.
 			yield return new WaitForSeconds(2.5f);
-			((Behaviour)GameObject.Find("PlayingBlocker").GetComponent<Collider2D>()).enabled = false;
+			GameObject.Find("PlayingBlocker").GetComponent<Collider2D>().enabled = false;
 		}
 		yield return StartCoroutine(NewTest());
 		((PLevels)GameObject.Find("pLevels").GetComponent(typeof(PLevels))).SetTimer();
@@ -91,17 +91,17 @@ public class Reflection : MonoBehaviour
 		// Dock_Right is a child of the rotated docks. Turning it by -angle cancels that rotation,
 		// so it shows upright.
 		docks.Find("Dock_Right").localEulerAngles = new Vector3(docks.Find("Dock_Right").localEulerAngles.x, docks.Find("Dock_Right").localEulerAngles.y, -angle);
-		((Animator)((Component)docks).GetComponent(typeof(Animator))).SetInteger("Show", 1);
+		((Animator)docks.GetComponent(typeof(Animator))).SetInteger("Show", 1);
 		yield return new WaitForSeconds(0.33f);
 		Transform theChoice = SetChoices();
 		yield return new WaitForSeconds(0.2f);
-		((Animator)((Component)choices).GetComponent(typeof(Animator))).SetInteger("Show", 1);
-		((Component)Camera.main).GetComponent<AudioSource>().PlayOneShot(((GameCompleted)GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesShow);
+		((Animator)choices.GetComponent(typeof(Animator))).SetInteger("Show", 1);
+		Camera.main.GetComponent<AudioSource>().PlayOneShot(((GameCompleted)GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesShow);
 		Reflection_Choice.angle = angle;
 		yield return new WaitForSeconds(0.417f);
 		if (!tutorialMode)
 		{
-			((Behaviour)playingBlocker).enabled = false;
+			playingBlocker.enabled = false;
 		}
 		// Timing starts only once the choices are shown and clickable, so the intro animation
 		// doesn't count against the answer grade.
@@ -116,7 +116,7 @@ public class Reflection : MonoBehaviour
 
 	public virtual void ChoiceMouseDown(Transform theChoice)
 	{
-		StartCoroutine(((Reflection_Choice)((Component)theChoice).GetComponent(typeof(Reflection_Choice))).OnMouseDown_());
+		StartCoroutine(((Reflection_Choice)theChoice.GetComponent(typeof(Reflection_Choice))).OnMouseDown_());
 	}
 
 	public virtual Transform SetChoices()
@@ -124,37 +124,37 @@ public class Reflection : MonoBehaviour
 		// rnd (1..4) is the correct slot. Reset reads it on the next round to undo this slot's
 		// flip.
 		rnd = UnityEngine.Random.Range(1, 5);
-		choice = (SpriteRenderer)((Component)((Transform)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", rnd))).GetComponent(typeof(SpriteRenderer)));
+		choice = (SpriteRenderer)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", rnd)).GetComponent(typeof(SpriteRenderer));
 		choice.sprite = sprite;
 		choice.color = color;
-		((Component)choice).transform.localEulerAngles = new Vector3(((Component)choice).transform.localEulerAngles.x, ((Component)choice).transform.localEulerAngles.y, angle);
-		((Component)choice).transform.localScale = new Vector3((float)((Component)choice).transform.localScale.x * -1, ((Component)choice).transform.localScale.y, ((Component)choice).transform.localScale.z);
-		Transform result = ((Transform)((Component)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("BG_", rnd))).transform);
-		((Reflection_Choice)((Component)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("BG_", rnd))).GetComponent(typeof(Reflection_Choice))).myAngle = angle;
+		choice.transform.localEulerAngles = new Vector3(choice.transform.localEulerAngles.x, choice.transform.localEulerAngles.y, angle);
+		choice.transform.localScale = new Vector3(choice.transform.localScale.x * -1, choice.transform.localScale.y, choice.transform.localScale.z);
+		Transform result = choices.Find(RuntimeServices.op_Addition("BG_", rnd)).transform;
+		((Reflection_Choice)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("BG_", rnd)).GetComponent(typeof(Reflection_Choice))).myAngle = angle;
 		// Every equivalent of the answer rotation, shifted by 360 (for example 90 also blocks
 		// -270), plus the other quarter turns, is banned for distractors.
-		pAngles.Push((object)angle);
-		pAngles.Push((object)(angle - 360));
-		pAngles.Push((object)(angle + 90));
-		pAngles.Push((object)(angle + 90 - 360));
-		pAngles.Push((object)(angle - 90));
-		pAngles.Push((object)(angle + 270));
-		pAngles.Push((object)(angle - 90 - 360));
-		pAngles.Push((object)(angle + 270 - 360));
-		pAngles.Push((object)(angle - 180));
-		pAngles.Push((object)(angle - 180 - 360));
-		pAngles.Push((object)(angle + 180));
-		pAngles.Push((object)(angle + 180 - 360));
+		pAngles.Push(angle);
+		pAngles.Push(angle - 360);
+		pAngles.Push(angle + 90);
+		pAngles.Push(angle + 90 - 360);
+		pAngles.Push(angle - 90);
+		pAngles.Push(angle + 270);
+		pAngles.Push(angle - 90 - 360);
+		pAngles.Push(angle + 270 - 360);
+		pAngles.Push(angle - 180);
+		pAngles.Push(angle - 180 - 360);
+		pAngles.Push(angle + 180);
+		pAngles.Push(angle + 180 - 360);
 		i = 0;
 		while (i < 3)
 		{
 			int slot = UnityEngine.Random.Range(1, 5);
-			choice = (SpriteRenderer)((Component)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", slot))).GetComponent(typeof(SpriteRenderer));
+			choice = (SpriteRenderer)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", slot)).GetComponent(typeof(SpriteRenderer));
 			// Rerolls until an empty slot turns up. Four slots with at most four filled, so a free
 			// one always exists.
 			for (; (bool)choice.sprite; slot = UnityEngine.Random.Range(1, 5))
 			{
-				choice = (SpriteRenderer)((Component)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", slot))).GetComponent(typeof(SpriteRenderer));
+				choice = (SpriteRenderer)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", slot)).GetComponent(typeof(SpriteRenderer));
 			}
 			choice.color = color;
 			choice.sprite = sprite;
@@ -165,8 +165,8 @@ public class Reflection : MonoBehaviour
 				num = angles[UnityEngine.Random.Range(0, angles.Length)];
 			}
 			// Recording each distractor keeps the three distractors at different rotations.
-			pAngles.Push((object)num);
-			((Component)choice).transform.localEulerAngles = new Vector3(((Component)choice).transform.localEulerAngles.x, ((Component)choice).transform.localEulerAngles.y, num);
+			pAngles.Push(num);
+			choice.transform.localEulerAngles = new Vector3(choice.transform.localEulerAngles.x, choice.transform.localEulerAngles.y, num);
 			i++;
 		}
 		return result;
@@ -174,24 +174,24 @@ public class Reflection : MonoBehaviour
 
 	public virtual IEnumerator Reset()
 	{
-		((Animator)((Component)docks).GetComponent(typeof(Animator))).SetInteger("Show", 0);
-		((Animator)((Component)choices).GetComponent(typeof(Animator))).SetInteger("Show", 0);
-		((Component)Camera.main).GetComponent<AudioSource>().PlayOneShot(((GameCompleted)GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesHide);
+		((Animator)docks.GetComponent(typeof(Animator))).SetInteger("Show", 0);
+		((Animator)choices.GetComponent(typeof(Animator))).SetInteger("Show", 0);
+		Camera.main.GetComponent<AudioSource>().PlayOneShot(((GameCompleted)GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesHide);
 		yield return new WaitForSeconds(0.417f);
 		// rnd is 0 before the first round, when there is no flipped slot to restore.
 		if (rnd != 0)
 		{
-			((Reflection_Choice)((Component)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("BG_", rnd))).GetComponent(typeof(Reflection_Choice))).myAngle = -1;
+			((Reflection_Choice)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("BG_", rnd)).GetComponent(typeof(Reflection_Choice))).myAngle = -1;
 			choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", rnd)).localScale = new Vector3(choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", rnd)).localScale.x * -1, choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", rnd)).localScale.y, choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", rnd)).localScale.z);
 		}
 		i = 1;
 		while (i <= 4)
 		{
-			((SpriteRenderer)((Component)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", i))).GetComponent(typeof(SpriteRenderer))).sprite = null;
+			((SpriteRenderer)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", i)).GetComponent(typeof(SpriteRenderer))).sprite = null;
 			i++;
 		}
-		((SpriteRenderer)((Component)docks.Find("Dock_Right")).GetComponent(typeof(SpriteRenderer))).sprite = unknown;
-		((SpriteRenderer)((Component)docks.Find("Dock_Right")).GetComponent(typeof(SpriteRenderer))).color = Color.white;
+		((SpriteRenderer)docks.Find("Dock_Right").GetComponent(typeof(SpriteRenderer))).sprite = unknown;
+		((SpriteRenderer)docks.Find("Dock_Right").GetComponent(typeof(SpriteRenderer))).color = Color.white;
 		// Clears per-round state so the sameness check and angle bans don't carry over.
 		g = 0;
 		pAngles.Clear();

@@ -41,22 +41,22 @@ public class Reflection_Choice : MonoBehaviour
 		rightDock = (SpriteRenderer)GameObject.Find("Docks/Dock_Right").GetComponent(typeof(SpriteRenderer));
 		// Pairs this BG with its Choice by the last character of its own name. BG_3 uses Choice_3,
 		// so names must end in a single digit.
-		choice = (SpriteRenderer)((Component)((Transform)((Component)this).transform.root.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", ((UnityEngine.Object)this).name[((UnityEngine.Object)this).name.Length - 1])))).GetComponent(typeof(SpriteRenderer));
-		rend = (SpriteRenderer)((Component)this).GetComponent(typeof(SpriteRenderer));
+		choice = (SpriteRenderer)this.transform.root.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", this.name[this.name.Length - 1])).GetComponent(typeof(SpriteRenderer));
+		rend = (SpriteRenderer)this.GetComponent(typeof(SpriteRenderer));
 		myAngle = -1;
 	}
 
 	public virtual IEnumerator OnMouseDown()
 	{
 		float tapTime = Time.time;
-		((Behaviour)playingBlocker).enabled = true;
+		playingBlocker.enabled = true;
 		if (myAngle != -1)
 		{
 			rend.color = Color.green;
 			yield return new WaitForSeconds(0.07f);
 			rend.color = Color.black;
 			StartCoroutine(((PLevels)GameObject.Find("pLevels").GetComponent(typeof(PLevels))).UpdateScore("Correct"));
-			((Component)rightDock).transform.localEulerAngles = new Vector3(((Component)rightDock).transform.localEulerAngles.x, ((Component)rightDock).transform.localEulerAngles.y, 0);
+			rightDock.transform.localEulerAngles = new Vector3(rightDock.transform.localEulerAngles.x, rightDock.transform.localEulerAngles.y, 0);
 			rightDock.color = choice.color;
 			rightDock.sprite = choice.sprite;
 			correct.SetInteger("Show", 1);
@@ -65,19 +65,19 @@ public class Reflection_Choice : MonoBehaviour
 			// VerySlow. With 2 and 4, an answer at 3 s is Slow.
 			if (!(tapTime - reflection.test_StartTime > reflection.answerDegreesTime[0]))
 			{
-				correctDegree = (SpriteRenderer)((Component)((Transform)((Component)correct).transform.Find("Quick"))).GetComponent(typeof(SpriteRenderer));
+				correctDegree = (SpriteRenderer)correct.transform.Find("Quick").GetComponent(typeof(SpriteRenderer));
 			}
 			else if (!(tapTime - reflection.test_StartTime > reflection.answerDegreesTime[1]))
 			{
-				correctDegree = (SpriteRenderer)((Component)((Transform)((Component)correct).transform.Find("Slow"))).GetComponent(typeof(SpriteRenderer));
+				correctDegree = (SpriteRenderer)correct.transform.Find("Slow").GetComponent(typeof(SpriteRenderer));
 			}
 			else
 			{
-				correctDegree = (SpriteRenderer)((Component)((Transform)((Component)correct).transform.Find("VerySlow"))).GetComponent(typeof(SpriteRenderer));
+				correctDegree = (SpriteRenderer)correct.transform.Find("VerySlow").GetComponent(typeof(SpriteRenderer));
 			}
-			((Renderer)correctDegree).enabled = true;
+			correctDegree.enabled = true;
 			yield return new WaitForSeconds(1f);
-			((Renderer)correctDegree).enabled = false;
+			correctDegree.enabled = false;
 			correct.SetInteger("Show", 0);
 			yield return new WaitForSeconds(0.33f);
 		}

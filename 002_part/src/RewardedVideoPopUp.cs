@@ -23,8 +23,8 @@ public class RewardedVideoPopUp : MonoBehaviour
 		rvPopup = GameObject.Find("RewardedVideoPopup").transform;
 		// The popup children must be named with the suffix, for example WatchNow_Eng or
 		// WatchNow_Ar.
-		watchNow = ((Component)rvPopup.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("WatchNow_", lang))).gameObject;
-		rvUnavailable = ((Component)rvPopup.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("RewardedVideoUnavailable_", lang))).gameObject;
+		watchNow = rvPopup.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("WatchNow_", lang)).gameObject;
+		rvUnavailable = rvPopup.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("RewardedVideoUnavailable_", lang)).gameObject;
 	}
 
 	public virtual void OnMouseDown()

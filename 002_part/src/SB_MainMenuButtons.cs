@@ -36,7 +36,7 @@ public class SB_MainMenuButtons : MonoBehaviour {
         if (name == "Exit") {
             screenExit = transform.Find("Screen_Exit").gameObject;
             screenExit.SetActive(false);
-            screenExit.transform.localPosition = new Vector3(0.02908688f, 3.240597f, (float)(-7));
+            screenExit.transform.localPosition = new Vector3(0.02908688f, 3.240597f, -7);
         } else {
             if (name == "CompleteTest") {
                 ((SB_MainMenuButtons)GameObject.Find("Buttons/Training").GetComponent(typeof(SB_MainMenuButtons))).lvlsTargetedScore = lvlsTargetedScore;
@@ -200,7 +200,7 @@ public class SB_MainMenuButtons : MonoBehaviour {
                                     1,
                                     2,
                                     3}.Contains(i))) {
-                            trainingLvlButton = ((Collider2D)GameObject.Find(((("Logic_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>());
+                            trainingLvlButton = GameObject.Find(((("Logic_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>();
                             trainingLvlButton.enabled = true;
                             ((SpriteRenderer)trainingLvlButton.transform.Find("Locked").GetComponent(typeof(SpriteRenderer))).sprite = icon_unlocked;
                         } else if ((matches == new int[] {
@@ -208,7 +208,7 @@ public class SB_MainMenuButtons : MonoBehaviour {
                                     5,
                                     6,
                                     7}.Contains(i))) {
-                            trainingLvlButton = ((Collider2D)GameObject.Find(((("Visual_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>());
+                            trainingLvlButton = GameObject.Find(((("Visual_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>();
                             trainingLvlButton.enabled = true;
                             ((SpriteRenderer)trainingLvlButton.transform.Find("Locked").GetComponent(typeof(SpriteRenderer))).sprite = icon_unlocked;
                         } else if ((matches == new int[] {
@@ -216,7 +216,7 @@ public class SB_MainMenuButtons : MonoBehaviour {
                                     9,
                                     10,
                                     11}.Contains(i))) {
-                            trainingLvlButton = ((Collider2D)GameObject.Find(((("Focus_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>());
+                            trainingLvlButton = GameObject.Find(((("Focus_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>();
                             trainingLvlButton.enabled = true;
                             ((SpriteRenderer)trainingLvlButton.transform.Find("Locked").GetComponent(typeof(SpriteRenderer))).sprite = icon_unlocked;
                         } else if ((matches == new int[] {
@@ -224,7 +224,7 @@ public class SB_MainMenuButtons : MonoBehaviour {
                                     13,
                                     14,
                                     15}.Contains(i))) {
-                            trainingLvlButton = ((Collider2D)GameObject.Find(((("Math_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>());
+                            trainingLvlButton = GameObject.Find(((("Math_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>();
                             trainingLvlButton.enabled = true;
                             ((SpriteRenderer)trainingLvlButton.transform.Find("Locked").GetComponent(typeof(SpriteRenderer))).sprite = icon_unlocked;
                         } else if ((matches == new int[] {
@@ -232,7 +232,7 @@ public class SB_MainMenuButtons : MonoBehaviour {
                                     17,
                                     18,
                                     19}.Contains(i))) {
-                            trainingLvlButton = ((Collider2D)GameObject.Find(((("Memory_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>());
+                            trainingLvlButton = GameObject.Find(((("Memory_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>();
                             trainingLvlButton.enabled = true;
                             ((SpriteRenderer)trainingLvlButton.transform.Find("Locked").GetComponent(typeof(SpriteRenderer))).sprite = icon_unlocked;
                         }
@@ -342,7 +342,7 @@ public class SB_MainMenuButtons : MonoBehaviour {
                             1,
                             2,
                             3}.Contains(i))) {
-                    t = ((Collider2D)GameObject.Find(((("Logic_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>());
+                    t = GameObject.Find(((("Logic_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>();
                     t.enabled = true;
                     ((SpriteRenderer)t.transform.Find("Locked").GetComponent(typeof(SpriteRenderer))).sprite = icon_unlocked;
                 } else if ((matches == new int[] {
@@ -350,7 +350,7 @@ public class SB_MainMenuButtons : MonoBehaviour {
                             5,
                             6,
                             7}.Contains(i))) {
-                    t = ((Collider2D)GameObject.Find(((("Visual_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>());
+                    t = GameObject.Find(((("Visual_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>();
                     t.enabled = true;
                     ((SpriteRenderer)t.transform.Find("Locked").GetComponent(typeof(SpriteRenderer))).sprite = icon_unlocked;
                 } else if ((matches == new int[] {
@@ -358,7 +358,7 @@ public class SB_MainMenuButtons : MonoBehaviour {
                             9,
                             10,
                             11}.Contains(i))) {
-                    t = ((Collider2D)GameObject.Find(((("Focus_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>());
+                    t = GameObject.Find(((("Focus_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>();
                     t.enabled = true;
                     ((SpriteRenderer)t.transform.Find("Locked").GetComponent(typeof(SpriteRenderer))).sprite = icon_unlocked;
                 } else if ((matches == new int[] {
@@ -366,7 +366,7 @@ public class SB_MainMenuButtons : MonoBehaviour {
                             13,
                             14,
                             15}.Contains(i))) {
-                    t = ((Collider2D)GameObject.Find(((("Math_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>());
+                    t = GameObject.Find(((("Math_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>();
                     t.enabled = true;
                     ((SpriteRenderer)t.transform.Find("Locked").GetComponent(typeof(SpriteRenderer))).sprite = icon_unlocked;
                 } else if ((matches == new int[] {
@@ -374,7 +374,7 @@ public class SB_MainMenuButtons : MonoBehaviour {
                             17,
                             18,
                             19}.Contains(i))) {
-                    t = ((Collider2D)GameObject.Find(((("Memory_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>());
+                    t = GameObject.Find(((("Memory_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>();
                     t.enabled = true;
                     ((SpriteRenderer)t.transform.Find("Locked").GetComponent(typeof(SpriteRenderer))).sprite = icon_unlocked;
                 }
@@ -395,7 +395,7 @@ public class SB_MainMenuButtons : MonoBehaviour {
                             1,
                             2,
                             3}.Contains(i))) {
-                    t = ((Collider2D)GameObject.Find(((("Logic_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>());
+                    t = GameObject.Find(((("Logic_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>();
                     t.enabled = false;
                     ((SpriteRenderer)t.transform.Find("Locked").GetComponent(typeof(SpriteRenderer))).sprite = icon_locked;
                 } else if ((matches == new int[] {
@@ -403,7 +403,7 @@ public class SB_MainMenuButtons : MonoBehaviour {
                             5,
                             6,
                             7}.Contains(i))) {
-                    t = ((Collider2D)GameObject.Find(((("Visual_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>());
+                    t = GameObject.Find(((("Visual_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>();
                     t.enabled = false;
                     ((SpriteRenderer)t.transform.Find("Locked").GetComponent(typeof(SpriteRenderer))).sprite = icon_locked;
                 } else if ((matches == new int[] {
@@ -411,7 +411,7 @@ public class SB_MainMenuButtons : MonoBehaviour {
                             9,
                             10,
                             11}.Contains(i))) {
-                    t = ((Collider2D)GameObject.Find(((("Focus_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>());
+                    t = GameObject.Find(((("Focus_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>();
                     t.enabled = false;
                     ((SpriteRenderer)t.transform.Find("Locked").GetComponent(typeof(SpriteRenderer))).sprite = icon_locked;
                 } else if ((matches == new int[] {
@@ -419,7 +419,7 @@ public class SB_MainMenuButtons : MonoBehaviour {
                             13,
                             14,
                             15}.Contains(i))) {
-                    t = ((Collider2D)GameObject.Find(((("Math_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>());
+                    t = GameObject.Find(((("Math_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>();
                     t.enabled = false;
                     ((SpriteRenderer)t.transform.Find("Locked").GetComponent(typeof(SpriteRenderer))).sprite = icon_locked;
                 } else if ((matches == new int[] {
@@ -427,7 +427,7 @@ public class SB_MainMenuButtons : MonoBehaviour {
                             17,
                             18,
                             19}.Contains(i))) {
-                    t = ((Collider2D)GameObject.Find(((("Memory_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>());
+                    t = GameObject.Find(((("Memory_Scene/Button" + ((i % 4) + 1)) + "/") + levelsNames[i])).GetComponent<Collider2D>();
                     t.enabled = false;
                     ((SpriteRenderer)t.transform.Find("Locked").GetComponent(typeof(SpriteRenderer))).sprite = icon_locked;
                 }

@@ -43,7 +43,7 @@ public class SB_Play_Buttons_Main : MonoBehaviour {
         // only gets the sound and flash.
         switch (this.name) {
         case "GoBack":
-            ((Animator)((Component)this.transform.root).GetComponent(typeof(Animator))).SetInteger("Show", 0);
+            ((Animator)this.transform.root.GetComponent(typeof(Animator))).SetInteger("Show", 0);
             break;
         case "About":
             ((Animator)GameObject.Find("About_").GetComponent(typeof(Animator))).SetInteger("Show", 1);

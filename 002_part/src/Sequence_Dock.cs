@@ -28,7 +28,7 @@ public class Sequence_Dock : MonoBehaviour
         incorrect       = (Animator)GameObject.Find("Incorrect").GetComponent("Animator");
         playingBlocker  = GameObject.Find("PlayingBlocker").GetComponent<Collider2D>();
         sequence        = (Sequence)GameObject.Find("Sequence").GetComponent("Sequence");
-        correctDegree   = (SpriteRenderer)((Transform)correct.transform.Find("OK")).GetComponent("SpriteRenderer");
+        correctDegree   = (SpriteRenderer)correct.transform.Find("OK").GetComponent("SpriteRenderer");
     }
 
     public virtual IEnumerator OnMouseDown()

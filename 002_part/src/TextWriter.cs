@@ -22,21 +22,21 @@ public class TextWriter : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		if (((UnityEngine.Object)this).name == "SpeachBubble1")
+		if (this.name == "SpeachBubble1")
 		{
 			k = 0;
 		}
-		textMesh = (TextMesh)((UnityEngine.Component)((UnityEngine.Component)this).transform.Find("Text")).GetComponent(typeof(TextMesh));
+		textMesh = (TextMesh)this.transform.Find("Text").GetComponent(typeof(TextMesh));
 	}
 
 	public virtual System.Collections.IEnumerator Start()
 	{
-		if (((UnityEngine.Object)this).name == "SpeachBubble2" && ((UnityEngine.Object)((UnityEngine.Component)this).transform.root).name == "Instructions" && Application.loadedLevelName == "SharpBrain_Main")
+		if (this.name == "SpeachBubble2" && transform.root.name == "Instructions" && Application.loadedLevelName == "SharpBrain_Main")
 		{
 			StartCoroutine(OnMouseDown());
 			yield break;
 		}
-		if (((UnityEngine.Object)this).name == "SpeachBubble1" && ((UnityEngine.Object)((UnityEngine.Component)this).transform.root).name == "DoYouKnow")
+		if (this.name == "SpeachBubble1" && transform.root.name == "DoYouKnow")
 		{
 			messages = new string[1];
 			SharpBrain_DB.OpenDB("SharpBrain.db");
@@ -57,7 +57,7 @@ public class TextWriter : MonoBehaviour
 		{
 			// While the tour is at step 2 and the first bubble is visible, clicks are ignored so
 			// the fade-and-hand-off sequence can't start twice.
-			if (k == 2 && ((UnityEngine.Object)this).name == "SpeachBubble1" && ((UnityEngine.Component)this).gameObject.activeSelf)
+			if (k == 2 && this.name == "SpeachBubble1" && this.gameObject.activeSelf)
 			{
 				yield break;
 			}
@@ -76,13 +76,13 @@ public class TextWriter : MonoBehaviour
 			// SpeachBubble2 after 0.75 s.
 			if (k == 2)
 			{
-				((Animator)((UnityEngine.Component)((UnityEngine.Component)this).transform.root).GetComponent(typeof(Animator))).enabled = false;
+				((Animator)transform.root.GetComponent(typeof(Animator))).enabled = false;
 				((SpriteRenderer)GameObject.Find("Sound").GetComponent(typeof(SpriteRenderer))).enabled = false;
 				SpriteRenderer[] array = new SpriteRenderer[3]
 				{
-					(SpriteRenderer)((UnityEngine.Component)((UnityEngine.Component)this).transform.Find("SpeachBubble")).GetComponent(typeof(SpriteRenderer)),
-					(SpriteRenderer)((UnityEngine.Component)((UnityEngine.Component)this).transform.Find("SpeachBubbleTail")).GetComponent(typeof(SpriteRenderer)),
-					(SpriteRenderer)((UnityEngine.Component)((UnityEngine.Component)this).transform.parent.Find("BG")).GetComponent(typeof(SpriteRenderer))
+					(SpriteRenderer)this.transform.Find("SpeachBubble").GetComponent(typeof(SpriteRenderer)),
+					(SpriteRenderer)this.transform.Find("SpeachBubbleTail").GetComponent(typeof(SpriteRenderer)),
+					(SpriteRenderer)this.transform.parent.Find("BG").GetComponent(typeof(SpriteRenderer))
 				};
 				while (array[0].color.a > 0f)
 				{
@@ -97,8 +97,8 @@ public class TextWriter : MonoBehaviour
 				}
 				((Animator)GameObject.Find("Buttons").GetComponent(typeof(Animator))).SetInteger("Beside", 1);
 				yield return new WaitForSeconds(0.75f);
-				((UnityEngine.Component)((UnityEngine.Component)this).transform.parent.Find("SpeachBubble2")).gameObject.SetActive(true);
-				((UnityEngine.Component)this).gameObject.SetActive(false);
+				this.transform.parent.Find("SpeachBubble2").gameObject.SetActive(true);
+				this.gameObject.SetActive(false);
 			}
 			else if (k < messages.Length)
 			{
@@ -131,16 +131,16 @@ public class TextWriter : MonoBehaviour
 			}
 			else
 			{
-				((Animator)((UnityEngine.Component)((UnityEngine.Component)this).transform.root).GetComponent(typeof(Animator))).SetInteger("Show", 0);
-				((Animator)((UnityEngine.Component)((UnityEngine.Component)this).transform.root).GetComponent(typeof(Animator))).enabled = true;
+				((Animator)transform.root.GetComponent(typeof(Animator))).SetInteger("Show", 0);
+				((Animator)transform.root.GetComponent(typeof(Animator))).enabled = true;
 				yield return new WaitForSeconds(0.33f);
-				if (((UnityEngine.Object)((UnityEngine.Component)this).transform.root).name == "Instructions")
+				if (transform.root.name == "Instructions")
 				{
 					((Animator)GameObject.Find("Buttons").GetComponent(typeof(Animator))).SetInteger("Beside", 0);
 					((SpriteRenderer)GameObject.Find("Sound").GetComponent(typeof(SpriteRenderer))).enabled = true;
 					((Animator)GameObject.Find("ShowInstNextTime").GetComponent(typeof(Animator))).SetInteger("Show", 1);
 				}
-				((UnityEngine.Component)((UnityEngine.Component)this).transform.root).gameObject.SetActive(false);
+				transform.root.gameObject.SetActive(false);
 			}
 			yield break;
 		}

@@ -15,11 +15,11 @@ public class TheBiggest_Dock : MonoBehaviour
 {Animator correct;Animator incorrect;SpriteRenderer correctDegree;Collider2D playingBlocker;TheBiggest theBiggest;TextMesh txt;public int myNum;public void  Start (){correct=(Animator)GameObject.Find("Correct").GetComponent(typeof(Animator));incorrect=(Animator)GameObject.Find("Incorrect").GetComponent(typeof(Animator));playingBlocker=(Collider2D)GameObject.Find("PlayingBlocker").GetComponent(typeof(Collider2D));theBiggest=(TheBiggest)GameObject.Find("TheBiggest").GetComponent(typeof(TheBiggest));txt=(TextMesh)GetComponent(typeof(TextMesh));}public new  IEnumerator  OnMouseDown (){float tapTime=Time.time;playingBlocker.enabled=true;if ((myNum==theBiggest.max))
     {((Animator)GetComponent(typeof(Animator))).SetInteger("Show",0);if ((theBiggest.UpdateMax()==0))
         {StartCoroutine(((PLevels)(GameObject.Find("pLevels").GetComponent(typeof(PLevels)))).UpdateScore("Correct"));correct.SetInteger("Show",1);yield return new WaitForSeconds(0.33f);if (!((tapTime-theBiggest.test_StartTime) > theBiggest.answerDegreesTime[0]))
-                {correctDegree=((SpriteRenderer)(((Transform)correct.transform.Find("Quick")).GetComponent(typeof(SpriteRenderer))));}
+                {correctDegree=((SpriteRenderer)(correct.transform.Find("Quick").GetComponent(typeof(SpriteRenderer))));}
             else if (!((tapTime-theBiggest.test_StartTime)>theBiggest.answerDegreesTime[1]))
-                {correctDegree=((SpriteRenderer)(((Transform)correct.transform.Find("Slow")).GetComponent(typeof(SpriteRenderer))));}
+                {correctDegree=((SpriteRenderer)(correct.transform.Find("Slow").GetComponent(typeof(SpriteRenderer))));}
             else
-                {correctDegree=((SpriteRenderer)(((Transform)correct.transform.Find("VerySlow")).GetComponent(typeof(SpriteRenderer))));}correctDegree.enabled=true;yield return new WaitForSeconds(1.0f);correctDegree.enabled=false;correct.SetInteger("Show",0);yield return new WaitForSeconds(0.33f);theBiggest.NewTest_();}
+                {correctDegree=((SpriteRenderer)(correct.transform.Find("VerySlow").GetComponent(typeof(SpriteRenderer))));}correctDegree.enabled=true;yield return new WaitForSeconds(1.0f);correctDegree.enabled=false;correct.SetInteger("Show",0);yield return new WaitForSeconds(0.33f);theBiggest.NewTest_();}
         else
         {playingBlocker.enabled=false;}}
     else
@@ -51,9 +51,9 @@ StartCoroutine(NewTest());((PLevels)(GameObject.Find("pLevels").GetComponent(typ
         {((Animator)(currentDocks.GetChild(i).GetComponent(typeof(Animator)))).SetInteger("Show",0);yield return new WaitForSeconds(0.07f);++i;}
 }numbers.clear();int rnd=UnityEngine.Random.Range(3,8);currentDocks=GameObject.Find(RuntimeServices.op_Addition("Docks",rnd)).transform;playingBlocker.enabled=true;int m=(max+15);max=0;int a=0;while ((a<rnd))
     {string x=string.Empty;if ((UnityEngine.Random.Range(0,12)%5)!=0)
-        {int b=UnityEngine.Random.Range(4,m);max=Mathf.Max(max,b);x=RuntimeServices.op_Addition(b,string.Empty);((TheBiggest_Dock)(currentDocks.GetChild(a).GetComponent(typeof(TheBiggest_Dock)))).myNum=b;numbers.push(b);((Transform)currentDocks.GetChild(a).Find("Txt")).localScale=(Vector3.one*0.3f);}
+        {int b=UnityEngine.Random.Range(4,m);max=Mathf.Max(max,b);x=RuntimeServices.op_Addition(b,string.Empty);((TheBiggest_Dock)(currentDocks.GetChild(a).GetComponent(typeof(TheBiggest_Dock)))).myNum=b;numbers.push(b); currentDocks.GetChild(a).Find("Txt").localScale=(Vector3.one*0.3f);}
     else
-        {int c=UnityEngine.Random.Range(3,(m/2));int d=UnityEngine.Random.Range(3,(m/2));max=Mathf.Max(max,(c+d));x=RuntimeServices.op_Addition(RuntimeServices.op_Addition(c,"+"),d);((TheBiggest_Dock)(currentDocks.GetChild(a).GetComponent(typeof(TheBiggest_Dock)))).myNum=(c+d);numbers.push((c+d));((Transform)currentDocks.GetChild(a).Find("Txt")).localScale=(Vector3.one*0.2f);}
+        {int c=UnityEngine.Random.Range(3,(m/2));int d=UnityEngine.Random.Range(3,(m/2));max=Mathf.Max(max,(c+d));x=RuntimeServices.op_Addition(RuntimeServices.op_Addition(c,"+"),d);((TheBiggest_Dock)(currentDocks.GetChild(a).GetComponent(typeof(TheBiggest_Dock)))).myNum=(c+d);numbers.push((c+d)); currentDocks.GetChild(a).Find("Txt").localScale=(Vector3.one*0.2f);}
     ((TextMesh)(currentDocks.GetChild(a).Find("Txt").GetComponent(typeof(TextMesh)))).text=x;((Animator)(currentDocks.GetChild(a).GetComponent(typeof(Animator)))).SetInteger("Show",1);yield return new WaitForSeconds(0.1f);++a;}
 // In tutorial mode the blocker stays on, so only the scripted taps act on the tiles.
 if (!tutorialMode)

@@ -10,7 +10,7 @@ public class Training_Buttons : MonoBehaviour
 {public Animator[] scenes;public AudioClip click;public AudioClip trainingClick;public Sprite[] loadingBorders;public new  IEnumerator  OnMouseDown (){if ((SpriteRenderer)GetComponent(typeof(SpriteRenderer)))
     {((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).color=Color.gray;yield return new WaitForSeconds(0.15f);((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).color=Color.white;}
 else if (transform.Find("MenuButtonBody"))
-    {((SpriteRenderer)((Transform)transform.Find("MenuButtonBody")).GetComponent(typeof(SpriteRenderer))).color=Color.gray;yield return new WaitForSeconds(0.1f);((SpriteRenderer)((Transform)transform.Find("MenuButtonBody")).GetComponent(typeof(SpriteRenderer))).color=Color.white;}
+    {((SpriteRenderer)transform.Find("MenuButtonBody").GetComponent(typeof(SpriteRenderer))).color=Color.gray;yield return new WaitForSeconds(0.1f);((SpriteRenderer)transform.Find("MenuButtonBody").GetComponent(typeof(SpriteRenderer))).color=Color.white;}
 
 // The five category names pick scenes in this order: Logic, Visual, Focus, Math, Memory. The
 // scenes array must follow the same order. These buttons return early, so they never load a scene.

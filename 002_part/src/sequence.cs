@@ -51,8 +51,8 @@ public class Sequence : MonoBehaviour {
         subject.text = !(lang == "Ar") ? "Watch . . ." : "شاهد . . .";
         // Each tile fades out then back in, about five steps of 0.06 s each way.
         for (i = 0; i < seq.length; i++) {
-            yield return StartCoroutine(this.Fade((SpriteRenderer)(((Transform)docks.Find("Dock" + seq[i])).GetComponent(typeof(SpriteRenderer))), "Out"));
-            yield return StartCoroutine(this.Fade((SpriteRenderer)(((Transform)docks.Find("Dock" + seq[i])).GetComponent(typeof(SpriteRenderer))), "In"));
+            yield return StartCoroutine(this.Fade((SpriteRenderer)(docks.Find("Dock" + seq[i]).GetComponent(typeof(SpriteRenderer))), "Out"));
+            yield return StartCoroutine(this.Fade((SpriteRenderer)(docks.Find("Dock" + seq[i]).GetComponent(typeof(SpriteRenderer))), "In"));
         }
 
         subject.text = !(lang == "Ar") ? "Repeat the sequence" : "أعد ما شاهدت";
@@ -63,7 +63,7 @@ public class Sequence : MonoBehaviour {
     }
 
     public virtual void ChoiceMouseDown() {
-        StartCoroutine(((Sequence_Dock)(((Transform)docks.Find("Dock" + seq[0])).GetComponent(typeof(Sequence_Dock)))).OnMouseDown_());
+        StartCoroutine(((Sequence_Dock)(docks.Find("Dock" + seq[0]).GetComponent(typeof(Sequence_Dock)))).OnMouseDown_());
     }
 
     /// <summary>
