@@ -70,7 +70,7 @@ public class Colors : MonoBehaviour
 			{
 				ix = UnityEngine.Random.Range(0, this.colors.Length);
 			}
-			((SpriteRenderer)this.docks.Find(RuntimeServices.op_Addition("Dock", i + 1)).GetComponent(typeof(SpriteRenderer))).color = this.colors[ix];
+			((SpriteRenderer)this.docks.Find("Dock" + (i + 1)).GetComponent(typeof(SpriteRenderer))).color = this.colors[ix];
 			usedColors.Add(this.colors[ix]);
 		}
 		// The word sprite and currentColor share one index; the ink colour below is drawn
@@ -147,9 +147,9 @@ public class Colors : MonoBehaviour
 		// Fixed 9 must match the dock count and colors.Length.
 		for (int i = 0; i < 9; i++)
 		{
-			if (((SpriteRenderer)this.docks.Find(RuntimeServices.op_Addition("Dock", i + 1)).GetComponent(typeof(SpriteRenderer))).color == Colors.currentColor)
+			if (((SpriteRenderer)this.docks.Find("Dock" + (i + 1)).GetComponent(typeof(SpriteRenderer))).color == Colors.currentColor)
 			{
-				this.StartCoroutine(((Colors)GameObject.Find(RuntimeServices.op_Addition("Dock", i + 1)).GetComponent(typeof(Colors))).OnMouseDown());
+				this.StartCoroutine(((Colors)GameObject.Find("Dock" + (i + 1)).GetComponent(typeof(Colors))).OnMouseDown());
 				break;
 			}
 		}

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 /// <summary>
@@ -109,7 +108,7 @@ public class Comp_OnPlayButtons : MonoBehaviour
 			{
 				SPlayerPrefs.SetInt("OTD_MaxLevel", this.lvlNum);
 			}
-			((TextMesh)GameObject.Find("BG").transform.Find("LvlNumGUI/Num").GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition(this.lvlNum, string.Empty);
+			((TextMesh)GameObject.Find("BG").transform.Find("LvlNumGUI/Num").GetComponent(typeof(TextMesh))).text = this.lvlNum + string.Empty;
 		}
 	}
 
@@ -233,7 +232,7 @@ public class Comp_OnPlayButtons : MonoBehaviour
 		{
 			Time.timeScale = 1f;
 			// Loads the next level by number, e.g. lvlNum 7 loads "OTD_Level8".
-			Application.LoadLevel(RuntimeServices.op_Addition("OTD_Level", lvlNum + 1));
+			Application.LoadLevel("OTD_Level" + (lvlNum + 1));
 		}
 		else if (buttonName == "GameRules")
 		{
@@ -243,7 +242,7 @@ public class Comp_OnPlayButtons : MonoBehaviour
 				((PLevels)GameObject.Find("pLevels").GetComponent(typeof(PLevels))).SaveTimePlayed();
 			}
 			// Marks this scene's tutorial as seen so the reload starts the real game.
-			SPlayerPrefs.SetInt(RuntimeServices.op_Addition("TutoShown_", Application.loadedLevelName), 1);
+			SPlayerPrefs.SetInt("TutoShown_" + Application.loadedLevelName, 1);
 			SPlayerPrefs.SetInt("TutoJustShown", 0);
 			if (GameObject.Find("pLevels")) ((PLevels)GameObject.Find("pLevels").GetComponent(typeof(PLevels))).ResetScore();
 			this.StartCoroutine(PLevels.LoadScene(Application.loadedLevelName));

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -116,36 +115,35 @@ public class Distance : MonoBehaviour
     /// </summary>
     public virtual Transform SetChoices()
     {
-        string R;
-        string R_1;
+        string text;
+        string previousText;
         int ans;
-        ans = default(int);
         // Range(1, 4) yields 1..3, matching Choice_1 to Choice_3.
-        Transform result = choices.Find(RuntimeServices.op_Addition("Choice_", UnityEngine.Random.Range(1, 4)));
+        Transform result = choices.Find("Choice_" + UnityEngine.Random.Range(1, 4));
         ((TextMesh)result.GetComponent(typeof(TextMesh))).text =
-            RuntimeServices.op_Addition(dist, "");
-        R_1 = RuntimeServices.op_Addition(dist, "");
+            dist + "";
+        previousText = dist + "";
         for (i = 0; i < 2; i++)
         {
-            choice = choices.Find(RuntimeServices.op_Addition("Choice_", UnityEngine.Random.Range(1, 4)));
+            choice = choices.Find("Choice_" + UnityEngine.Random.Range(1, 4));
             // Redraws until an empty slot is found; this needs Reset to have cleared all three
             // texts.
-            for (; !string.IsNullOrEmpty(((TextMesh)choice.GetComponent(typeof(TextMesh))).text);)
-                choice = choices.Find(RuntimeServices.op_Addition("Choice_", UnityEngine.Random.Range(1, 4)));
+            while (!string.IsNullOrEmpty(((TextMesh)choice.GetComponent(typeof(TextMesh))).text))
+                choice = choices.Find("Choice_" + UnityEngine.Random.Range(1, 4));
             // Distractors lie within 210 of the answer, e.g. dist 340 gives 130..549.
             ans = UnityEngine.Random.Range(dist - 210, dist + 210);
-            R = RuntimeServices.op_Addition(ans, "");
+            text = ans + "";
             // Rejects a value equal to the previous text or to the answer, and anything outside
             // 1..999. With dist 0 all three candidates are compared as text, so equal strings are
             // skipped.
-            for (; (R == R_1) || (ans == dist) || (ans >= 1000) || (ans <= 0);)
+            while ((text == previousText) || (ans == dist) || (ans >= 1000) || (ans <= 0))
             {
                 ans = UnityEngine.Random.Range(dist - 210, dist + 210);
-                R = RuntimeServices.op_Addition(ans, "");
+                text = ans + "";
             }
-            ((TextMesh)choice.GetComponent(typeof(TextMesh))).text = R;
+            ((TextMesh)choice.GetComponent(typeof(TextMesh))).text = text;
             // Each distractor is compared with the answer and with the one before it.
-            R_1 = R;
+            previousText = text;
         }
         return result;
     }
@@ -159,11 +157,11 @@ public class Distance : MonoBehaviour
             pos1 += Time.deltaTime*200;
             // From 1000 on the value is shown in km with two decimals, e.g. 1234 shows as "1.23
             // km".
-            if (pos1 >= 1000) pos1Txt.text = RuntimeServices.op_Addition((pos1/1000).ToString("F2"), " km");
-            else pos1Txt.text = RuntimeServices.op_Addition(pos1.ToString("F0"), " m");
+            if (pos1 >= 1000) pos1Txt.text = (pos1/1000).ToString("F2") + " km";
+            else pos1Txt.text = pos1.ToString("F0") + " m";
             if (pos1 + dist >= 1000)
-                pos2Txt.text = RuntimeServices.op_Addition(((pos1 + dist)/1000).ToString("F2"), " km");
-            else pos2Txt.text = RuntimeServices.op_Addition((pos1 + dist).ToString("F0"), " m");
+                pos2Txt.text = ((pos1 + dist)/1000).ToString("F2") + " km";
+            else pos2Txt.text = (pos1 + dist).ToString("F0") + " m";
         }
     }
 
@@ -175,7 +173,7 @@ public class Distance : MonoBehaviour
         yield return new WaitForSeconds(0.33f);
         // Empties all three texts so SetChoices can tell free slots apart.
         for (i = 0; i < 3; i++)
-            ((TextMesh)choices.Find(RuntimeServices.op_Addition("Choice_", (i + 1))).GetComponent(
+            ((TextMesh)choices.Find("Choice_" + (i + 1)).GetComponent(
                 typeof(TextMesh))).text = null;
         move = false;
         ((Animator)sceneCut.GetComponent(typeof(Animator))).SetInteger("Show", 1);

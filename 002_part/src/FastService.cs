@@ -22,14 +22,14 @@ public class FastService : MonoBehaviour
     [NonSerialized]
     private static int nextOrderIndex = 1;
 
-    public void /* method */ Awake()
+    public void Awake()
     {
         // The static index is shared by all instances and persists across scene loads. It is reset
         // here so each load starts filling from Order1.
         nextOrderIndex = 1;
     }
 
-    public System.Collections.IEnumerator /* coroutine */ Start()
+    public System.Collections.IEnumerator Start()
     {
         // Needs an object named "pLevels" with a PLevels component in the scene.
         pLevels = (PLevels)GameObject.Find("pLevels").GetComponent(typeof(PLevels));
@@ -47,7 +47,7 @@ public class FastService : MonoBehaviour
         }
     }
 
-    public System.Collections.IEnumerator /* coroutine */ NewTest()
+    public System.Collections.IEnumerator NewTest()
     {
         // Stops once three orders are open, so NewTest never fills the fourth slot itself. After
         // the early exit it returns without the random delay.
@@ -79,7 +79,7 @@ public class FastService : MonoBehaviour
                 ((TextMesh)order.Find("Order_/Text").GetComponent(typeof(TextMesh))).text = ArabicSupport.ArabicFixer.Fix(menu[0], false, false);
                 for (int i = 1; i < menu.Length; i++)
                 {
-                    ((TextMesh)order.Find("Order_/Text").GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition(((TextMesh)order.Find("Order_/Text").GetComponent(typeof(TextMesh))).text, ArabicSupport.ArabicFixer.Fix(RuntimeServices.op_Addition(Environment.NewLine, menu[i]), false, false));
+                    ((TextMesh)order.Find("Order_/Text").GetComponent(typeof(TextMesh))).text = ((TextMesh)order.Find("Order_/Text").GetComponent(typeof(TextMesh))).text + ArabicSupport.ArabicFixer.Fix(Environment.NewLine + menu[i], false, false);
                 }
                 // Reserved only after the name is set. The dish stays excluded from later picks
                 // until ResetAndNewTest removes this name.
@@ -112,7 +112,7 @@ public class FastService : MonoBehaviour
     /// <summary>
     /// Called when an order finishes. The name must match the value added in NewTest.
     /// </summary>
-    public System.Collections.IEnumerator /* coroutine */ ResetAndNewTest(string plateName)
+    public System.Collections.IEnumerator ResetAndNewTest(string plateName)
     {
         // Frees the dish at once so it can be picked again. The replacement order waits 6.5 to 10
         // seconds.
@@ -121,12 +121,12 @@ public class FastService : MonoBehaviour
         NewTest_();
     }
 
-    public void /* method */ NewTest_()
+    public void NewTest_()
     {
         StartCoroutine(NewTest());
     }
 
-    public System.Collections.IEnumerator /* coroutine */ TutoMode(Transform plate)
+    public System.Collections.IEnumerator TutoMode(Transform plate)
     {
         // Only one tutorial run goes at a time. Later orders wait here until the current dish has
         // been fully prepared, so the simulated clicks of two orders never interleave.
@@ -162,7 +162,7 @@ public class FastService : MonoBehaviour
     /// coroutines in order. The usual sequence is: source dock, tool, the finished item on the
     /// tool, then the order plate. A food name not listed here does nothing except the final wait.
     /// </summary>
-    public System.Collections.IEnumerator /* coroutine */ PrepareFood(string food, FastService_Dock plate)
+    public System.Collections.IEnumerator PrepareFood(string food, FastService_Dock plate)
     {
         string dish = food;
         if (dish == "Fried_Egg")

@@ -95,11 +95,8 @@ public class Memory1_Dock : UnityEngine.MonoBehaviour
     }
     public virtual void Reset()
     {
-        int item79;
-        UnityEngine.Transform[] array79 = memory1.docks;
-        for (item79 = 0; item79 < array79.Length; item79++)
+        foreach (UnityEngine.Transform item in memory1.docks)
         {
-            UnityEngine.Transform item = array79[item79];
             ((UnityEngine.SpriteRenderer)(object)(item.GetComponent(typeof(UnityEngine.SpriteRenderer)))).sprite = memory1.normal;
             ((UnityEngine.SpriteRenderer)(object)(item.GetComponent(typeof(UnityEngine.SpriteRenderer)))).color = new Color(1, 0.766f, 0, 1);
             item.GetComponent<UnityEngine.Collider2D>().enabled = true;

@@ -42,7 +42,7 @@ public class MissingTile : UnityEngine.MonoBehaviour
 	{
 		// The language depends only on whether an object named InArabic exists in the scene.
 		this.lang = !(bool)UnityEngine.GameObject.Find("InArabic") ? "Eng" : "Ar";
-		this.subject = (UnityEngine.TextMesh)UnityEngine.GameObject.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Subject_", this.lang), "/Subject")).GetComponent(typeof(UnityEngine.TextMesh));
+		this.subject = (UnityEngine.TextMesh)UnityEngine.GameObject.Find("Subject_" + this.lang + "/Subject").GetComponent(typeof(UnityEngine.TextMesh));
 		this.docks = UnityEngine.GameObject.Find("Docks/Docks").transform;
 		this.choices = UnityEngine.GameObject.Find("MissingTile_Choices").transform;
 		this.playingBlocker = UnityEngine.GameObject.Find("PlayingBlocker").GetComponent<UnityEngine.Collider2D>();
@@ -75,7 +75,7 @@ public class MissingTile : UnityEngine.MonoBehaviour
 			while (Boo.Lang.Runtime.RuntimeServices.op_Member(this.sprite, this.pSprites))
 				this.sprite = this.sprites[UnityEngine.Random.Range(0, this.sprites.Length)];
 			this.pSprites.Push(this.sprite);
-			((UnityEngine.SpriteRenderer)(object)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks_", this.docksCount), "/Dock_"), this.i)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprite;
+			((UnityEngine.SpriteRenderer)(object)this.docks.Find("Docks_" + this.docksCount + "/Dock_" + this.i).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprite;
 			this.i++;
 		}
 		float widthCopy;
@@ -102,15 +102,15 @@ public class MissingTile : UnityEngine.MonoBehaviour
 		while (this.i < this.r) {
 			// Retrying on duplicates works because the row's sprites are distinct, so r different
 			// tiles are removed.
-			this.dock = ((UnityEngine.SpriteRenderer)(object)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks_", this.docksCount), "/Dock_"), UnityEngine.Random.Range(1, this.docksCount + 1))).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite;
+			this.dock = ((UnityEngine.SpriteRenderer)(object)this.docks.Find("Docks_" + this.docksCount + "/Dock_" + UnityEngine.Random.Range(1, this.docksCount + 1)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite;
 			while (Boo.Lang.Runtime.RuntimeServices.op_Member(this.dock, this.pDocks))
-				this.dock = ((UnityEngine.SpriteRenderer)(object)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks_", this.docksCount), "/Dock_"), UnityEngine.Random.Range(1, this.docksCount + 1))).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite;
+				this.dock = ((UnityEngine.SpriteRenderer)(object)this.docks.Find("Docks_" + this.docksCount + "/Dock_" + UnityEngine.Random.Range(1, this.docksCount + 1)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite;
 			this.pDocks.Push(this.dock);
 			this.i++;
 		}
 		this.i = 1;
 		for (; this.i <= this.docksCount; this.i++)
-			((UnityEngine.SpriteRenderer)(object)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks_", this.docksCount), "/Dock_"), this.i)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null;
+			((UnityEngine.SpriteRenderer)(object)this.docks.Find("Docks_" + this.docksCount + "/Dock_" + this.i).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null;
 		this.i = 1;
 		while (this.i <= this.docksCount - this.r) {
 			MissingTile target = this;
@@ -125,7 +125,7 @@ public class MissingTile : UnityEngine.MonoBehaviour
 					retryPicked = Boo.Lang.Runtime.RuntimeServices.Coerce(retryPicked, typeof(UnityEngine.Sprite));
 				retryTarget.sprite = (UnityEngine.Sprite)retryPicked;
 			}
-			((UnityEngine.SpriteRenderer)(object)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks_", this.docksCount - this.r), "/Dock_"), this.i)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprite;
+			((UnityEngine.SpriteRenderer)(object)this.docks.Find("Docks_" + (this.docksCount - this.r) + "/Dock_" + this.i).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprite;
 			this.new_pSprites.Push(this.sprite);
 			this.i++;
 		}
@@ -167,11 +167,11 @@ public class MissingTile : UnityEngine.MonoBehaviour
 		UnityEngine.Transform[] Choices = new UnityEngine.Transform[this.pDocks.Count];
 		this.i = 0;
 		while (this.i < this.pDocks.length) {
-			this.choice = this.choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choices_", this.rnd), "/Choice_"), UnityEngine.Random.Range(1, this.rnd + 1)));
+			this.choice = this.choices.Find("Choices_" + this.rnd + "/Choice_" + UnityEngine.Random.Range(1, this.rnd + 1));
 			// A slot that already holds a removed sprite was filled this round, so another slot is
 			// drawn.
 			while (Boo.Lang.Runtime.RuntimeServices.op_Member(((UnityEngine.SpriteRenderer)(object)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite, this.pDocks))
-				this.choice = this.choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choices_", this.rnd), "/Choice_"), UnityEngine.Random.Range(1, this.rnd + 1)));
+				this.choice = this.choices.Find("Choices_" + this.rnd + "/Choice_" + UnityEngine.Random.Range(1, this.rnd + 1));
 			UnityEngine.SpriteRenderer choiceRenderer = (UnityEngine.SpriteRenderer)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer));
 			object docked = this.pDocks[this.i];
 			if (!(docked is UnityEngine.Sprite))
@@ -186,7 +186,7 @@ public class MissingTile : UnityEngine.MonoBehaviour
 		}
 		this.i = 1;
 		while (this.i <= this.rnd) {
-			this.choice = this.choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choices_", this.rnd), "/Choice_"), this.i));
+			this.choice = this.choices.Find("Choices_" + this.rnd + "/Choice_" + this.i);
 			if (!(bool)((UnityEngine.SpriteRenderer)(object)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite) {
 				this.sprite = this.sprites[UnityEngine.Random.Range(0, this.sprites.Length)];
 				// Distractors are never a picture from the row, whether shown or removed, and
@@ -226,10 +226,10 @@ public class MissingTile : UnityEngine.MonoBehaviour
 		// This uses docksCount and r from the previous test, so Reset has to run before NewTest
 		// draws new values. On the first run both are zero and nothing is cleared.
 		for (; this.i <= this.docksCount - this.r; this.i++)
-			((UnityEngine.SpriteRenderer)(object)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks_", this.docksCount - this.r), "/Dock_"), this.i)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null;
+			((UnityEngine.SpriteRenderer)(object)this.docks.Find("Docks_" + (this.docksCount - this.r) + "/Dock_" + this.i).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null;
 		this.i = 1;
 		for (; this.i <= this.rnd; ((UnityEngine.SpriteRenderer)(object)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null, this.choice.GetComponent<UnityEngine.Collider2D>().enabled = false, ((UnityEngine.SpriteRenderer)this.choice.Find("BG").GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = false, this.i++)
-			this.choice = this.choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choices_", this.rnd), "/Choice_"), this.i));
+			this.choice = this.choices.Find("Choices_" + this.rnd + "/Choice_" + this.i);
 		yield return new UnityEngine.WaitForSeconds(0.667f);
 		this.i = 0;
 		for (; this.i < this.answerDegreesTime.Length; this.i++)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Boo.Lang;
 using UnityScript.Lang;
 
 [System.Serializable]

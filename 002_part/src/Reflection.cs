@@ -124,13 +124,13 @@ public class Reflection : MonoBehaviour
 		// rnd (1..4) is the correct slot. Reset reads it on the next round to undo this slot's
 		// flip.
 		rnd = UnityEngine.Random.Range(1, 5);
-		choice = (SpriteRenderer)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", rnd)).GetComponent(typeof(SpriteRenderer));
+		choice = (SpriteRenderer)choices.Find("Choice_" + rnd).GetComponent(typeof(SpriteRenderer));
 		choice.sprite = sprite;
 		choice.color = color;
 		choice.transform.localEulerAngles = new Vector3(choice.transform.localEulerAngles.x, choice.transform.localEulerAngles.y, angle);
 		choice.transform.localScale = new Vector3(choice.transform.localScale.x * -1, choice.transform.localScale.y, choice.transform.localScale.z);
-		Transform result = choices.Find(RuntimeServices.op_Addition("BG_", rnd)).transform;
-		((Reflection_Choice)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("BG_", rnd)).GetComponent(typeof(Reflection_Choice))).myAngle = angle;
+		Transform result = choices.Find("BG_" + rnd).transform;
+		((Reflection_Choice)choices.Find("BG_" + rnd).GetComponent(typeof(Reflection_Choice))).myAngle = angle;
 		// Every equivalent of the answer rotation, shifted by 360 (for example 90 also blocks
 		// -270), plus the other quarter turns, is banned for distractors.
 		pAngles.Push(angle);
@@ -149,12 +149,12 @@ public class Reflection : MonoBehaviour
 		while (i < 3)
 		{
 			int slot = UnityEngine.Random.Range(1, 5);
-			choice = (SpriteRenderer)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", slot)).GetComponent(typeof(SpriteRenderer));
+			choice = (SpriteRenderer)choices.Find("Choice_" + slot).GetComponent(typeof(SpriteRenderer));
 			// Rerolls until an empty slot turns up. Four slots with at most four filled, so a free
 			// one always exists.
 			for (; (bool)choice.sprite; slot = UnityEngine.Random.Range(1, 5))
 			{
-				choice = (SpriteRenderer)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", slot)).GetComponent(typeof(SpriteRenderer));
+				choice = (SpriteRenderer)choices.Find("Choice_" + slot).GetComponent(typeof(SpriteRenderer));
 			}
 			choice.color = color;
 			choice.sprite = sprite;
@@ -181,13 +181,13 @@ public class Reflection : MonoBehaviour
 		// rnd is 0 before the first round, when there is no flipped slot to restore.
 		if (rnd != 0)
 		{
-			((Reflection_Choice)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("BG_", rnd)).GetComponent(typeof(Reflection_Choice))).myAngle = -1;
-			choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", rnd)).localScale = new Vector3(choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", rnd)).localScale.x * -1, choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", rnd)).localScale.y, choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", rnd)).localScale.z);
+			((Reflection_Choice)choices.Find("BG_" + rnd).GetComponent(typeof(Reflection_Choice))).myAngle = -1;
+			choices.Find("Choice_" + rnd).localScale = new Vector3(choices.Find("Choice_" + rnd).localScale.x * -1, choices.Find("Choice_" + rnd).localScale.y, choices.Find("Choice_" + rnd).localScale.z);
 		}
 		i = 1;
 		while (i <= 4)
 		{
-			((SpriteRenderer)choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", i)).GetComponent(typeof(SpriteRenderer))).sprite = null;
+			((SpriteRenderer)choices.Find("Choice_" + i).GetComponent(typeof(SpriteRenderer))).sprite = null;
 			i++;
 		}
 		((SpriteRenderer)docks.Find("Dock_Right").GetComponent(typeof(SpriteRenderer))).sprite = unknown;

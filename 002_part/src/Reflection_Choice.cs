@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -41,7 +40,7 @@ public class Reflection_Choice : MonoBehaviour
 		rightDock = (SpriteRenderer)GameObject.Find("Docks/Dock_Right").GetComponent(typeof(SpriteRenderer));
 		// Pairs this BG with its Choice by the last character of its own name. BG_3 uses Choice_3,
 		// so names must end in a single digit.
-		choice = (SpriteRenderer)this.transform.root.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choice_", this.name[this.name.Length - 1])).GetComponent(typeof(SpriteRenderer));
+		choice = (SpriteRenderer)this.transform.root.Find("Choice_" + this.name[this.name.Length - 1]).GetComponent(typeof(SpriteRenderer));
 		rend = (SpriteRenderer)this.GetComponent(typeof(SpriteRenderer));
 		myAngle = -1;
 	}

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -23,8 +22,8 @@ public class RewardedVideoPopUp : MonoBehaviour
 		rvPopup = GameObject.Find("RewardedVideoPopup").transform;
 		// The popup children must be named with the suffix, for example WatchNow_Eng or
 		// WatchNow_Ar.
-		watchNow = rvPopup.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("WatchNow_", lang)).gameObject;
-		rvUnavailable = rvPopup.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("RewardedVideoUnavailable_", lang)).gameObject;
+		watchNow = rvPopup.Find("WatchNow_" + lang).gameObject;
+		rvUnavailable = rvPopup.Find("RewardedVideoUnavailable_" + lang).gameObject;
 	}
 
 	public virtual void OnMouseDown()

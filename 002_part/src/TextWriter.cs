@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class TextWriter : MonoBehaviour
@@ -181,7 +180,7 @@ public class TextWriter : MonoBehaviour
 			// Each step re-shapes the whole prefix, not just the new letter, because Arabic letter
 			// forms depend on their neighbours. The trailing space gives FixText a final word to
 			// split on.
-			textMesh.text = ArabicSupport.ArabicFixer.Fix(RuntimeServices.op_Addition(text.Substring(0, i + 1), " "), false, false);
+			textMesh.text = ArabicSupport.ArabicFixer.Fix(text.Substring(0, i + 1) + " ", false, false);
 			FixText();
 			yield return new WaitForSeconds(0.04f);
 		}
@@ -198,14 +197,14 @@ public class TextWriter : MonoBehaviour
 		for (int num2 = words.Length - 1; num2 > -1; num2--)
 		{
 			string text = textMesh.text.Substring(num);
-			textMesh.text = RuntimeServices.op_Addition(textMesh.text, RuntimeServices.op_Addition(words[num2], " "));
+			textMesh.text = textMesh.text + words[num2] + " ";
 			// The line is closed when adding this word would pass maxLength. It is also closed
 			// when the first word is reached, so the remaining text is flushed.
-			if (RuntimeServices.op_Addition(RuntimeServices.op_Addition(text, words[num2]), " ").Length > maxLength || num2 == 0)
+			if ((text + words[num2] + " ").Length > maxLength || num2 == 0)
 			{
-				if (num2 == 0 && RuntimeServices.op_Addition(RuntimeServices.op_Addition(text, words[num2]), " ").Length < maxLength)
+				if (num2 == 0 && (text + words[num2] + " ").Length < maxLength)
 				{
-					text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(words[num2], " "));
+					text = text + words[num2] + " ";
 				}
 				txt = text.Split(' ');
 				int i = 0;
@@ -213,25 +212,25 @@ public class TextWriter : MonoBehaviour
 				// place, and line 200 still gives it its trailing space.
 				for (; i < txt.Length / 2; i++)
 				{
-					string text2 = RuntimeServices.op_Addition(txt[i], " ");
-					txt[i] = RuntimeServices.op_Addition(txt[txt.Length - 1 - i], " ");
+					string text2 = txt[i] + " ";
+					txt[i] = txt[txt.Length - 1 - i] + " ";
 					txt[txt.Length - 1 - i] = text2;
 				}
-				txt[i] = RuntimeServices.op_Addition(txt[i], " ");
+				txt[i] = txt[i] + " ";
 				text = string.Concat(txt);
 				// With num2 = 0, the line is written whole when it fits. Otherwise it breaks
 				// before the current word, which is then re-added on its own line.
 				if (num2 != 0 || (num2 == 0 && text.Length - 1 > maxLength))
 				{
 					textMesh.text = textMesh.text.Remove(num);
-					textMesh.text = RuntimeServices.op_Addition(textMesh.text, RuntimeServices.op_Addition(text, "\n"));
+					textMesh.text = textMesh.text + text + "\n";
 					num = textMesh.text.Length;
-					textMesh.text = RuntimeServices.op_Addition(textMesh.text, RuntimeServices.op_Addition(words[num2], " "));
+					textMesh.text = textMesh.text + words[num2] + " ";
 				}
 				else
 				{
 					textMesh.text = textMesh.text.Remove(num);
-					textMesh.text = RuntimeServices.op_Addition(textMesh.text, text);
+					textMesh.text = textMesh.text + text;
 				}
 			}
 		}
@@ -239,8 +238,8 @@ public class TextWriter : MonoBehaviour
 
 	public virtual void MainButtonSelect(string btn)
 	{
-		((SpriteRenderer)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buttons/", btn), "/MenuButtonHeader_Front")).GetComponent(typeof(SpriteRenderer))).color = ((SpriteRenderer)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buttons/", btn), "/MenuButtonHeader_Back")).GetComponent(typeof(SpriteRenderer))).color = ((SpriteRenderer)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buttons/", btn), "/MenuButtonBody")).GetComponent(typeof(SpriteRenderer))).color = Color.gray;
-		((TextMesh)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buttons/", btn), "/Text")).GetComponent(typeof(TextMesh))).color = Color.black;
+		((SpriteRenderer)GameObject.Find("Buttons/" + btn + "/MenuButtonHeader_Front").GetComponent(typeof(SpriteRenderer))).color = ((SpriteRenderer)GameObject.Find("Buttons/" + btn + "/MenuButtonHeader_Back").GetComponent(typeof(SpriteRenderer))).color = ((SpriteRenderer)GameObject.Find("Buttons/" + btn + "/MenuButtonBody").GetComponent(typeof(SpriteRenderer))).color = Color.gray;
+		((TextMesh)GameObject.Find("Buttons/" + btn + "/Text").GetComponent(typeof(TextMesh))).color = Color.black;
 		// Each button unhighlights its predecessor in tour order: CompleteTest has none, Training
 		// clears CompleteTest, SpecialTests clears Training, and Charts clears SpecialTests.
 		string text = ((!(btn == "CompleteTest")) ? "CompleteTest" : string.Empty);
@@ -260,6 +259,6 @@ public class TextWriter : MonoBehaviour
 
 	public virtual void MainButtonUnSelect(string btn)
 	{
-		((SpriteRenderer)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buttons/", btn), "/MenuButtonHeader_Front")).GetComponent(typeof(SpriteRenderer))).color = ((SpriteRenderer)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buttons/", btn), "/MenuButtonHeader_Back")).GetComponent(typeof(SpriteRenderer))).color = ((SpriteRenderer)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buttons/", btn), "/MenuButtonBody")).GetComponent(typeof(SpriteRenderer))).color = ((TextMesh)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buttons/", btn), "/Text")).GetComponent(typeof(TextMesh))).color = Color.white;
+		((SpriteRenderer)GameObject.Find("Buttons/" + btn + "/MenuButtonHeader_Front").GetComponent(typeof(SpriteRenderer))).color = ((SpriteRenderer)GameObject.Find("Buttons/" + btn + "/MenuButtonHeader_Back").GetComponent(typeof(SpriteRenderer))).color = ((SpriteRenderer)GameObject.Find("Buttons/" + btn + "/MenuButtonBody").GetComponent(typeof(SpriteRenderer))).color = ((TextMesh)GameObject.Find("Buttons/" + btn + "/Text").GetComponent(typeof(TextMesh))).color = Color.white;
 	}
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Boo.Lang;
 using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
@@ -49,11 +48,11 @@ public class TheBiggest : MonoBehaviour
 StartCoroutine(NewTest());((PLevels)(GameObject.Find("pLevels").GetComponent(typeof(PLevels)))).SetTimer();}public virtual  IEnumerator  NewTest (){iteration=UnityEngine.Random.Range(1,4);if (currentDocks)
     {int i=0;while ((i<currentDocks.childCount))
         {((Animator)(currentDocks.GetChild(i).GetComponent(typeof(Animator)))).SetInteger("Show",0);yield return new WaitForSeconds(0.07f);++i;}
-}numbers.clear();int rnd=UnityEngine.Random.Range(3,8);currentDocks=GameObject.Find(RuntimeServices.op_Addition("Docks",rnd)).transform;playingBlocker.enabled=true;int m=(max+15);max=0;int a=0;while ((a<rnd))
+}numbers.clear();int rnd=UnityEngine.Random.Range(3,8);currentDocks=GameObject.Find("Docks"+rnd).transform;playingBlocker.enabled=true;int m=(max+15);max=0;int a=0;while ((a<rnd))
     {string x=string.Empty;if ((UnityEngine.Random.Range(0,12)%5)!=0)
-        {int b=UnityEngine.Random.Range(4,m);max=Mathf.Max(max,b);x=RuntimeServices.op_Addition(b,string.Empty);((TheBiggest_Dock)(currentDocks.GetChild(a).GetComponent(typeof(TheBiggest_Dock)))).myNum=b;numbers.push(b); currentDocks.GetChild(a).Find("Txt").localScale=(Vector3.one*0.3f);}
+        {int b=UnityEngine.Random.Range(4,m);max=Mathf.Max(max,b);x=b+string.Empty;((TheBiggest_Dock)(currentDocks.GetChild(a).GetComponent(typeof(TheBiggest_Dock)))).myNum=b;numbers.push(b);currentDocks.GetChild(a).Find("Txt").localScale=(Vector3.one*0.3f);}
     else
-        {int c=UnityEngine.Random.Range(3,(m/2));int d=UnityEngine.Random.Range(3,(m/2));max=Mathf.Max(max,(c+d));x=RuntimeServices.op_Addition(RuntimeServices.op_Addition(c,"+"),d);((TheBiggest_Dock)(currentDocks.GetChild(a).GetComponent(typeof(TheBiggest_Dock)))).myNum=(c+d);numbers.push((c+d)); currentDocks.GetChild(a).Find("Txt").localScale=(Vector3.one*0.2f);}
+        {int c=UnityEngine.Random.Range(3,(m/2));int d=UnityEngine.Random.Range(3,(m/2));max=Mathf.Max(max,(c+d));x=c+"+"+d;((TheBiggest_Dock)(currentDocks.GetChild(a).GetComponent(typeof(TheBiggest_Dock)))).myNum=(c+d);numbers.push((c+d));currentDocks.GetChild(a).Find("Txt").localScale=(Vector3.one*0.2f);}
     ((TextMesh)(currentDocks.GetChild(a).Find("Txt").GetComponent(typeof(TextMesh)))).text=x;((Animator)(currentDocks.GetChild(a).GetComponent(typeof(Animator)))).SetInteger("Show",1);yield return new WaitForSeconds(0.1f);++a;}
 // In tutorial mode the blocker stays on, so only the scripted taps act on the tiles.
 if (!tutorialMode)
@@ -68,12 +67,12 @@ test_StartTime=Time.time;if (tutorialMode)
 // that appears twice must be tapped twice. Returns 0 once every value is gone. Otherwise it
 // returns the lowered iteration, which only the tutorial reads.
 ++a;}}public virtual  int  UpdateMax (){iteration--;int a=0;while ((a<numbers.length))
-    {if ((int.Parse(RuntimeServices.op_Addition(numbers[a],string.Empty))==max))
+    {if ((int.Parse(numbers[a]+string.Empty)==max))
         {numbers.RemoveAt(a);break;}
 	++a;}if ((numbers.length==0))
     {iteration=0;return 0;}
 max=RuntimeServices.UnboxInt32(numbers[0]);a=0;while ((a<numbers.length))
-    {if ((int.Parse(RuntimeServices.op_Addition(numbers[a],string.Empty))>max))
+    {if ((int.Parse(numbers[a]+string.Empty)>max))
         {max=RuntimeServices.UnboxInt32(numbers[a]);}
 ++a;}return iteration;}public  void  Main (){}
 

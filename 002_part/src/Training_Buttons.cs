@@ -29,8 +29,8 @@ else if (Equals(buttonName,"Memory"))
 // The loading border and text colour follow the root object of the button. A root that matches
 // none of the listed names keeps index 0 and a zero colour. SpecialTests_Scene reuses the Logic
 // look.
-int borderIndex=(default(int));
-Color color=(default(Color));
+int borderIndex=0;
+Color color=default(Color);
 var sceneName=transform.root.name;
 if (Equals(sceneName,"Logic_Scene"))
     {borderIndex=0;color=new Color(0f,0.7529412f,1f);}

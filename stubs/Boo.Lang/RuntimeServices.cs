@@ -8,18 +8,6 @@ namespace Boo.Lang.Runtime
 {
 	public static class RuntimeServices
 	{
-		/// <summary>The + operator on untyped values: string concatenation when either side is a
-		/// string, else numeric addition.</summary>
-		public static object op_Addition(object lhs, object rhs)
-		{
-			if (lhs is string || rhs is string) return Convert.ToString(lhs, CultureInfo.InvariantCulture) + Convert.ToString(rhs, CultureInfo.InvariantCulture);
-			if (IsInteger(lhs) && IsInteger(rhs)) return Convert.ToInt32(lhs) + Convert.ToInt32(rhs);
-			return Convert.ToSingle(lhs) + Convert.ToSingle(rhs);
-		}
-		public static string op_Addition(string lhs, object rhs) { return (string)op_Addition((object)lhs, rhs); }
-		public static string op_Addition(object lhs, string rhs) { return (string)op_Addition(lhs, (object)rhs); }
-		public static string op_Addition(string lhs, string rhs) { return lhs + rhs; }
-
 		/// <summary>The "in" operator: whether the list holds a value equal to lhs.</summary>
 		public static bool op_Member(object lhs, IList rhs)
 		{
