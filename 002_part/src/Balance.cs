@@ -320,7 +320,4 @@ public class Balance : MonoBehaviour
 		theChoice = null;
 	}
 	
-	public virtual void Main () {
-	}
-	
 }

@@ -104,12 +104,4 @@ public class Balance_Choice : MonoBehaviour
     {
         StartCoroutine(OnMouseDown());
     }
-
-    public virtual void Main()
-    {
-    }
-
-    public Balance_Choice()
-    {
-    }
 }

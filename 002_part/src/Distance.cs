@@ -183,8 +183,4 @@ public class Distance : MonoBehaviour
         ((Animator)scene.GetComponent(typeof(Animator))).SetInteger("Animate", 0);
         yield return new WaitForSeconds(0.2f);
     }
-
-    public virtual void Main()
-    {
-    }
 }

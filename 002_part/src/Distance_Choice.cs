@@ -100,8 +100,4 @@ public class Distance_Choice : MonoBehaviour
         yield return new WaitForSeconds(1.5f);
         StartCoroutine(OnMouseDown());
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -281,9 +281,5 @@ public class LargestObject : MonoBehaviour
         }
     }
 
-    
-    public virtual void Main()
-    {
-    }
 
 }

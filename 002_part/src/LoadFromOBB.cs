@@ -91,6 +91,4 @@ public class LoadFromOBB : MonoBehaviour
             }
         }
     }
-
-    void Main() { }
 }

@@ -161,6 +161,4 @@ public class Logo_JS : MonoBehaviour
             }
         }
     }
-
-    void Main() { }
 }

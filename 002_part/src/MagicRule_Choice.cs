@@ -79,8 +79,4 @@ public class MagicRule_Choice : MonoBehaviour
 		yield return new WaitForSeconds(1.5f);
 		StartCoroutine(OnMouseDown());
 	}
-
-	public virtual void Main()
-	{
-	}
 }

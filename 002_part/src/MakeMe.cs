@@ -114,8 +114,4 @@ public class MakeMe : MonoBehaviour
 		choicesCount = UnityEngine.Random.Range(2, 5);
 		choiceFaces.Clear();
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -273,8 +273,4 @@ public class Memory1 : MonoBehaviour {
 			closerDocks.Push (docks[dockIndex -1+ 5]);
 		}
 	}
-	
-	public void Main () {
-		
-	}
 }

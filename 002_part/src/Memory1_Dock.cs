@@ -104,7 +104,4 @@ public class Memory1_Dock : UnityEngine.MonoBehaviour
         // Must match the starting index used in Awake.
         k = 1;
     }
-    public virtual void Main()
-    {
-    }
 }

@@ -235,8 +235,4 @@ public class MissingTile : UnityEngine.MonoBehaviour
 		for (; this.i < this.answerDegreesTime.Length; this.i++)
 			this.answerDegreesTime[this.i] = System.Convert.ToSingle(this.answerDegreesTime_default[this.i]);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

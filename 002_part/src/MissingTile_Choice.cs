@@ -123,7 +123,4 @@ public class MissingTile_Choice : MonoBehaviour
 	public virtual void DockMouseDown(int i, Transform[] theChoices) {
 		StartCoroutine(((MissingTile_Choice) theChoices[i].GetComponent(typeof(MissingTile_Choice))).OnMouseDown_(i, theChoices));
 	}
-	
-	virtual public void Main() {
-	}
 }

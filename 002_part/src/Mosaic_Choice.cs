@@ -117,7 +117,4 @@ StartCoroutine(((transform.parent.Find("Choice_"+(i+1)).GetComponent<Mosaic_Choi
 yield break;
 }
 }
-
-public virtual void  Main (){
-}
 }

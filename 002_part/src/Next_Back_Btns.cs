@@ -7,8 +7,6 @@ public class Next_Back_Btns : MonoBehaviour {
 
 public AudioClip trainingClick;
 public AudioClip click;
-public Next_Back_Btns (){
-}
 
 public virtual void  Start (){
 SPlayerPrefs.Init();
@@ -48,8 +46,5 @@ Camera.main.GetComponent<AudioSource>().PlayOneShot(click);
 SPlayerPrefs.SetInt("SharpBrain_ShowIntro",0);
 StartCoroutine(PLevels.LoadScene("SharpBrain_Main"));
 }
-}
-
-public virtual void  Main (){
 }
 }

@@ -85,8 +85,4 @@ public class Order_Choice : MonoBehaviour
 		StartCoroutine(OnMouseDown());
 	}
 
-	public virtual void Main()
-	{
-	}
-
 }

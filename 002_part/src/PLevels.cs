@@ -261,8 +261,4 @@ public class PLevels : MonoBehaviour
 		}
 	}
 
-	public virtual void Main()
-	{
-	}
-
 }

@@ -83,5 +83,4 @@ public class Play_Buttons_Main_ : MonoBehaviour
         else
             Application.OpenURL(secondary);
     }
-    void Main() { }
 }

@@ -196,8 +196,4 @@ public class Reflection : MonoBehaviour
 		g = 0;
 		pAngles.Clear();
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -103,8 +103,4 @@ public class Reflection_Choice : MonoBehaviour
 		yield return new WaitForSeconds(1.5f);
 		StartCoroutine(OnMouseDown());
 	}
-
-	public virtual void Main()
-	{
-	}
 }

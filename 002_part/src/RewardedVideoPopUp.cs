@@ -29,8 +29,4 @@ public class RewardedVideoPopUp : MonoBehaviour
 	public virtual void OnMouseDown()
 	{
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -30,7 +30,7 @@ public class TheBiggest_Dock : MonoBehaviour
             // tapping the chosen tile calls UpdateMax, which lowers it. Values above 1 mean more
             // taps are left, so the next tile holding the new max gets tapped. A value of 1 ends
             // the round.
-            ++a;}}}public  void  DockMouseDown (Transform dock, Transform currentDocks){StartCoroutine(((TheBiggest_Dock)(dock.GetComponent(typeof(TheBiggest_Dock)))).OnMouseDown_(currentDocks));}public  void  Main (){}
+            ++a;}}}public  void  DockMouseDown (Transform dock, Transform currentDocks){StartCoroutine(((TheBiggest_Dock)(dock.GetComponent(typeof(TheBiggest_Dock)))).OnMouseDown_(currentDocks));}
 
 
 }
@@ -74,7 +74,7 @@ test_StartTime=Time.time;if (tutorialMode)
 max=RuntimeServices.UnboxInt32(numbers[0]);a=0;while ((a<numbers.length))
     {if ((int.Parse(numbers[a]+string.Empty)>max))
         {max=RuntimeServices.UnboxInt32(numbers[a]);}
-++a;}return iteration;}public  void  Main (){}
+++a;}return iteration;}
 
 
 }

@@ -44,7 +44,7 @@ else if (Equals(sceneName,"Memory_Scene"))
     {borderIndex=4;color=new Color(1f,0.72156863f,0f);}
 else if (Equals(sceneName,"SpecialTests_Scene"))
     {borderIndex=0;color=new Color(0f,0.7529412f,1f);}
-((SpriteRenderer)(GameObject.Find("Loading").transform.Find("Border").GetComponent(typeof(SpriteRenderer)))).sprite=loadingBorders[borderIndex];((TextMesh)(GameObject.Find("Loading").transform.Find("Text").GetComponent(typeof(TextMesh)))).color=color;StartCoroutine(PLevels.LoadScene(name));}public  void  Main (){}
+((SpriteRenderer)(GameObject.Find("Loading").transform.Find("Border").GetComponent(typeof(SpriteRenderer)))).sprite=loadingBorders[borderIndex];((TextMesh)(GameObject.Find("Loading").transform.Find("Text").GetComponent(typeof(TextMesh)))).color=color;StartCoroutine(PLevels.LoadScene(name));}
 
 
 }
