@@ -21,9 +21,9 @@ public class Memory1_Dock : UnityEngine.MonoBehaviour
     }
     public virtual void Start()
     {
-        memory1 = ((Memory1)(object)(GameObject.Find("Memory1").GetComponent(typeof(Memory1))));
-        correct = ((UnityEngine.Animator)(object)(GameObject.Find("Correct").GetComponent(typeof(UnityEngine.Animator))));
-        incorrect = ((UnityEngine.Animator)(object)(GameObject.Find("Incorrect").GetComponent(typeof(UnityEngine.Animator))));
+        memory1 = ((Memory1)(GameObject.Find("Memory1").GetComponent(typeof(Memory1))));
+        correct = ((UnityEngine.Animator)(GameObject.Find("Correct").GetComponent(typeof(UnityEngine.Animator))));
+        incorrect = ((UnityEngine.Animator)(GameObject.Find("Incorrect").GetComponent(typeof(UnityEngine.Animator))));
         playingBlocker = GameObject.Find("PlayingBlocker").GetComponent<UnityEngine.Collider2D>();
     }
     public virtual System.Collections.IEnumerator OnMouseDown()
@@ -34,20 +34,20 @@ public class Memory1_Dock : UnityEngine.MonoBehaviour
         // starts at 1, so index 0 is never a tap target.
         if ((this.transform  ==  pDocks[k]))
         {
-            ((UnityEngine.SpriteRenderer)(object)(this.GetComponent(typeof(UnityEngine.SpriteRenderer)))).sprite = ((Sprite)pDocksSprites[k]);
-            ((UnityEngine.SpriteRenderer)(object)(this.GetComponent(typeof(UnityEngine.SpriteRenderer)))).color = Color.white;
-            ((PLevels)(object)(GameObject.Find("pLevels").GetComponent(typeof(PLevels)))).PlayDockCorrectSnd();
+            ((UnityEngine.SpriteRenderer)(this.GetComponent(typeof(UnityEngine.SpriteRenderer)))).sprite = ((Sprite)pDocksSprites[k]);
+            ((UnityEngine.SpriteRenderer)(this.GetComponent(typeof(UnityEngine.SpriteRenderer)))).color = Color.white;
+            ((PLevels)(GameObject.Find("pLevels").GetComponent(typeof(PLevels)))).PlayDockCorrectSnd();
             // Tapping the last index completes the sequence.
             if ((k  ==  (pDocks.length - 1)))
             {
                 playingBlocker.enabled = true;
-                StartCoroutine(((PLevels)(object)(GameObject.Find("pLevels").GetComponent(typeof(PLevels)))).UpdateScore("Correct"));
+                StartCoroutine(((PLevels)(GameObject.Find("pLevels").GetComponent(typeof(PLevels)))).UpdateScore("Correct"));
                 correct.SetInteger("Show", 1);
                 yield return new WaitForSeconds(0.33f);
                 // Rates the round by time since test_StartTime. answerDegreesTime[0] and [1] are
                 // inclusive upper bounds. With bounds 3 and 6, 4 s shows Slow and 7 s shows
                 // VerySlow.
-                if (!((tapTime - memory1.test_StartTime) > memory1.answerDegreesTime[0])) correctDegree = ((UnityEngine.SpriteRenderer)(object)(correct.transform.Find("Quick").GetComponent(typeof(UnityEngine.SpriteRenderer)))); else if (!((tapTime - memory1.test_StartTime) > memory1.answerDegreesTime[1])) correctDegree = ((UnityEngine.SpriteRenderer)(object)(correct.transform.Find("Slow").GetComponent(typeof(UnityEngine.SpriteRenderer)))); else correctDegree = ((UnityEngine.SpriteRenderer)(object)(correct.transform.Find("VerySlow").GetComponent(typeof(UnityEngine.SpriteRenderer))));
+                if (!((tapTime - memory1.test_StartTime) > memory1.answerDegreesTime[0])) correctDegree = ((UnityEngine.SpriteRenderer)(correct.transform.Find("Quick").GetComponent(typeof(UnityEngine.SpriteRenderer)))); else if (!((tapTime - memory1.test_StartTime) > memory1.answerDegreesTime[1])) correctDegree = ((UnityEngine.SpriteRenderer)(correct.transform.Find("Slow").GetComponent(typeof(UnityEngine.SpriteRenderer)))); else correctDegree = ((UnityEngine.SpriteRenderer)(correct.transform.Find("VerySlow").GetComponent(typeof(UnityEngine.SpriteRenderer))));
                 correctDegree.enabled = true;
                 yield return new WaitForSeconds(1f);
                 correctDegree.enabled = false;
@@ -63,9 +63,9 @@ public class Memory1_Dock : UnityEngine.MonoBehaviour
         }
         else
         {
-            StartCoroutine(((PLevels)(object)(GameObject.Find("pLevels").GetComponent(typeof(PLevels)))).UpdateScore("Incorrect"));
+            StartCoroutine(((PLevels)(GameObject.Find("pLevels").GetComponent(typeof(PLevels)))).UpdateScore("Incorrect"));
             playingBlocker.enabled = true;
-            ((UnityEngine.SpriteRenderer)(object)(this.GetComponent(typeof(UnityEngine.SpriteRenderer)))).color = UnityEngine.Color.red;
+            ((UnityEngine.SpriteRenderer)(this.GetComponent(typeof(UnityEngine.SpriteRenderer)))).color = UnityEngine.Color.red;
             incorrect.SetInteger("Show", 1);
             yield return new WaitForSeconds(0.33f);
             // Together with the wait above this matches the correct path's 1.33 s before the
@@ -91,14 +91,14 @@ public class Memory1_Dock : UnityEngine.MonoBehaviour
     {
         // Chains the replay to the next dock until the list ends. The same list and index are
         // passed along, so the order follows the argument rather than the static pDocks.
-        if ((i + 1) < pDocks.Count) StartCoroutine(((Memory1_Dock)(object)((UnityEngine.Transform)pDocks[i + 1]).GetComponent(typeof(Memory1_Dock))).OnMouseDown_(pDocks, i + 1));
+        if ((i + 1) < pDocks.Count) StartCoroutine(((Memory1_Dock)((UnityEngine.Transform)pDocks[i + 1]).GetComponent(typeof(Memory1_Dock))).OnMouseDown_(pDocks, i + 1));
     }
     public virtual void Reset()
     {
         foreach (UnityEngine.Transform item in memory1.docks)
         {
-            ((UnityEngine.SpriteRenderer)(object)(item.GetComponent(typeof(UnityEngine.SpriteRenderer)))).sprite = memory1.normal;
-            ((UnityEngine.SpriteRenderer)(object)(item.GetComponent(typeof(UnityEngine.SpriteRenderer)))).color = new Color(1, 0.766f, 0, 1);
+            ((UnityEngine.SpriteRenderer)(item.GetComponent(typeof(UnityEngine.SpriteRenderer)))).sprite = memory1.normal;
+            ((UnityEngine.SpriteRenderer)(item.GetComponent(typeof(UnityEngine.SpriteRenderer)))).color = new Color(1, 0.766f, 0, 1);
             item.GetComponent<UnityEngine.Collider2D>().enabled = true;
         }
         // Must match the starting index used in Awake.

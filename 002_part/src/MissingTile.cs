@@ -58,7 +58,7 @@ public class MissingTile : UnityEngine.MonoBehaviour
 		}
 		// The level timer starts only after the first test is on screen.
 		yield return this.StartCoroutine(this.NewTest());
-		((PLevels)(object)UnityEngine.GameObject.Find("pLevels").GetComponent(typeof(PLevels))).SetTimer();
+		((PLevels)UnityEngine.GameObject.Find("pLevels").GetComponent(typeof(PLevels))).SetTimer();
 	}
 
 	public virtual System.Collections.IEnumerator NewTest()
@@ -75,22 +75,18 @@ public class MissingTile : UnityEngine.MonoBehaviour
 			while (Boo.Lang.Runtime.RuntimeServices.op_Member(this.sprite, this.pSprites))
 				this.sprite = this.sprites[UnityEngine.Random.Range(0, this.sprites.Length)];
 			this.pSprites.Push(this.sprite);
-			((UnityEngine.SpriteRenderer)(object)this.docks.Find("Docks_" + this.docksCount + "/Dock_" + this.i).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprite;
+			((UnityEngine.SpriteRenderer)this.docks.Find("Docks_" + this.docksCount + "/Dock_" + this.i).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprite;
 			this.i++;
 		}
-		float widthCopy;
 		// For example, 5 tiles give a factory width of 2.05.
-		float factoryWidth = widthCopy = this.docksCount * 0.41f;
-		UnityEngine.Vector3 scaleCopy;
-		UnityEngine.Vector3 factoryScale = scaleCopy = this.docks.parent.Find("Factory").localScale;
-		float xCopy;
-		factoryScale.x = xCopy = factoryWidth;
-		UnityEngine.Vector3 newScale;
-		this.docks.parent.Find("Factory").localScale = newScale = factoryScale;
-		((UnityEngine.Animator)(object)this.docks.parent.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 1);
+		float factoryWidth = this.docksCount * 0.41f;
+		UnityEngine.Vector3 factoryScale = this.docks.parent.Find("Factory").localScale;
+		factoryScale.x = factoryWidth;
+		this.docks.parent.Find("Factory").localScale = factoryScale;
+		((UnityEngine.Animator)this.docks.parent.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 1);
 		// Viewing time grows with the row: 4 tiles give 3.5 s, plus the 0.5 s below.
 		yield return new UnityEngine.WaitForSeconds(this.docksCount - 0.5f);
-		((UnityEngine.Animator)(object)this.docks.parent.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 2);
+		((UnityEngine.Animator)this.docks.parent.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 2);
 		yield return new UnityEngine.WaitForSeconds(0.5f);
 		// At least one tile always remains. Rows of fewer than 4 lose one tile; longer rows lose 1
 		// to docksCount-2, so 6 tiles lose 1 to 4.
@@ -102,40 +98,31 @@ public class MissingTile : UnityEngine.MonoBehaviour
 		while (this.i < this.r) {
 			// Retrying on duplicates works because the row's sprites are distinct, so r different
 			// tiles are removed.
-			this.dock = ((UnityEngine.SpriteRenderer)(object)this.docks.Find("Docks_" + this.docksCount + "/Dock_" + UnityEngine.Random.Range(1, this.docksCount + 1)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite;
+			this.dock = ((UnityEngine.SpriteRenderer)this.docks.Find("Docks_" + this.docksCount + "/Dock_" + UnityEngine.Random.Range(1, this.docksCount + 1)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite;
 			while (Boo.Lang.Runtime.RuntimeServices.op_Member(this.dock, this.pDocks))
-				this.dock = ((UnityEngine.SpriteRenderer)(object)this.docks.Find("Docks_" + this.docksCount + "/Dock_" + UnityEngine.Random.Range(1, this.docksCount + 1)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite;
+				this.dock = ((UnityEngine.SpriteRenderer)this.docks.Find("Docks_" + this.docksCount + "/Dock_" + UnityEngine.Random.Range(1, this.docksCount + 1)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite;
 			this.pDocks.Push(this.dock);
 			this.i++;
 		}
 		this.i = 1;
 		for (; this.i <= this.docksCount; this.i++)
-			((UnityEngine.SpriteRenderer)(object)this.docks.Find("Docks_" + this.docksCount + "/Dock_" + this.i).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null;
+			((UnityEngine.SpriteRenderer)this.docks.Find("Docks_" + this.docksCount + "/Dock_" + this.i).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null;
 		this.i = 1;
 		while (this.i <= this.docksCount - this.r) {
-			MissingTile target = this;
-			object picked = this.pSprites[UnityEngine.Random.Range(0, this.pSprites.length)];
-			if (!(picked is UnityEngine.Sprite))
-				picked = Boo.Lang.Runtime.RuntimeServices.Coerce(picked, typeof(UnityEngine.Sprite));
-			target.sprite = (UnityEngine.Sprite)picked;
-			while (Boo.Lang.Runtime.RuntimeServices.op_Member(this.sprite, this.pDocks) || Boo.Lang.Runtime.RuntimeServices.op_Member(this.sprite, this.new_pSprites)) {
-				MissingTile retryTarget = this;
-				object retryPicked = this.pSprites[UnityEngine.Random.Range(0, this.pSprites.length)];
-				if (!(retryPicked is UnityEngine.Sprite))
-					retryPicked = Boo.Lang.Runtime.RuntimeServices.Coerce(retryPicked, typeof(UnityEngine.Sprite));
-				retryTarget.sprite = (UnityEngine.Sprite)retryPicked;
-			}
-			((UnityEngine.SpriteRenderer)(object)this.docks.Find("Docks_" + (this.docksCount - this.r) + "/Dock_" + this.i).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprite;
+			this.sprite = (UnityEngine.Sprite)this.pSprites[UnityEngine.Random.Range(0, this.pSprites.length)];
+			while (Boo.Lang.Runtime.RuntimeServices.op_Member(this.sprite, this.pDocks) || Boo.Lang.Runtime.RuntimeServices.op_Member(this.sprite, this.new_pSprites))
+				this.sprite = (UnityEngine.Sprite)this.pSprites[UnityEngine.Random.Range(0, this.pSprites.length)];
+			((UnityEngine.SpriteRenderer)this.docks.Find("Docks_" + (this.docksCount - this.r) + "/Dock_" + this.i).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprite;
 			this.new_pSprites.Push(this.sprite);
 			this.i++;
 		}
 		yield return new UnityEngine.WaitForSeconds(0.5f);
-		((UnityEngine.Animator)(object)this.docks.parent.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 3);
+		((UnityEngine.Animator)this.docks.parent.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 3);
 		this.subject.text = !(this.lang == "Ar") ? "Find the missing tile" : "أعثر على الشكل المفقود";
 		var theChoices = this.SetChoices();
 		yield return new UnityEngine.WaitForSeconds(0.2f);
-		((UnityEngine.Animator)(object)this.choices.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 1);
-		UnityEngine.Camera.main.GetComponent<UnityEngine.AudioSource>().PlayOneShot(((GameCompleted)(object)UnityEngine.GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesShow);
+		((UnityEngine.Animator)this.choices.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 1);
+		UnityEngine.Camera.main.GetComponent<UnityEngine.AudioSource>().PlayOneShot(((GameCompleted)UnityEngine.GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesShow);
 		// This shares the same list object, so the Clear in Reset also empties what
 		// MissingTile_Choice sees.
 		MissingTile_Choice.pDocks = this.pDocks;
@@ -170,13 +157,9 @@ public class MissingTile : UnityEngine.MonoBehaviour
 			this.choice = this.choices.Find("Choices_" + this.rnd + "/Choice_" + UnityEngine.Random.Range(1, this.rnd + 1));
 			// A slot that already holds a removed sprite was filled this round, so another slot is
 			// drawn.
-			while (Boo.Lang.Runtime.RuntimeServices.op_Member(((UnityEngine.SpriteRenderer)(object)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite, this.pDocks))
+			while (Boo.Lang.Runtime.RuntimeServices.op_Member(((UnityEngine.SpriteRenderer)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite, this.pDocks))
 				this.choice = this.choices.Find("Choices_" + this.rnd + "/Choice_" + UnityEngine.Random.Range(1, this.rnd + 1));
-			UnityEngine.SpriteRenderer choiceRenderer = (UnityEngine.SpriteRenderer)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer));
-			object docked = this.pDocks[this.i];
-			if (!(docked is UnityEngine.Sprite))
-				docked = Boo.Lang.Runtime.RuntimeServices.Coerce(docked, typeof(UnityEngine.Sprite));
-			choiceRenderer.sprite = (UnityEngine.Sprite)docked;
+			((UnityEngine.SpriteRenderer)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = (UnityEngine.Sprite)this.pDocks[this.i];
 			this.choice.GetComponent<UnityEngine.Collider2D>().enabled = true;
 			((UnityEngine.SpriteRenderer)this.choice.Find("BG").GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = true;
 			// Entry i holds the right answer for pDocks[i], so theChoices[0] is always a correct
@@ -187,7 +170,7 @@ public class MissingTile : UnityEngine.MonoBehaviour
 		this.i = 1;
 		while (this.i <= this.rnd) {
 			this.choice = this.choices.Find("Choices_" + this.rnd + "/Choice_" + this.i);
-			if (!(bool)((UnityEngine.SpriteRenderer)(object)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite) {
+			if (!(bool)((UnityEngine.SpriteRenderer)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite) {
 				this.sprite = this.sprites[UnityEngine.Random.Range(0, this.sprites.Length)];
 				// Distractors are never a picture from the row, whether shown or removed, and
 				// never repeat. With 6 tiles, r = 1 and 6 slots, this needs 11 distinct sprites;
@@ -195,7 +178,7 @@ public class MissingTile : UnityEngine.MonoBehaviour
 				while (Boo.Lang.Runtime.RuntimeServices.op_Member(this.sprite, this.pSprites) || Boo.Lang.Runtime.RuntimeServices.op_Member(this.sprite, this.new_pSprites))
 					this.sprite = this.sprites[UnityEngine.Random.Range(0, this.sprites.Length)];
 				this.new_pSprites.Push(this.sprite);
-				((UnityEngine.SpriteRenderer)(object)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprite;
+				((UnityEngine.SpriteRenderer)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprite;
 				this.choice.GetComponent<UnityEngine.Collider2D>().enabled = true;
 				((UnityEngine.SpriteRenderer)this.choice.Find("BG").GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = true;
 			}
@@ -204,18 +187,16 @@ public class MissingTile : UnityEngine.MonoBehaviour
 		// For example, 4 slots give a background width of 1.88.
 		float bgWidth = this.rnd * 0.47f;
 		UnityEngine.Vector3 bgScale = this.choices.Find("Choices_BG").localScale;
-		float xCopy;
-		bgScale.x = xCopy = bgWidth;
-		UnityEngine.Vector3 newScale;
-		this.choices.Find("Choices_BG").localScale = newScale = bgScale;
+		bgScale.x = bgWidth;
+		this.choices.Find("Choices_BG").localScale = bgScale;
 		return Choices;
 	}
 
 	public virtual System.Collections.IEnumerator Reset()
 	{
-		((UnityEngine.Animator)(object)this.docks.parent.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 0);
-		((UnityEngine.Animator)(object)this.choices.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 0);
-		UnityEngine.Camera.main.GetComponent<UnityEngine.AudioSource>().PlayOneShot(((GameCompleted)(object)UnityEngine.GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesHide);
+		((UnityEngine.Animator)this.docks.parent.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 0);
+		((UnityEngine.Animator)this.choices.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 0);
+		UnityEngine.Camera.main.GetComponent<UnityEngine.AudioSource>().PlayOneShot(((GameCompleted)UnityEngine.GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesHide);
 		// Lists and sprites are cleared only after this delay, so the hide animation starts before
 		// tiles go blank.
 		yield return new UnityEngine.WaitForSeconds(0.417f);
@@ -226,10 +207,14 @@ public class MissingTile : UnityEngine.MonoBehaviour
 		// This uses docksCount and r from the previous test, so Reset has to run before NewTest
 		// draws new values. On the first run both are zero and nothing is cleared.
 		for (; this.i <= this.docksCount - this.r; this.i++)
-			((UnityEngine.SpriteRenderer)(object)this.docks.Find("Docks_" + (this.docksCount - this.r) + "/Dock_" + this.i).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null;
+			((UnityEngine.SpriteRenderer)this.docks.Find("Docks_" + (this.docksCount - this.r) + "/Dock_" + this.i).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null;
 		this.i = 1;
-		for (; this.i <= this.rnd; ((UnityEngine.SpriteRenderer)(object)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null, this.choice.GetComponent<UnityEngine.Collider2D>().enabled = false, ((UnityEngine.SpriteRenderer)this.choice.Find("BG").GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = false, this.i++)
+		for (; this.i <= this.rnd; this.i++) {
 			this.choice = this.choices.Find("Choices_" + this.rnd + "/Choice_" + this.i);
+			((UnityEngine.SpriteRenderer)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null;
+			this.choice.GetComponent<UnityEngine.Collider2D>().enabled = false;
+			((UnityEngine.SpriteRenderer)this.choice.Find("BG").GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = false;
+		}
 		yield return new UnityEngine.WaitForSeconds(0.667f);
 		this.i = 0;
 		for (; this.i < this.answerDegreesTime.Length; this.i++)

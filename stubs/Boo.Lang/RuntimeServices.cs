@@ -23,12 +23,6 @@ namespace Boo.Lang.Runtime
 			return lhs.Equals(rhs);
 		}
 
-		public static object Coerce(object value, Type toType)
-		{
-			if (value == null || toType.IsInstanceOfType(value)) return value;
-			return Convert.ChangeType(value, toType, CultureInfo.InvariantCulture);
-		}
-
 		public static bool ToBool(object value)
 		{
 			if (value == null) return false;
