@@ -38,9 +38,7 @@ public class OnPlayButtons : MonoBehaviour
 
 	public void OnMouseDown()
 	{
-		var o = name;
-
-		if (o == "Pause")
+		if (name == "Pause")
 		{
 			((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).sprite = play;
 			name = "Play";
@@ -49,14 +47,14 @@ public class OnPlayButtons : MonoBehaviour
 			Time.timeScale = 0;
 			transform.root.Find("PlayingBlocker").GetComponent<Collider2D>().enabled = true;
 		}
-		else if (o == "Play")
+		else if (name == "Play")
 		{
 			((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).sprite = pause;
 			name = "Pause";
 			Time.timeScale = 1f;
 			transform.root.Find("PlayingBlocker").GetComponent<Collider2D>().enabled = false;
 		}
-		else if (o == "SoundOn")
+		else if (name == "SoundOn")
 		{
 			((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).sprite = soundOff;
 			name = "SoundOff";
@@ -68,7 +66,7 @@ public class OnPlayButtons : MonoBehaviour
 			Camera.main.GetComponent<AudioSource>().mute = true;
 			SPlayerPrefs.SetInt("SoundState", 0);
 		}
-		else if (o == "SoundOff")
+		else if (name == "SoundOff")
 		{
 			((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).sprite = soundOn;
 			name = "SoundOn";
@@ -79,8 +77,8 @@ public class OnPlayButtons : MonoBehaviour
 			Camera.main.GetComponent<AudioSource>().PlayOneShot(click);
 			SPlayerPrefs.SetInt("SoundState", 1);
 		}
-		else if (o == "GoToMain") Application.LoadLevel("MainMenu");
-		else if (o == "Restart")
+		else if (name == "GoToMain") Application.LoadLevel("MainMenu");
+		else if (name == "Restart")
 		{
 			// Restores time in case the game was paused, since the time scale outlives the reload.
 			Time.timeScale = 1f;

@@ -117,9 +117,9 @@ public class Sequence_Dock : MonoBehaviour
             // Steps of 0.2 every 0.04 seconds. The loop stops once alpha passes the threshold.
             while(rend.color.a < 0.8f)
             {   
-                Color obj = rend.color;
-                obj.a = rend.color.a + 0.2f;   
-                rend.color = obj;
+                Color color = rend.color;
+                color.a = rend.color.a + 0.2f;   
+                rend.color = color;
                 yield return new WaitForSeconds(0.04f);
             }
         }
@@ -127,9 +127,9 @@ public class Sequence_Dock : MonoBehaviour
         {   
             while(rend.color.a > 0.2f)
             {   
-                Color obj = rend.color;
-                obj.a = rend.color.a - 0.2f;   
-                rend.color = obj;
+                Color color = rend.color;
+                color.a = rend.color.a - 0.2f;   
+                rend.color = color;
                 yield return new WaitForSeconds(0.04f);
             }
         }

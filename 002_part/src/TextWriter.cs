@@ -64,9 +64,8 @@ public class TextWriter : MonoBehaviour
 			// Typing starts only after this.
 			while (textMesh.color.a > 0f)
 			{
-				float num = textMesh.color.a - 0.1f;
 				Color color = textMesh.color;
-				color.a = num;
+				color.a = textMesh.color.a - 0.1f;
 				textMesh.color = color;
 				yield return new WaitForSeconds(0.02f);
 			}
@@ -77,20 +76,19 @@ public class TextWriter : MonoBehaviour
 			{
 				((Animator)transform.root.GetComponent(typeof(Animator))).enabled = false;
 				((SpriteRenderer)GameObject.Find("Sound").GetComponent(typeof(SpriteRenderer))).enabled = false;
-				SpriteRenderer[] array = new SpriteRenderer[3]
+				SpriteRenderer[] renderers = new SpriteRenderer[3]
 				{
 					(SpriteRenderer)this.transform.Find("SpeachBubble").GetComponent(typeof(SpriteRenderer)),
 					(SpriteRenderer)this.transform.Find("SpeachBubbleTail").GetComponent(typeof(SpriteRenderer)),
 					(SpriteRenderer)this.transform.parent.Find("BG").GetComponent(typeof(SpriteRenderer))
 				};
-				while (array[0].color.a > 0f)
+				while (renderers[0].color.a > 0f)
 				{
 					for (int i = 0; i < 3; i++)
 					{
-						float num2 = array[i].color.a - 0.05f;
-						Color color2 = array[i].color;
-						color2.a = num2;
-						array[i].color = color2;
+						Color color = renderers[i].color;
+						color.a = renderers[i].color.a - 0.05f;
+						renderers[i].color = color;
 					}
 					yield return new WaitForSeconds(0.02f);
 				}
@@ -190,47 +188,47 @@ public class TextWriter : MonoBehaviour
 	{
 		words = textMesh.text.Split(' ');
 		textMesh.text = string.Empty;
-		int num = 0;
+		int lineStart = 0;
 		// Words are walked from last to first to lay out right-to-left text. Each line is reversed
 		// back before it is written, and the last word placed gets a newline and starts the next
 		// line.
-		for (int num2 = words.Length - 1; num2 > -1; num2--)
+		for (int wordIndex = words.Length - 1; wordIndex > -1; wordIndex--)
 		{
-			string text = textMesh.text.Substring(num);
-			textMesh.text = textMesh.text + words[num2] + " ";
+			string line = textMesh.text.Substring(lineStart);
+			textMesh.text = textMesh.text + words[wordIndex] + " ";
 			// The line is closed when adding this word would pass maxLength. It is also closed
 			// when the first word is reached, so the remaining text is flushed.
-			if ((text + words[num2] + " ").Length > maxLength || num2 == 0)
+			if ((line + words[wordIndex] + " ").Length > maxLength || wordIndex == 0)
 			{
-				if (num2 == 0 && (text + words[num2] + " ").Length < maxLength)
+				if (wordIndex == 0 && (line + words[wordIndex] + " ").Length < maxLength)
 				{
-					text = text + words[num2] + " ";
+					line = line + words[wordIndex] + " ";
 				}
-				txt = text.Split(' ');
+				txt = line.Split(' ');
 				int i = 0;
 				// This swaps the halves of txt. With an odd count the middle element stays in
-				// place, and line 200 still gives it its trailing space.
+				// place, and the line after the loop still gives it its trailing space.
 				for (; i < txt.Length / 2; i++)
 				{
-					string text2 = txt[i] + " ";
+					string swapped = txt[i] + " ";
 					txt[i] = txt[txt.Length - 1 - i] + " ";
-					txt[txt.Length - 1 - i] = text2;
+					txt[txt.Length - 1 - i] = swapped;
 				}
 				txt[i] = txt[i] + " ";
-				text = string.Concat(txt);
-				// With num2 = 0, the line is written whole when it fits. Otherwise it breaks
+				line = string.Concat(txt);
+				// With wordIndex = 0, the line is written whole when it fits. Otherwise it breaks
 				// before the current word, which is then re-added on its own line.
-				if (num2 != 0 || (num2 == 0 && text.Length - 1 > maxLength))
+				if (wordIndex != 0 || (wordIndex == 0 && line.Length - 1 > maxLength))
 				{
-					textMesh.text = textMesh.text.Remove(num);
-					textMesh.text = textMesh.text + text + "\n";
-					num = textMesh.text.Length;
-					textMesh.text = textMesh.text + words[num2] + " ";
+					textMesh.text = textMesh.text.Remove(lineStart);
+					textMesh.text = textMesh.text + line + "\n";
+					lineStart = textMesh.text.Length;
+					textMesh.text = textMesh.text + words[wordIndex] + " ";
 				}
 				else
 				{
-					textMesh.text = textMesh.text.Remove(num);
-					textMesh.text = textMesh.text + text;
+					textMesh.text = textMesh.text.Remove(lineStart);
+					textMesh.text = textMesh.text + line;
 				}
 			}
 		}
