@@ -144,8 +144,7 @@ public class Colors : MonoBehaviour
 	public virtual IEnumerator OnMouseDown_()
 	{
 		yield return new WaitForSeconds(1.5f);
-		// Fixed 9 must match the dock count and colors.Length.
-		for (int i = 0; i < 9; i++)
+		for (int i = 0; i < this.colors.Length; i++)
 		{
 			if (((SpriteRenderer)this.docks.Find("Dock" + (i + 1)).GetComponent(typeof(SpriteRenderer))).color == Colors.currentColor)
 			{

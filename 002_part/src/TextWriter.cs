@@ -84,7 +84,7 @@ public class TextWriter : MonoBehaviour
 				};
 				while (renderers[0].color.a > 0f)
 				{
-					for (int i = 0; i < 3; i++)
+					for (int i = 0; i < renderers.Length; i++)
 					{
 						Color color = renderers[i].color;
 						color.a = renderers[i].color.a - 0.05f;
