@@ -82,7 +82,7 @@ public class LargestObject : MonoBehaviour
                 yield return null;
 
             var inst = UnityEngine.Object.Instantiate(instance, new UnityEngine.Vector3(UnityEngine.Random.Range(-5f, 5f), UnityEngine.Random.Range(0, 1.5f), 0), UnityEngine.Quaternion.identity);
-            float rnd = default(float);
+            float rnd;
 
             if (scales.Count != 0)
                 rnd = UnityEngine.Random.Range(0.31f, float.Parse(string.Empty + scales[getMaxIndex()]) / 1.25f);
