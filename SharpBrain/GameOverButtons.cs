@@ -17,7 +17,6 @@ public class GameOverButtons : MonoBehaviour
 		restored.a = 1;
 		((SpriteRenderer)transform.Find("BG").GetComponent(typeof(SpriteRenderer))).color = restored;
 		// The object's name picks the action; other names only flash.
-
 		if (name == "GoToMainMenu") StartCoroutine(PLevels.LoadScene("Wordock_Main"));
 		else if (name == "PlayAgain") Application.LoadLevel(Application.loadedLevelName);
 	}

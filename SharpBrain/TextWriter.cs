@@ -149,10 +149,9 @@ public class TextWriter : MonoBehaviour
 		}
 		while (textMesh.color.a > 0f)
 		{
-			float num3 = textMesh.color.a - 0.1f;
-			Color color3 = textMesh.color;
-			color3.a = num3;
-			textMesh.color = color3;
+			Color color = textMesh.color;
+			color.a = textMesh.color.a - 0.1f;
+			textMesh.color = color;
 			yield return new WaitForSeconds(0.02f);
 		}
 		k = ((k + 1 >= messages.Length) ? 0 : (k + 1));
