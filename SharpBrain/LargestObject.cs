@@ -280,6 +280,4 @@ public class LargestObject : MonoBehaviour
             yield return new WaitForSeconds(0.02f);
         }
     }
-
-
 }
